@@ -53,11 +53,13 @@ public class BB_AudioSys : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reuses the first pooled source when one exists, otherwise creates a child "Audio" object on
+	/// Reuses the first live pooled source, moved onto the emitter, when one exists, otherwise creates a child "Audio" object on
 	/// the emitter. Final volume is volume times _soundVolume, e.g. 1 * 0.6 = 0.6.
 	/// </summary>
-	public AudioSource Play(AudioClip clip, Transform emitter, float volume = 1, float pitch = 1, bool play=true, bool loop = true) {
+	public AudioSource Play(AudioClip clip, Transform emitter, float volume = 1, float pitch = 1, bool play=true, bool loop = false) {
 		AudioSource source = null;
+		// A pooled source dies with the emitter it was parented to.
+		_pool.RemoveAll(pooled => pooled == null);
 		
 		if (_pool.Count == 0) {
 			GameObject container = new GameObject("Audio");
@@ -66,6 +68,8 @@ public class BB_AudioSys : MonoBehaviour {
 			source = container.AddComponent<AudioSource>() as AudioSource;
 		} else {
 			source = _pool[0];
+			source.transform.position = emitter.position;
+			source.transform.parent = emitter;
 			source.gameObject.SetActive(true);
 			_pool.RemoveAt(0);
 		}
@@ -110,6 +114,8 @@ public class BB_AudioSys : MonoBehaviour {
 	}
 
 	void PoolAudioNow(AudioSource source) {
+		// A finished or stopped soundtrack frees the field, so Update can start the next track.
+		if (source == _soundTrackCurrent) _soundTrackCurrent = null;
 		source.gameObject.SetActive(false);
 		_pool.Add(source);
 	}

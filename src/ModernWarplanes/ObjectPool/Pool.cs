@@ -66,10 +66,9 @@ namespace ModernWarplanes.ObjectPool
             {
                 if (objectList != null && objectList.Count > 0)
                 {
-                    // Uses Unity's overloaded null check, so destroyed GameObjects count as null;
-                    // for a T that is not a GameObject the cast is always null and the whole list
-                    // is emptied.
-                    objectList.RemoveAll(x => x as GameObject == null);
+                    // Uses Unity's overloaded null check, so destroyed objects (GameObjects or
+                    // components) count as null and only those entries are dropped.
+                    objectList.RemoveAll(x => x == null || (x is Object unityObject && unityObject == null));
                 }
             }
         }

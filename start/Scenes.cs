@@ -1,0 +1,66 @@
+// The scene table: the root objects that each scene carries, with only the serialized values that a job needs and
+// that no code default gives. Scenes and prefabs are not written as assets; the engine stand-in fills the rest.
+using System;
+using System.Collections.Generic;
+using CaltaTix.Legion.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    public static void Register()
+    {
+        Engine.RegisterScene("Loduot", MainMenu);
+    }
+
+    private static GameObject Add(string name, Transform parent, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        if (parent != null)
+        {
+            go.transform.SetParent(parent, false);
+        }
+        return go;
+    }
+
+    private static void MainMenu()
+    {
+        var camera = Add("Main Camera", null, typeof(Camera));
+        camera.tag = "MainCamera";
+
+        var audio = Add("Audio", null, typeof(BB_Settings));
+        var audioSys = audio.AddComponent<BB_AudioSys>();
+        audioSys._soundTrackEnable = true;
+        audioSys._soundTrack = new[] { new AudioClip { name = "Soundtrack" } };
+        Engine.KeepEmpty(audioSys, "_soundTrackCurrent");
+
+        var canvas = Add("Canvas", null, typeof(RectTransform));
+        PremiumShopTabs(canvas.transform);
+    }
+
+    /// <summary>The premium shop's tab bar: one toggle per page, in the same sibling order as the pages.</summary>
+    private static void PremiumShopTabs(Transform canvas)
+    {
+        var shop = Add("PremiumShop", canvas, typeof(RectTransform));
+        var tabs = Add("Tabs", shop.transform, typeof(RectTransform), typeof(ToggleGroup));
+        var pages = Add("Pages", shop.transform, typeof(RectTransform));
+        var customTabs = tabs.AddComponent<CustomTabs>();
+        customTabs._customTabs = new List<CustomTab>();
+        foreach (var name in new[] { "Planes", "Packages", "Currency" })
+        {
+            var tab = Add(name, tabs.transform, typeof(RectTransform), typeof(Image));
+            var label = Add("Label", tab.transform, typeof(RectTransform), typeof(Text));
+            label.GetComponent<Text>().text = name;
+            var toggle = tab.AddComponent<Toggle>();
+            toggle.group = tabs.GetComponent<ToggleGroup>();
+            var customTab = tab.AddComponent<CustomTab>();
+            customTab._background = tab.GetComponent<Image>();
+            customTab._text = label.GetComponent<Text>();
+            customTabs._customTabs.Add(customTab);
+            Add(name, pages.transform, typeof(RectTransform));
+        }
+        var panel = shop.AddComponent<TabPanel>();
+        panel._pagesContainer = pages;
+        panel._toggleGroup = tabs.GetComponent<ToggleGroup>();
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for UnityEngine.CanvasGroup: alpha and the interactable/raycast switches for the UI beneath it, as plain values.
+namespace UnityEngine
+{
+    public sealed class CanvasGroup : Behaviour
+    {
+        private float _alpha = 1f;
+        private bool _interactable = true;
+        private bool _blocksRaycasts = true;
+
+        public float alpha
+        {
+            get { return _alpha; }
+            set { _alpha = Mathf.Clamp01(value); }
+        }
+
+        public bool interactable
+        {
+            get { return _interactable; }
+            set { _interactable = value; }
+        }
+
+        public bool blocksRaycasts
+        {
+            get { return _blocksRaycasts; }
+            set { _blocksRaycasts = value; }
+        }
+    }
+}
