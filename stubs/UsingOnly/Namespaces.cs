@@ -1,12 +1,5 @@
 // Stand-in for third-party namespaces that the game only names in a using directive: each holds a marker
 // type only, so that the namespace exists.
-namespace CodeStage.AntiCheat.ObscuredTypes
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
-
 namespace TorteVan.Utils
 {
     internal static class NamespaceMarker

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Material and Shader: a shader name and a property table; nothing is compiled or drawn.
 using System.Collections.Generic;
+using System.Collections.Immutable;
 
 namespace UnityEngine
 {
@@ -8,12 +9,12 @@ namespace UnityEngine
         // What a material reports when it uses its shader's queue: the Geometry queue.
         private const int ShaderRenderQueue = 2000;
 
-        private readonly Dictionary<string, object> _properties;
+        // Immutable, so a copy (including the engine's field-by-field Instantiate) never shares later changes.
+        private ImmutableDictionary<string, object> _properties = ImmutableDictionary<string, object>.Empty;
         private int _renderQueue = -1;
 
         public Material()
         {
-            _properties = new Dictionary<string, object>();
         }
 
         public Material(Material source)
@@ -21,7 +22,7 @@ namespace UnityEngine
             name = source.name;
             shader = source.shader;
             _renderQueue = source._renderQueue;
-            _properties = new Dictionary<string, object>(source._properties);
+            _properties = source._properties;
         }
 
         public Shader shader { get; set; }
@@ -35,17 +36,17 @@ namespace UnityEngine
 
         public void SetTexture(string name, Texture value)
         {
-            _properties[name] = value;
+            _properties = _properties.SetItem(name, value);
         }
 
         public void SetFloat(string name, float value)
         {
-            _properties[name] = value;
+            _properties = _properties.SetItem(name, value);
         }
 
         public void SetColor(string name, Color value)
         {
-            _properties[name] = value;
+            _properties = _properties.SetItem(name, value);
         }
     }
 
