@@ -47,8 +47,9 @@ namespace Tools.GameSettings
 		}
 
 		/// <summary>
-		/// Takes a loaded value as both applied and selected. MessagePack gives a number back in the
-		/// narrowest type that holds it (2 as a byte), so the value is converted to the type held.
+		/// Takes a loaded value as both applied and selected. MessagePack gives a number inside
+		/// object[] back in the type it was written with (a byte, a long), so the value is converted
+		/// to the type held.
 		/// </summary>
 		public void SetAppliedValueRaw(object value)
 		{

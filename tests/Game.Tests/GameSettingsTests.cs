@@ -1,0 +1,58 @@
+using System.IO;
+using System.Reflection;
+using Tools.GameSettings;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GameSettingsTests : GameHost
+    {
+        // A restart: the settings are read again from settings.data on next use.
+        private static void Restart()
+        {
+            typeof(GameSettings).GetField("_Settings", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        [Fact]
+        public void AnAppliedValueIsSavedAndReadBackWithItsOwnType()
+        {
+            Restart();
+            Assert.True(GameSettings.Settings.MusicEnabled.AppliedValue);
+            var applied = 0;
+            GameSettings.Settings.GraphicsLevel.OnSettingApplied += () => applied++;
+
+            Assert.True(GameSettings.Settings.GraphicsLevel.SetValue(1));
+            Assert.False(GameSettings.Settings.GraphicsLevel.SetValue(1));
+            GameSettings.Settings.MusicEnabled.SetValue(false);
+            GameSettings.Save();
+            Restart();
+
+            Assert.Equal(1, applied);
+            Assert.Equal(1, GameSettings.Settings.GraphicsLevel.AppliedValue);
+            Assert.False(GameSettings.Settings.MusicEnabled.AppliedValue);
+            Restart();
+        }
+
+        [Fact]
+        public void AnUnreadableSettingsFileGivesTheDefaults()
+        {
+            File.WriteAllBytes(GameSettings.SettingsFilePath, new byte[] { 0xc1, 0x00 });
+            Restart();
+
+            Assert.True(GameSettings.Settings.SoundEnabled.AppliedValue);
+            Assert.Equal(2, GameSettings.Settings.GraphicsLevel.AppliedValue);
+            Restart();
+        }
+
+        [Fact]
+        public void ALoadedNumberIsRestoredToTheSettingsType()
+        {
+            var setting = new ImmediateSetting<int>(2);
+
+            setting.SetAppliedValueRaw((byte)1);
+
+            Assert.Equal(1, setting.AppliedValue);
+            Assert.Equal(1, setting.SelectedValue);
+        }
+    }
+}
