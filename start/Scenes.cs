@@ -36,6 +36,7 @@ public static class Scenes
 
         var canvas = Add("Canvas", null, typeof(RectTransform));
         PremiumShopTabs(canvas.transform);
+        LanguagePage(canvas.transform);
     }
 
     /// <summary>The premium shop's tab bar: one toggle per page, in the same sibling order as the pages.</summary>
@@ -62,5 +63,22 @@ public static class Scenes
         var panel = shop.AddComponent<TabPanel>();
         panel._pagesContainer = pages;
         panel._toggleGroup = tabs.GetComponent<ToggleGroup>();
+    }
+
+    /// <summary>The language page: one item a language of the term table under the page's grid, each a button with its selection mark.</summary>
+    private static void LanguagePage(Transform canvas)
+    {
+        var page = Add("InterfacePage", canvas, typeof(RectTransform));
+        var grid = Add("Languages", page.transform, typeof(RectTransform));
+        foreach (var language in new[] { "English", "Russian" })
+        {
+            var item = Add(language, grid.transform, typeof(RectTransform), typeof(Button));
+            var selection = Add("Selection", item.transform, typeof(RectTransform), typeof(Image));
+            var languageItem = item.AddComponent<UiLanguageItem>();
+            languageItem._language = language;
+            languageItem._selection = selection.GetComponent<Image>();
+            item.GetComponent<Button>().onClick.AddListener(languageItem.ClickSelection);
+        }
+        page.AddComponent<InterfacePage>()._gridTransform = (RectTransform)grid.transform;
     }
 }

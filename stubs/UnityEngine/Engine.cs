@@ -86,6 +86,7 @@ namespace UnityEngine
             Application.persistentDataPath = dataPath;
             System.IO.Directory.CreateDirectory(dataPath);
             PlayerPrefs.Reload();
+            I2.Loc.LocalizationManager.Reset();
         }
 
         /// <summary>Adds a scene to the table; build indices follow the order of registration.</summary>
