@@ -1,11 +1,10 @@
-// Stand-in for UnityEngine.CanvasGroup: alpha and the interactable/raycast switches for the UI beneath it, as plain values.
+// Stand-in for UnityEngine.CanvasGroup: alpha and the interactable switch for the UI beneath it, as plain values.
 namespace UnityEngine
 {
     public sealed class CanvasGroup : Behaviour
     {
         private float _alpha = 1f;
         private bool _interactable = true;
-        private bool _blocksRaycasts = true;
 
         public float alpha
         {
@@ -17,12 +16,6 @@ namespace UnityEngine
         {
             get { return _interactable; }
             set { _interactable = value; }
-        }
-
-        public bool blocksRaycasts
-        {
-            get { return _blocksRaycasts; }
-            set { _blocksRaycasts = value; }
         }
     }
 }

@@ -206,22 +206,9 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [System.Serializable]
-        public class SliderEvent : UnityEvent<float>
-        {
-        }
-
         private float _minValue;
         private float _maxValue = 1f;
-        private bool _wholeNumbers;
         private float _value;
-        private SliderEvent _onValueChanged = new SliderEvent();
-
-        public SliderEvent onValueChanged
-        {
-            get { return _onValueChanged; }
-            set { _onValueChanged = value; }
-        }
 
         public float minValue
         {
@@ -243,40 +230,11 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool wholeNumbers
-        {
-            get { return _wholeNumbers; }
-            set
-            {
-                _wholeNumbers = value;
-                this.value = _value;
-            }
-        }
-
-        // Clamped to minValue..maxValue and rounded when wholeNumbers; onValueChanged fires when it changes.
+        // Clamped to minValue..maxValue.
         public float value
         {
             get { return _value; }
-            set
-            {
-                float clamped = Mathf.Clamp(value, _minValue, _maxValue);
-                if (_wholeNumbers)
-                {
-                    clamped = Mathf.Round(clamped);
-                }
-                if (clamped == _value)
-                {
-                    return;
-                }
-                _value = clamped;
-                _onValueChanged.Invoke(_value);
-            }
-        }
-
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(_minValue, _maxValue) ? 0f : Mathf.InverseLerp(_minValue, _maxValue, _value); }
-            set { this.value = Mathf.Lerp(_minValue, _maxValue, value); }
+            set { _value = Mathf.Clamp(value, _minValue, _maxValue); }
         }
     }
 
