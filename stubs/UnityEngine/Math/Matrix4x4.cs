@@ -96,19 +96,6 @@ namespace UnityEngine
             return m;
         }
 
-        // OpenGL-style projection: fov is the vertical field of view in degrees.
-        public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
-        {
-            float cot = 1f / (float)Math.Tan(fov * Math.PI / 360.0);
-            Matrix4x4 m = new Matrix4x4();
-            m.m00 = cot / aspect;
-            m.m11 = cot;
-            m.m22 = (zFar + zNear) / (zNear - zFar);
-            m.m23 = 2f * zFar * zNear / (zNear - zFar);
-            m.m32 = -1f;
-            return m;
-        }
-
         // The inverse, or the zero matrix when there is none.
         public Matrix4x4 inverse
         {
