@@ -6,3 +6,11 @@ namespace CaltaTix.Legion.Shared
 namespace _3DArmory
 {
 }
+
+namespace SharedLogic
+{
+}
+
+namespace DraviBex.SaveSystem.MaintenanceLib
+{
+}

@@ -1,10 +1,17 @@
-// The start: the host's part. Sets the data folder, registers the scene table, loads the first scene, then reads
-// one host command a line from standard input until it ends or the game quits.
+// The start: the host's part. Sets the data folder and the backend stand-in, registers the scene table, runs the
+// game's start-up tasks and loads the first scene, then reads one host command a line from standard input until it
+// ends or the game quits.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Backend;
+using DraviBex.SharedLogic;
+using DraviBex.SharedLogicBase;
+using DraviBex.TaskQueueLib;
+using ModernWarplanes;
+using UnityDI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -25,11 +32,21 @@ public static class Program
         return 0;
     }
 
-    /// <summary>Resets the engine onto dataPath, registers the scenes and prefabs, and loads the first scene.</summary>
+    /// <summary>
+    /// Resets the engine onto dataPath, points the backend stand-in at its folder there, registers the scenes and
+    /// prefabs, runs the game's start-up tasks, and loads the first scene.
+    /// </summary>
     public static void Boot(string dataPath)
     {
         Engine.Reset(Path.GetFullPath(dataPath));
+        BackendServer.DataPath = Path.Combine(Application.persistentDataPath, "backend");
+        // The backend runs the same shared logic as the client, on its own copy of the profile.
+        BackendServer.RunCommand = (profile, command) => GameSharedLogic.Run(profile, command, ContainerHolder.Container.Resolve<Definitions>());
         Scenes.Register();
+        var startUp = new TaskQueue();
+        startUp.Add(new TaskInitDependencyInjection());
+        startUp.Add(new TaskInitScene());
+        startUp.Start();
         Engine.LoadScene(FirstScene);
     }
 

@@ -2,7 +2,9 @@
 // that no code default gives. Scenes and prefabs are not written as assets; the engine stand-in fills the rest.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using CaltaTix.Legion.UI;
+using DraviBex.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,6 +13,11 @@ public static class Scenes
     public static void Register()
     {
         Engine.RegisterScene("Loduot", MainMenu);
+        Engine.RegisterScene("01_Training", Training);
+        Engine.RegisterScene("BattleGui", () => Add("Hud", null, typeof(RectTransform)));
+        Engine.RegisterScene("01_Training_enviroment", () => Add("Environment", null));
+        Engine.RegisterPrefab(SceneLoader.GuiPrefabName, LoadingScreenPrefab);
+        Engine.RegisterPrefab(GenericMessageBoxScreen.PrefabName, MessageBoxPrefab);
     }
 
     private static GameObject Add(string name, Transform parent, params Type[] components)
@@ -23,6 +30,12 @@ public static class Scenes
         return go;
     }
 
+    /// <summary>Sets a private serialized field, as a scene's author does in the inspector.</summary>
+    private static void Set(Component component, string field, object value)
+    {
+        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
+    }
+
     private static void MainMenu()
     {
         var camera = Add("Main Camera", null, typeof(Camera));
@@ -33,6 +46,8 @@ public static class Scenes
         audioSys._soundTrackEnable = true;
         audioSys._soundTrack = new[] { new AudioClip { name = "Soundtrack" } };
         Engine.KeepEmpty(audioSys, "_soundTrackCurrent");
+
+        Add("PlayerName", null, typeof(PlayerName));
 
         var canvas = Add("Canvas", null, typeof(RectTransform));
         PremiumShopTabs(canvas.transform);
@@ -80,5 +95,33 @@ public static class Scenes
             item.GetComponent<Button>().onClick.AddListener(languageItem.ClickSelection);
         }
         page.AddComponent<InterfacePage>()._gridTransform = (RectTransform)grid.transform;
+    }
+
+    /// <summary>A battle level: its loader adds the battle's gui scene and the level's environment.</summary>
+    private static void Training()
+    {
+        var loader = Add("SceneLoader", null).AddComponent<SceneLoader>();
+        Set(loader, "_scenesNames", new List<string> { "BattleGui", "01_Training_enviroment" });
+    }
+
+    private static GameObject LoadingScreenPrefab()
+    {
+        return Add(SceneLoader.GuiPrefabName, null, typeof(RectTransform), typeof(Image), typeof(LoadingScreen));
+    }
+
+    /// <summary>The message box: caption, description and two buttons, each with its label.</summary>
+    private static GameObject MessageBoxPrefab()
+    {
+        var box = Add(GenericMessageBoxScreen.PrefabName, null, typeof(RectTransform), typeof(Image));
+        var screen = box.AddComponent<GenericMessageBoxScreen>();
+        Set(screen, "_caption", Add("Caption", box.transform, typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+        Set(screen, "_description", Add("Description", box.transform, typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+        var buttonA = Add("ButtonA", box.transform, typeof(RectTransform), typeof(Image), typeof(Button));
+        var buttonB = Add("ButtonB", box.transform, typeof(RectTransform), typeof(Image), typeof(Button));
+        Set(screen, "_buttonA", buttonA.GetComponent<Button>());
+        Set(screen, "_buttonALabel", Add("Label", buttonA.transform, typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+        Set(screen, "_buttonB", buttonB.GetComponent<Button>());
+        Set(screen, "_buttonBLabel", Add("Label", buttonB.transform, typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+        return box;
     }
 }

@@ -46,6 +46,9 @@ namespace ModernWarplanes
             container.RegisterUnitySingleton<ModernWarplanesLocalization>();
             container.RegisterCustom<ILocalization>(() => { return container.Resolve<ModernWarplanesLocalization>(); });
 
+            // The shared logic is the one over the player's profile that the command processor runs commands on.
+            container.RegisterCustom<DraviBex.SharedLogicBase.ISharedLogic>(() => { return container.Resolve<CommandProcessor>().SharedLogic; });
+
             // Each game module is pulled from ISharedLogic when resolved, so ISharedLogic must be
             // registered before any of them is requested.
             container.RegisterCustom<DraviBex.SharedLogic.Modules.PlayerPrefsModule>(() =>

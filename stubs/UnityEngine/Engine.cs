@@ -695,6 +695,11 @@ namespace UnityEngine
 
         internal static void DestroyNow(Object obj)
         {
+            // An object already destroyed by an earlier OnDestroy in the same pass (a scene unloaded from it).
+            if (obj._destroyed)
+            {
+                return;
+            }
             if (obj is GameObject go)
             {
                 var all = Hierarchy(go).ToList();

@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Resources: a ScriptableObject reads <ResourcesPath>/<path>.json (fields by name), a GameObject
-// is the prefab the host registered under the path, any other asset a blank one named after the path.
+// Stand-in for UnityEngine.Resources: a ScriptableObject reads <ResourcesPath>/<path>.json (fields by name), a TextAsset
+// holds the text of <path>.json or <path>.txt, a GameObject is the prefab the host registered under the path, any other
+// asset a blank one named after the path.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,6 +11,11 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
+    public class TextAsset : Object
+    {
+        public string text { get; internal set; } = "";
+    }
+
     public static class Resources
     {
         private static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
@@ -68,6 +74,20 @@ namespace UnityEngine
                 Engine.Call(instance, "Awake");
                 Engine.Call(instance, "OnEnable");
                 return instance;
+            }
+            if (type == typeof(TextAsset))
+            {
+                var textAsset = new TextAsset { name = Path.GetFileName(path) };
+                foreach (var extension in new[] { ".json", ".txt" })
+                {
+                    var file = Path.Combine(Engine.ResourcesPath, path + extension);
+                    if (File.Exists(file))
+                    {
+                        textAsset.text = File.ReadAllText(file);
+                        break;
+                    }
+                }
+                return textAsset;
             }
             var blank = (Object)Activator.CreateInstance(type, true);
             blank.name = Path.GetFileName(path);

@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Reflection;
+using DraviBex.SharedLogicClient;
+using ModernWarplanes;
+using Tools.GameSettings;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +18,34 @@ namespace Game.Tests
 
         protected GameHost()
         {
+            Restart();
+        }
+
+        /// <summary>Starts the game on the data folder as a new process does: without what the last one kept in static fields.</summary>
+        protected void Restart()
+        {
+            ForgetStatics();
             Program.Boot(DataPath);
+        }
+
+        private static void ForgetStatics()
+        {
+            var storage = typeof(TaskInitDependencyInjection).GetField("_storage", BindingFlags.NonPublic | BindingFlags.Static);
+            ((IDisposable)storage.GetValue(null))?.Dispose();
+            var statics = new[]
+            {
+                Tuple.Create(typeof(TaskInitDependencyInjection), "_storage"),
+                Tuple.Create(typeof(TaskInitDependencyInjection), "_requestQueue"),
+                Tuple.Create(typeof(TaskInitDependencyInjection), "_commandProcessorEventHandler"),
+                Tuple.Create(typeof(SharedLogicCommand), "_commandProcessor"),
+                Tuple.Create(typeof(PlayerPrefsProxy), "_playerPrefsModule"),
+                Tuple.Create(typeof(IngameEventController), "_wasEventWindowShownOnStartUp"),
+                Tuple.Create(typeof(GameSettings), "_Settings"),
+            };
+            foreach (var field in statics)
+            {
+                field.Item1.GetField(field.Item2, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
         }
 
         protected string Run(params string[] commands)
@@ -34,6 +65,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            ForgetStatics();
             if (Directory.Exists(DataPath))
             {
                 Directory.Delete(DataPath, true);

@@ -8,7 +8,7 @@ namespace Game.Tests
     public class GameSettingsTests : GameHost
     {
         // A restart: the settings are read again from settings.data on next use.
-        private static void Restart()
+        private static void ReloadSettings()
         {
             typeof(GameSettings).GetField("_Settings", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
@@ -16,7 +16,7 @@ namespace Game.Tests
         [Fact]
         public void AnAppliedValueIsSavedAndReadBackWithItsOwnType()
         {
-            Restart();
+            ReloadSettings();
             Assert.True(GameSettings.Settings.MusicEnabled.AppliedValue);
             var applied = 0;
             GameSettings.Settings.GraphicsLevel.OnSettingApplied += () => applied++;
@@ -25,23 +25,23 @@ namespace Game.Tests
             Assert.False(GameSettings.Settings.GraphicsLevel.SetValue(1));
             GameSettings.Settings.MusicEnabled.SetValue(false);
             GameSettings.Save();
-            Restart();
+            ReloadSettings();
 
             Assert.Equal(1, applied);
             Assert.Equal(1, GameSettings.Settings.GraphicsLevel.AppliedValue);
             Assert.False(GameSettings.Settings.MusicEnabled.AppliedValue);
-            Restart();
+            ReloadSettings();
         }
 
         [Fact]
         public void AnUnreadableSettingsFileGivesTheDefaults()
         {
             File.WriteAllBytes(GameSettings.SettingsFilePath, new byte[] { 0xc1, 0x00 });
-            Restart();
+            ReloadSettings();
 
             Assert.True(GameSettings.Settings.SoundEnabled.AppliedValue);
             Assert.Equal(2, GameSettings.Settings.GraphicsLevel.AppliedValue);
-            Restart();
+            ReloadSettings();
         }
 
         [Fact]

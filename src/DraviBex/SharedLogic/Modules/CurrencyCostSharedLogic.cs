@@ -1,0 +1,9 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    /// <summary>
+    /// An amount of one currency, as the shared logic takes it.
+    /// </summary>
+    public class CurrencyCostSharedLogic
+    {
+    }
+}

@@ -1,0 +1,80 @@
+using DraviBex.SharedLogicBase;
+
+namespace DraviBex.SharedLogic.Modules
+{
+    /// <summary>
+    /// Progress in the HQ raid: the level reached, the HP left to the enemy HQ's stab, the raid store and the
+    /// tutorial.
+    /// </summary>
+    public class HQRaidModule : SharedLogicModule
+    {
+        /// <summary>
+        /// Whether a battle's state was saved with SaveShortState and not reset since.
+        /// </summary>
+        public bool hasVerifiedShortState
+        {
+            get { return Profile.RaidHasVerifiedShortState; }
+        }
+
+        /// <summary>
+        /// The raid level, from 0; one up each time the stab is destroyed.
+        /// </summary>
+        public int raidLevel
+        {
+            get { return Profile.RaidLevel; }
+        }
+
+        /// <summary>
+        /// The HP left to the stab at this level; null while none is saved.
+        /// </summary>
+        public float? raidStabHp
+        {
+            get { return Profile.RaidStabHp; }
+        }
+
+        public RaidReward GiveReward()
+        {
+            // The raid's rewards come with the raid's rules; until then none is given.
+            return null;
+        }
+
+        public void OnStabDestroyed()
+        {
+            Profile.RaidLevel++;
+            Profile.RaidStabHp = null;
+            Profile.RaidHasVerifiedShortState = false;
+        }
+
+        public void SaveShortState(float hp)
+        {
+            Profile.RaidStabHp = hp;
+            Profile.RaidHasVerifiedShortState = true;
+        }
+
+        public void SaveStabHp(float hp)
+        {
+            Profile.RaidStabHp = hp;
+        }
+
+        public void ResetShortState()
+        {
+            Profile.RaidHasVerifiedShortState = false;
+        }
+
+        public bool CanBuy(string id)
+        {
+            // The raid store's prices come with the raid's rules; until then nothing can be bought.
+            return false;
+        }
+
+        public bool BuyProduct(string id)
+        {
+            return false;
+        }
+
+        public void FinishTutorial()
+        {
+            Profile.RaidTutorialFinished = true;
+        }
+    }
+}

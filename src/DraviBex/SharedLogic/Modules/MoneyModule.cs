@@ -1,0 +1,54 @@
+using DraviBex.SharedLogicBase;
+
+namespace DraviBex.SharedLogic.Modules
+{
+    /// <summary>
+    /// The player's balance of each currency.
+    /// </summary>
+    public class MoneyModule : SharedLogicModule
+    {
+        /// <summary>
+        /// Takes amount of the currency if the player has that much; otherwise takes nothing and gives false.
+        /// </summary>
+        public bool Pay(CurrencyType currency, int amount)
+        {
+            int balance;
+            Profile.Currencies.TryGetValue(currency, out balance);
+            if (balance < amount)
+            {
+                return false;
+            }
+            Profile.Currencies[currency] = balance - amount;
+            return true;
+        }
+
+        public void Give(CurrencyType currency, int amount)
+        {
+            int balance;
+            Profile.Currencies.TryGetValue(currency, out balance);
+            Profile.Currencies[currency] = balance + amount;
+        }
+
+        /// <summary>
+        /// Makes the trade of that id if the player can pay for it; an unknown trade is not made.
+        /// </summary>
+        public bool TradeCurrency(string id)
+        {
+            var trade = Definitions.CurrencyTradeDefs.Find(x => x.Id == id);
+            if (trade == null || !Pay(trade.PayCurrency, trade.PayAmount))
+            {
+                return false;
+            }
+            Give(trade.ReceiveCurrency, trade.ReceiveAmount);
+            return true;
+        }
+
+        /// <summary>
+        /// A new event starts with no event currency.
+        /// </summary>
+        public void ResetEventCurrency()
+        {
+            Profile.Currencies[CurrencyType.Event] = 0;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using DraviBex.SharedLogicBase;
+
+namespace DraviBex.SharedLogic.Modules
+{
+    /// <summary>
+    /// The premium subscription, which runs until an end time kept in the profile (PremiumEndTime, in ticks).
+    /// </summary>
+    public class SubscribePremiumModule : SharedLogicModule
+    {
+        /// <summary>
+        /// Raised with the subscription's length when premium is activated.
+        /// </summary>
+        public readonly SharedLogicEvent<Action<TimeSpan>> OnPremiumActivated = new SharedLogicEvent<Action<TimeSpan>>();
+
+        public bool GetIsActive(DateTime now)
+        {
+            return now.Ticks < Profile.PremiumEndTime;
+        }
+
+        public bool GetIsPremiumDailyBonusActive(DateTime now)
+        {
+            // The premium daily bonus comes with the daily rewards' rules.
+            return false;
+        }
+    }
+}

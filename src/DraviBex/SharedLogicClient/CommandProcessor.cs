@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using DraviBex.SaveSystem;
+using DraviBex.ServerClientUtils;
+using DraviBex.SharedLogic;
+using DraviBex.SharedLogicBase;
+using DraviBex.UniversalSerializer;
+using UnityDI;
+using UnityEngine;
+
+namespace DraviBex.SharedLogicClient
+{
+    /// <summary>
+    /// Runs each shared command on the player's profile at once, saves the profile, and hands the command to the
+    /// backend, which runs it on its own copy. Commands the backend has not taken yet stay in the log, which is
+    /// saved too and sent again after a restart.
+    /// </summary>
+    public class CommandProcessor : MonoBehaviour
+    {
+        private const string ProfileKey = "UserProfile";
+        private const string CommandsLogKey = "CommandsLog";
+        private const string ExecuteCommandsRequest = "ExecuteCommands";
+
+        [Dependency]
+        private IStorage _storage;
+
+        [Dependency]
+        private RequestQueue _requestQueue;
+
+        [Dependency]
+        private Definitions _definitions;
+
+        private GameSharedLogic _sharedLogic;
+        private List<byte[]> _commandsLog;
+
+        /// <summary>
+        /// Set when the profile is being replaced; from then on no command runs until the game starts again.
+        /// </summary>
+        public bool BlockedUntilGameRestart { get; set; }
+
+        public ISharedLogic SharedLogic
+        {
+            get { return _sharedLogic; }
+        }
+
+        private void Awake()
+        {
+            var profile = _storage.Read(ProfileKey);
+            _sharedLogic = new GameSharedLogic(profile == null ? new UserProfile() : Serializer.Deserialize<UserProfile>(profile), _definitions);
+            var log = _storage.Read(CommandsLogKey);
+            _commandsLog = log == null ? new List<byte[]>() : Serializer.Deserialize<List<byte[]>>(log);
+            foreach (var command in _commandsLog.ToArray())
+            {
+                Send(command);
+            }
+        }
+
+        /// <summary>
+        /// Runs the command in commandData (a serialized CommandContainer) and gives its result as T.
+        /// </summary>
+        public T ExecuteCommand<T>(byte[] commandData)
+        {
+            if (BlockedUntilGameRestart)
+            {
+                Debug.LogWarning("CommandProcessor: blocked until the game restarts, command dropped");
+                return default(T);
+            }
+            var result = _sharedLogic.Execute(Serializer.Deserialize<CommandContainer>(commandData));
+            _commandsLog.Add(commandData);
+            _storage.Write(ProfileKey, _sharedLogic.SerializedState);
+            SaveLog();
+            Send(commandData);
+            return result == null ? default(T) : (T)result;
+        }
+
+        /// <summary>
+        /// Forgets the commands the backend has not taken yet, and drops the requests still waiting in the queue.
+        /// </summary>
+        public void WipeCommandsLogAndRequestsInQueue()
+        {
+            _commandsLog.Clear();
+            SaveLog();
+            _requestQueue.Clear();
+        }
+
+        private void Send(byte[] commandData)
+        {
+            _requestQueue.SendRequest(ExecuteCommandsRequest, new Request { Commands = new[] { commandData } }, (response, data) =>
+            {
+                if (response.Error != null)
+                {
+                    Debug.LogError("CommandProcessor: the backend refused a command: " + response.Error);
+                    return;
+                }
+                _commandsLog.Remove(commandData);
+                SaveLog();
+            });
+        }
+
+        private void SaveLog()
+        {
+            _storage.Write(CommandsLogKey, Serializer.Serialize(_commandsLog));
+        }
+    }
+}
