@@ -27,7 +27,7 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<string> ProductIds = new List<string>();
 
-        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        public static ConfigurationBuilder Instance(IPurchasingModule module)
         {
             return new ConfigurationBuilder();
         }
