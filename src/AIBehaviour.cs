@@ -521,7 +521,7 @@ public abstract class AritifitialInteligence : MonoBehaviour
 
         if (IsEnemy(target))
         {
-            AddTarget(new VehicelTargetibles(vehicle, target, 1f));
+            AddTarget(new VehicelTargetibles(SafeGetComponent.GetComponentSafe<VehShip>(gameObject), target, 1f));
             return true;
         }
         return false;

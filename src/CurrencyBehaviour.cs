@@ -1,3 +1,5 @@
+using DraviBex.SharedLogic.Modules;
+using UnityDI;
 using UnityEngine;
 
 /// <summary>
@@ -10,5 +12,13 @@ public class CurrencyBehaviour : MonoBehaviour
     private void Awake()
     {
         instance = this;
+    }
+
+    /// <summary>
+    /// The player's currency of that type, as the shared logic's MoneyModule holds it.
+    /// </summary>
+    public Currency GetCurency(CurrencyType type)
+    {
+        return new Currency(type, ContainerHolder.Container.Resolve<MoneyModule>());
     }
 }

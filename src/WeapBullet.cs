@@ -134,6 +134,7 @@ public class WeapBullet : MonoBehaviour
         // origin.
         _lastPosition = Vector3.zero;
         target = null;
+        targetingVehicle = null;
         _trapOffset = Vector3.zero;
     }
 
@@ -612,6 +613,7 @@ public class WeapBullet : MonoBehaviour
     public void SetProjectileInfo(Transform _VehicleTransform, VehWeapon _Weapon = null, VehicelTargetibles targetible = null, float dmg1 = 0, float dmg2 = 0, string weaponN = "", bool guidanceOnInit = true)
     {
         this.VehicleTransform = _VehicleTransform;
+        this.Vehicle = null;
         if (_VehicleTransform != null)
         {
             _isAIShooter = _VehicleTransform.GetComponent<TurretAritifitialInteligence>() != null || _VehicleTransform.GetComponent<AritifitialInteligence>() != null;

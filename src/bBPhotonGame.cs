@@ -29,6 +29,11 @@ public class bBPhotonGame : Photon.MonoBehaviour
 	{
 		_sceneLoader = FindObjectOfType<SceneLoader>();
 		instance = this;
+		// A battle set up to run offline plays in Photon's offline mode: its room, instantiation and RPCs stay local.
+		if (OfflineMode)
+		{
+			PhotonNetwork.offlineMode = true;
+		}
     }
 
 	void Start()

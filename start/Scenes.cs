@@ -5,10 +5,11 @@ using System.Collections.Generic;
 using System.Reflection;
 using CaltaTix.Legion.UI;
 using DraviBex.UI;
+using ModernWarplanes.Upgrades;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {
@@ -18,6 +19,7 @@ public static class Scenes
         Engine.RegisterScene("01_Training_enviroment", () => Add("Environment", null));
         Engine.RegisterPrefab(SceneLoader.GuiPrefabName, LoadingScreenPrefab);
         Engine.RegisterPrefab(GenericMessageBoxScreen.PrefabName, MessageBoxPrefab);
+        RegisterBattle();
     }
 
     private static GameObject Add(string name, Transform parent, params Type[] components)
@@ -48,6 +50,7 @@ public static class Scenes
         Engine.KeepEmpty(audioSys, "_soundTrackCurrent");
 
         Add("PlayerName", null, typeof(PlayerName));
+        Add("Lodout", null, typeof(BB_LodoutData), typeof(UpgradesController), typeof(BB_PlayerInfo));
 
         var canvas = Add("Canvas", null, typeof(RectTransform));
         PremiumShopTabs(canvas.transform);
@@ -102,6 +105,7 @@ public static class Scenes
     {
         var loader = Add("SceneLoader", null).AddComponent<SceneLoader>();
         Set(loader, "_scenesNames", new List<string> { "BattleGui", "01_Training_enviroment" });
+        TrainingBattle();
     }
 
     private static GameObject LoadingScreenPrefab()

@@ -87,6 +87,7 @@ namespace UnityEngine
             System.IO.Directory.CreateDirectory(dataPath);
             PlayerPrefs.Reload();
             I2.Loc.LocalizationManager.Reset();
+            PhotonNetwork.Reset();
         }
 
         /// <summary>Adds a scene to the table; build indices follow the order of registration.</summary>
@@ -246,7 +247,7 @@ namespace UnityEngine
 
         internal static void CollectInChildren<T>(GameObject root, Type type, bool includeInactive, List<T> result)
         {
-            if (!includeInactive && !root.activeInHierarchy)
+            if (!includeInactive && !root.ActiveChain)
             {
                 return;
             }
@@ -918,6 +919,7 @@ namespace UnityEngine
                 if (pair.Key is Component source)
                 {
                     CopyFields(source, (Component)pair.Value, map);
+                    KeepEmptyAsSource(source, (Component)pair.Value);
                 }
             }
             if (parent != null)
@@ -981,6 +983,18 @@ namespace UnityEngine
                     continue;
                 }
                 f.SetValue(target, Remap(f.GetValue(source), map));
+            }
+        }
+
+        // A field that the original leaves unset stays unset in its copy.
+        private static void KeepEmptyAsSource(Component source, Component copy)
+        {
+            foreach (var f in Fields(source.GetType(), true))
+            {
+                if (_keptEmpty.Contains(source.GetInstanceID() + ":" + f.Name))
+                {
+                    _keptEmpty.Add(copy.GetInstanceID() + ":" + f.Name);
+                }
             }
         }
 

@@ -76,9 +76,16 @@ namespace UnityEngine
             get { return _activeSelf; }
         }
 
+        // A prefab asset is in no scene, so it is never active in the hierarchy, as in the engine.
         public bool activeInHierarchy
         {
-            get { return _activeSelf && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); }
+            get { return !_isAsset && ActiveChain; }
+        }
+
+        // Active itself and all its parents: what component lookups on a prefab asset go by.
+        internal bool ActiveChain
+        {
+            get { return _activeSelf && (_transform.parent == null || _transform.parent.gameObject.ActiveChain); }
         }
 
         [Obsolete("GameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
@@ -158,7 +165,7 @@ namespace UnityEngine
         {
             for (var t = transform; t != null; t = t.parent)
             {
-                if (t.gameObject.activeInHierarchy)
+                if (t.gameObject.ActiveChain)
                 {
                     var found = t.gameObject.GetComponent(typeof(T));
                     if (found != null)

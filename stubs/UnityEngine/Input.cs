@@ -31,6 +31,7 @@ namespace UnityEngine
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
         public int tapCount { get; set; }
+        public float deltaTime { get; set; }
     }
 
     public static class Input
@@ -42,6 +43,7 @@ namespace UnityEngine
         private static Touch[] _touches = new Touch[0];
         private static bool _began;
         private static bool _released;
+        private static float _changedAt;
 
         public static bool GetKey(KeyCode key)
         {
@@ -106,7 +108,13 @@ namespace UnityEngine
             }
             var position = _finger.Value;
             var phase = _began ? TouchPhase.Began : _released ? TouchPhase.Ended : position != _lastPosition ? TouchPhase.Moved : TouchPhase.Stationary;
-            _touches = new[] { new Touch { fingerId = 0, position = position, deltaPosition = _began ? Vector2.zero : position - _lastPosition, phase = phase, tapCount = 1 } };
+            // deltaTime: the time since the touch last changed (began or moved).
+            var deltaTime = phase == TouchPhase.Began ? 0f : Time.time - _changedAt;
+            _touches = new[] { new Touch { fingerId = 0, position = position, deltaPosition = _began ? Vector2.zero : position - _lastPosition, phase = phase, tapCount = 1, deltaTime = deltaTime } };
+            if (phase == TouchPhase.Began || phase == TouchPhase.Moved)
+            {
+                _changedAt = Time.time;
+            }
             _lastPosition = position;
             _began = false;
         }

@@ -6,3 +6,10 @@ namespace TorteVan.Utils
     {
     }
 }
+
+namespace HeavyDutyInspector
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

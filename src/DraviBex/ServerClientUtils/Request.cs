@@ -13,5 +13,13 @@ namespace DraviBex.ServerClientUtils
         /// Serialized CommandContainers, run by the backend in this order.
         /// </summary>
         public byte[][] Commands;
+
+        public SetFacebookIdRequest SetFacebookIdRequest;
+        public GetProfileByFacebookIdRequest GetProfileByFacebookIdRequest;
+
+        /// <summary>
+        /// A serialized UserProfile that replaces the player's profile on the backend.
+        /// </summary>
+        public byte[] Profile;
     }
 }

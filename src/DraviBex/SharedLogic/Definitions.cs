@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ModernWarplanes.Definitions;
 using SharedLogicBase.Sources;
 
 namespace DraviBex.SharedLogic
@@ -11,5 +12,26 @@ namespace DraviBex.SharedLogic
         public List<CurrencyTradeDef> CurrencyTradeDefs;
         public List<PropertyDef> PropertyDefs;
         public Dictionary<string, WarplanesPremiumShopItemDef> WarplanesPremiumShopItemDefDict;
+
+        /// <summary>
+        /// The item table: every plane, weapon, camouflage and trap with its price.
+        /// </summary>
+        public List<ItemDef> itemsData;
+
+        /// <summary>
+        /// Each plane's stats at each level, and each camouflage's bonus at each level.
+        /// </summary>
+        public List<PlaneInfo> planesData;
+        public List<CamouflageInfo> camouflageData;
+
+        /// <summary>
+        /// The experience each player level asks for, level 1 first.
+        /// </summary>
+        public List<int> ranksData;
+
+        /// <summary>
+        /// Each heat trap's stats at each level.
+        /// </summary>
+        public List<TrapInfo> trapsData;
     }
 }

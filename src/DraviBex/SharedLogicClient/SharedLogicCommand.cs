@@ -632,7 +632,7 @@ namespace DraviBex.SharedLogicClient {
 			}
 			
 			[SharedCommand("")]
-			public static ChestsRewardDef ClaimRewards(string moduleType, bool withBonus) {
+			public static ChestsRewardDef ClaimRewards(string moduleType, bool withBonus = false) {
 				
 				CommandContainer commandContainer = new CommandContainer() {
 					CommandId   = 1893927520,

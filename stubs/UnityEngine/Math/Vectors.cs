@@ -52,6 +52,14 @@ namespace UnityEngine
             return vector;
         }
 
+        // Moves current towards target by at most maxDistanceDelta, never past it.
+        public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
+        {
+            Vector2 way = target - current;
+            float distance = way.magnitude;
+            return distance <= maxDistanceDelta || distance == 0f ? target : current + way / distance * maxDistanceDelta;
+        }
+
         // Unsigned angle in degrees between the two directions.
         public static float Angle(Vector2 from, Vector2 to)
         {
@@ -136,6 +144,26 @@ namespace UnityEngine
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+
+        // Moves current towards target by at most maxDistanceDelta, never past it.
+        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+        {
+            Vector3 way = target - current;
+            float distance = way.magnitude;
+            return distance <= maxDistanceDelta || distance == 0f ? target : current + way / distance * maxDistanceDelta;
+        }
+
+        // Unsigned angle in degrees between the two directions.
+        public static float Angle(Vector3 from, Vector3 to)
+        {
+            double denominator = Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);
+            if (denominator < 1e-15)
+            {
+                return 0f;
+            }
+            double dot = Math.Clamp(Dot(from, to) / denominator, -1.0, 1.0);
+            return (float)(Math.Acos(dot) * (180.0 / Math.PI));
+        }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {

@@ -22,6 +22,16 @@ namespace DraviBex.SharedLogic.Modules
             return true;
         }
 
+        /// <summary>
+        /// The player's balance of the currency; 0 for one never held.
+        /// </summary>
+        public int GetBalance(CurrencyType currency)
+        {
+            int balance;
+            Profile.Currencies.TryGetValue(currency, out balance);
+            return balance;
+        }
+
         public void Give(CurrencyType currency, int amount)
         {
             int balance;

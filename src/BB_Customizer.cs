@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// The hangar's fitting room: the item selected in the shop is tried on the loadout. Keeping the equipment saves the
+/// owned items tried on; the best equipment puts the last saved item back wherever the player does not own the one tried.
+/// </summary>
+public class BB_Customizer : MonoBehaviour
+{
+    public static BB_Customizer instance { get; private set; }
+
+    private void Awake()
+    {
+        instance = this;
+        MainMenuUiItemSelector.onSelectedItemChanged += TryOn;
+    }
+
+    private void OnDestroy()
+    {
+        if (instance == this)
+        {
+            instance = null;
+        }
+
+        MainMenuUiItemSelector.onSelectedItemChanged -= TryOn;
+    }
+
+    private void TryOn(GameObject item)
+    {
+        BB_LodoutData.instance.Equip(item);
+    }
+
+    public void SaveLastEquip()
+    {
+        BB_LodoutData.instance.SaveEquip();
+    }
+
+    public void ChangeToBestEquipment()
+    {
+        BB_LodoutData.instance.SaveEquip();
+        BB_LodoutData.instance.LoadEquip();
+    }
+}

@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using ModernWarplanes.Definitions;
+using UnityEngine;
+
+/// <summary>
+/// The player's rank: the level that an amount of experience gives (ranksData holds the experience each level asks
+/// for) and the icon of each rank.
+/// </summary>
+public class BB_PlayerInfo : MonoBehaviour
+{
+    public static BB_PlayerInfo instance { get; private set; }
+
+    /// <summary>
+    /// Set when the player leaves a battle, so that the menu reloads the player's profile.
+    /// </summary>
+    public bool _needToresetProfile;
+
+    /// <summary>
+    /// The icon of rank 1 first.
+    /// </summary>
+    public Sprite[] _rankIcons;
+
+    /// <summary>
+    /// The first one stays: a copy in a scene loaded again (beside a kept loadout object) does not replace it.
+    /// </summary>
+    private void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+    }
+
+    private void OnDestroy()
+    {
+        if (instance == this)
+        {
+            instance = null;
+        }
+    }
+
+    /// <summary>
+    /// Null for a rank with no icon.
+    /// </summary>
+    public Sprite GetRankIconSprite(int rank)
+    {
+        return rank >= 1 && rank <= _rankIcons.Length ? _rankIcons[rank - 1] : null;
+    }
+
+    /// <summary>
+    /// The highest level whose experience the amount reaches; level 1 asks for none.
+    /// </summary>
+    public int RecalculateLevel(int expiriences)
+    {
+        List<int> ranks = DefinitionsContainer.instance.data.ranksData;
+        int level = 1;
+
+        while (level < ranks.Count && expiriences >= ranks[level])
+        {
+            level++;
+        }
+
+        return level;
+    }
+}

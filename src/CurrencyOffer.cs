@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The price of the item on the same prefab: one cost per currency, and a LEVEL cost for the player level it asks for.
+/// </summary>
+public class CurrencyOffer : MonoBehaviour
+{
+    public List<CurrencyCost> _costsList = new List<CurrencyCost>();
+
+    /// <summary>
+    /// The player level the item asks for; 0 when it asks for none.
+    /// </summary>
+    public int GetLevelLock()
+    {
+        CurrencyCost cost = _costsList.Find(x => x.Type == CurrencyType.LEVEL);
+
+        return cost != null ? cost.Cost : 0;
+    }
+
+    /// <summary>
+    /// No currency is asked (a LEVEL cost is no payment): the player has such an item from the start.
+    /// </summary>
+    public bool IsFree()
+    {
+        return _costsList.TrueForAll(x => x.Type == CurrencyType.LEVEL || x.Cost == 0);
+    }
+}

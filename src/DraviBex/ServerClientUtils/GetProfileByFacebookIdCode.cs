@@ -1,0 +1,8 @@
+namespace DraviBex.ServerClientUtils
+{
+    public enum GetProfileByFacebookIdCode
+    {
+        SUCCESS,
+        NOT_FOUND
+    }
+}

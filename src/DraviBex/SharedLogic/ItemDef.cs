@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+namespace DraviBex.SharedLogic
+{
+    /// <summary>
+    /// One item of the item table: its id, its prefab (a Resources path), class, nation, name and price.
+    /// </summary>
+    public class ItemDef
+    {
+        public string Id;
+        public string Prefab;
+        public ItemClass Class;
+        public NationType Nation;
+        public string Name;
+        public bool Hidden;
+        public List<CurrencyCost> Costs = new List<CurrencyCost>();
+    }
+}

@@ -1,0 +1,15 @@
+namespace ModernWarplanes.Definitions
+{
+    /// <summary>
+    /// A plane's stats at one level: health, flight speed, afterburner speed and the top speed shown in km/h.
+    /// </summary>
+    public class PlaneInfo
+    {
+        public string id;
+        public int level;
+        public float hp;
+        public float speed;
+        public float forsageSpeed;
+        public float metricsSpeedMax;
+    }
+}

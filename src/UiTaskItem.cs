@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One row of the mission task list: the task's localized name and description.
+/// </summary>
+public class UiTaskItem : MonoBehaviour
+{
+    public Text _taskName;
+    public Text _taskDescription;
+
+    private MissionTask _missionTask;
+
+    public MissionTask MissionTask
+    {
+        get
+        {
+            return _missionTask;
+        }
+        set
+        {
+            _missionTask = value;
+            _taskName.text = value.GetLocalizedName();
+            _taskDescription.text = value.GetLocalizedDescription();
+        }
+    }
+}

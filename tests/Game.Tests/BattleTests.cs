@@ -1,0 +1,176 @@
+using System.Linq;
+using System.Reflection;
+using ModernWarplanes.ObjectPool;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The training battle, loaded through the engine as the start loads it, then driven by touches and frames.</summary>
+    public class BattleTests : GameHost
+    {
+        private const string HoldFire = "touch 1100 100";
+
+        public BattleTests()
+        {
+            Engine.LoadScene("01_Training");
+            Run("frames 3");
+        }
+
+        private static VehShip Plane => GameMode.instance.GlobalPlayer.Vehicle;
+
+        private static VehShip Enemy => GameObject.Find("Enemy").GetComponent<VehShip>();
+
+        private static WeapBullet[] Flying(string id) => Object.FindObjectsOfType<WeapBullet>().Where(b => b.id == id).ToArray();
+
+        [Fact]
+        public void BulletHandedBackAfterItsTimeoutIsReusedAndPoolsSurviveASceneLoad()
+        {
+            Run(HoldFire, "frames 5", "release");
+            var firstBurst = Flying("bullet");
+            Assert.NotEmpty(firstBurst);
+
+            Run("frames 70");
+            Assert.Empty(Flying("bullet"));
+            Run(HoldFire, "frames 2", "release");
+            var secondBurst = Flying("bullet");
+            Assert.NotEmpty(secondBurst);
+            Assert.All(secondBurst, b => Assert.Contains(b, firstBurst));
+
+            var pools = ObjectsPoolsManager.instance;
+            Engine.LoadScene("01_Training");
+            Run("frames 3");
+            Assert.Same(pools, ObjectsPoolsManager.instance);
+            Assert.Null(pools.bullets.Get("bullet"));
+        }
+
+        [Fact]
+        public void StickTurnsThePlaneAndTheGunFiresUntilItOverheats()
+        {
+            Assert.True(Plane.transform.forward.z > 0.99f);
+            Run("touch 200 200", "touch 300 200", "frames 30", "release");
+            Assert.True(Plane.transform.forward.x > 0.1f);
+
+            Run(HoldFire, "frames 3");
+            var bullet = Flying("bullet").First();
+            var start = bullet.transform.position;
+            Run("frames 2");
+            Assert.True(Vector3.Distance(start, bullet.transform.position) > 10f);
+            Assert.False(Plane.Vehicle_GetPrimaryOverheatState(0));
+            Run("frames 100", "release");
+            Assert.True(Plane.Vehicle_GetPrimaryOverheatState(0));
+        }
+
+        [Fact]
+        public void MissileLocksOnTheTargetInRangeAndLaunches()
+        {
+            Assert.False(Plane.AnyTargetLocked());
+            Run("click Controls/Missiles");
+            Assert.Empty(Flying("missile"));
+
+            Run("frames 40");
+            Assert.True(Plane.AnyTargetLocked());
+            Run("click Controls/Missiles");
+            var missile = Assert.Single(Flying("missile"));
+            Assert.Same(Enemy.transform, missile.target);
+        }
+
+        [Fact]
+        public void BulletsDamageTheEnemyUntilItDiesAndTheKillIsCredited()
+        {
+            var enemyHealth = Enemy.GetComponent<FireableObjects>();
+            var full = enemyHealth.health;
+            var deaths = 0;
+            Enemy.OnDeath += v => deaths++;
+
+            Run(HoldFire, "frames 45");
+            Assert.True(enemyHealth.health < full);
+            Assert.False(Enemy.Vehicle_GetDeathStatus());
+
+            for (var i = 0; i < 30 && deaths == 0; i++)
+            {
+                Run("release", "frames 30", HoldFire, "frames 30");
+            }
+            Assert.Equal(1, deaths);
+            Assert.Equal(1, Plane.KillsCount);
+        }
+
+        [Fact]
+        public void IncomingMissileRaisesTheWarningAndAFlareDrawsItOff()
+        {
+            var detector = Plane._alertDetector;
+            for (var i = 0; i < 300 && !Enemy.AnyTargetLocked(); i++)
+            {
+                Run("frames 1");
+            }
+            Enemy._controlFireSecodary = true;
+            Run("frames 2");
+            Enemy._controlFireSecodary = false;
+
+            Assert.True(detector.HasAlert());
+            Assert.True(Find<UnityEngine.UI.Text>("AircraftHud/MissileWarningText").gameObject.activeSelf);
+            var missile = Assert.Single(Flying("missile"));
+
+            Run("click Controls/Flares", "frames 2");
+            Assert.Same(Plane.heatTrap, typeof(WeapBullet).GetField("_targetTrap", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(missile));
+        }
+
+        [Fact]
+        public void VoiceComputerPlaysQueuedClipsOneAfterAnother()
+        {
+            var voices = Plane._voiceComputer;
+            voices.AddVoice(voices.GetVoice(AircraftVoiceComputer.VOICE_MISSILE));
+            voices.AddVoice(voices.GetVoice(AircraftVoiceComputer.VOICE_CAUTION));
+            Run("frames 20");
+            Assert.Equal(new[] { "VoiceMissile" }, Playing());
+            Run("frames 100");
+            Assert.Equal(new[] { "VoiceCaution" }, Playing());
+        }
+
+        private static string[] Playing()
+        {
+            return Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip.name.StartsWith("Voice")).Select(s => s.clip.name).ToArray();
+        }
+
+        [Fact]
+        public void AbilityProtectsThePlaneForItsTimeThenStops()
+        {
+            var health = Plane.GetComponent<FireableObjects>();
+            var ability = Object.Instantiate(Resources.Load<GameObject>("IKLights")).GetComponent<Ability_IKLights>();
+            ability._abVehicle = Plane;
+            Run("frames 2");
+            Assert.True(health.GetCanHit());
+            Run("frames 160");
+            Assert.False(health.GetCanHit());
+            Assert.False(ability);
+        }
+
+        [Fact]
+        public void SprayShowsOverWaterWhenFlyingLow()
+        {
+            var spray = Plane.GetComponentInChildren<AircraftTileControl>().WaterTile.gameObject;
+            Run("frames 15");
+            Assert.False(spray.activeSelf);
+            Plane.transform.position = new Vector3(0f, 10f, 0f);
+            Run("frames 10");
+            Assert.True(spray.activeSelf);
+        }
+    
+        [Fact]
+        public void WingsFoldInTheMenuOnly()
+        {
+            Assert.Equal(0, WingsWeight(Plane.GetComponentInChildren<AircraftFoldingWings>()));
+            Engine.LoadScene("Loduot");
+            var model = Object.Instantiate(Resources.Load<GameObject>("F16"));
+            Run("frames 2");
+            Assert.Equal(1, WingsWeight(model.GetComponent<AircraftFoldingWings>()));
+        }
+
+        private static float WingsWeight(AircraftFoldingWings wings)
+        {
+            var weights = (System.Collections.Generic.Dictionary<int, float>)typeof(Animator)
+                .GetField("_layerWeights", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wings.AnimController);
+            return weights.TryGetValue(6, out var weight) ? weight : 0;
+        }
+    }
+}
