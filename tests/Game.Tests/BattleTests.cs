@@ -45,6 +45,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PooledBulletThatATurretReusesNoLongerCountsAsThePlanes()
+        {
+            Run(HoldFire, "frames 2", "release");
+            var bullet = Flying("bullet").First();
+            Assert.Same(Plane, bullet.Vehicle);
+            Run("frames 70");
+
+            Assert.Same(bullet, ObjectsPoolsManager.instance.bullets.Get("bullet"));
+            bullet.SetProjectileInfo(new GameObject("Turret").transform);
+            Assert.Null(bullet.Vehicle);
+        }
+
+        [Fact]
+        public void DamageIsHalvedWhileProtectedCutByAnActiveTrapAndKillsOnlyOnce()
+        {
+            var health = Plane.GetComponent<FireableObjects>();
+            var hit = new FireableObjects.DamageOptions { dmg = 40f, weaponName = "test" };
+            var left = health.health;
+
+            Plane.Vehicle_SetCantHit(true);
+            health.AddDamage(hit);
+            Assert.Equal(left -= 20f, health.health, 3);
+            Plane.Vehicle_SetCantHit(false);
+
+            Run("click Controls/Flares");
+            Assert.True(Plane.heatTrap.isActive);
+            health.AddDamage(hit);
+            Assert.Equal(left -= 40f * (1f - Plane.heatTrap.damageResist), health.health, 3);
+
+            Run("frames 300");
+            var deaths = 0;
+            Plane.OnDeath += v => deaths++;
+            Assert.True(health.AddDamage(null, new FireableObjects.DamageOptions { dmg = left + 1f }));
+            Assert.False(health.AddDamage(null, hit));
+            Assert.Equal(1, deaths);
+        }
+
+        [Fact]
         public void StickTurnsThePlaneAndTheGunFiresUntilItOverheats()
         {
             Assert.True(Plane.transform.forward.z > 0.99f);
@@ -103,6 +141,7 @@ namespace Game.Tests
             {
                 Run("frames 1");
             }
+            Assert.All(Enemy.VehicleTargets, t => Assert.Same(Enemy, t.Vehicle));
             Enemy._controlFireSecodary = true;
             Run("frames 2");
             Enemy._controlFireSecodary = false;
