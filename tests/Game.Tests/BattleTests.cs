@@ -45,6 +45,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EffectHandedBackAfterItsTimeOutIsReusedByTheNextRequestForItsPrefab()
+        {
+            var prefab = new GameObject("Spark");
+            var first = WeapBullet.GetEffect(prefab, Vector3.zero, Quaternion.identity, true);
+            Run("frames 30");
+            var second = WeapBullet.GetEffect(prefab, Vector3.zero, Quaternion.identity, true);
+            Assert.NotSame(first, second);
+
+            Run("frames 40");
+            Assert.False(first.activeSelf);
+            Assert.Same(first, WeapBullet.GetEffect(prefab, Vector3.one, Quaternion.identity, true));
+            Assert.True(first.activeSelf);
+        }
+
+        [Fact]
         public void PooledBulletThatATurretReusesNoLongerCountsAsThePlanes()
         {
             Run(HoldFire, "frames 2", "release");
