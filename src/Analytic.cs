@@ -48,6 +48,18 @@ public static class Analytic
             "session_battles", battlesPerSession, "total_battles", battlesTotal, "session", sessionNumber);
     }
 
+    public static void PremiumShopClick(string source, string sessionNumber)
+    {
+        Send("PremiumShopClick", "source", source, "session", sessionNumber);
+    }
+
+    public static void BattleStart(string rankId, string gameMode, string sessionNumber, string bestPlane, string bestKD,
+        string level)
+    {
+        Send("BattleStart", "rank", rankId, "game_mode", gameMode, "session", sessionNumber, "best_plane", bestPlane,
+            "best_kd", bestKD, "level", level);
+    }
+
     public static void Disconnect(string screen)
     {
         Send("Disconnect", "screen", screen);

@@ -39,4 +39,25 @@ public class BB_Customizer : MonoBehaviour
         BB_LodoutData.instance.SaveEquip();
         BB_LodoutData.instance.LoadEquip();
     }
+
+    /// <summary>
+    /// The loadout can fly when the player owns every equipped item; otherwise the owned equipment is put back.
+    /// </summary>
+    public bool CheckPlayerInventory()
+    {
+        BB_LodoutData loadout = BB_LodoutData.instance;
+
+        foreach (ItemClass itemClass in System.Enum.GetValues(typeof(ItemClass)))
+        {
+            GameObject item = loadout.GetEquippedItemByClass(itemClass);
+
+            if (item != null && !loadout.inventory.HaveItem(item.GetComponent<BB_Item>().itemId))
+            {
+                ChangeToBestEquipment();
+                return false;
+            }
+        }
+
+        return true;
+    }
 }

@@ -13,6 +13,11 @@ public class BB_Item : MonoBehaviour
     public Sprite _icon;
 
     /// <summary>
+    /// The store product that sells a real-money item.
+    /// </summary>
+    public string packageId;
+
+    /// <summary>
     /// While the player does not own it, the hangar shows only its outline.
     /// </summary>
     public bool _hiddenEffect;

@@ -62,4 +62,44 @@ public class BB_PlayerInfo : MonoBehaviour
 
         return level;
     }
+
+    /// <summary>
+    /// The player's level from the experience held.
+    /// </summary>
+    public int playerLevel
+    {
+        get { return RecalculateLevel(CurrencyBehaviour.instance.GetCurency(CurrencyType.Exp).Value); }
+    }
+
+    /// <summary>
+    /// The experience that the level asks for (1 to GetRankExpiriencesMax()).
+    /// </summary>
+    public int GetRankExpiriences(int level)
+    {
+        return DefinitionsContainer.instance.data.ranksData[level - 1];
+    }
+
+    /// <summary>
+    /// The experience that the level asks for; beyond the last level, the last one's.
+    /// </summary>
+    public int GetRankExpirincesNeed(int level)
+    {
+        return GetRankExpiriences(Mathf.Min(level, GetRankExpiriencesMax()));
+    }
+
+    /// <summary>
+    /// The highest level.
+    /// </summary>
+    public int GetRankExpiriencesMax()
+    {
+        return DefinitionsContainer.instance.data.ranksData.Count;
+    }
+
+    /// <summary>
+    /// The term of the rank's title.
+    /// </summary>
+    public string GetRankDesc(int level)
+    {
+        return "rank_" + level;
+    }
 }

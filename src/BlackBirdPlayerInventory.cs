@@ -1,38 +1,28 @@
+using DraviBex.SharedLogic.Modules;
+using UnityDI;
 using UnityEngine;
 
 /// <summary>
-/// The items the player owns and their levels. They live in the player's profile, written through PlayerPrefsProxy
-/// (the shared logic's PlayerPrefs) as the level under "Item_" + id. A free item is the player's from the start.
+/// The items the player owns and their levels, as the shared logic keeps them in the player's profile: ownership in
+/// PropertyModule (an item that asks for no currency is the player's from the start), levels in UpgradesModule.
 /// </summary>
 public class BlackBirdPlayerInventory : MonoBehaviour
 {
-    private const string ItemKey = "Item_";
-
     public bool HaveItem(string itemId)
     {
         return GetPlayerItem(itemId) != null;
     }
 
     /// <summary>
-    /// The owned item with its level; null when the player does not own it. A free item never bought is at level 1.
+    /// The owned item with its level; null when the player does not own it.
     /// </summary>
     public InventoryItem GetPlayerItem(string itemId)
     {
-        int level = PlayerPrefsProxy.GetInt(ItemKey + itemId, 0);
-
-        if (level == 0 && IsFree(itemId))
+        if (!ContainerHolder.Container.Resolve<PropertyModule>().HaveProperty(itemId))
         {
-            level = 1;
+            return null;
         }
 
-        return level > 0 ? new InventoryItem { level = level } : null;
-    }
-
-    private static bool IsFree(string itemId)
-    {
-        GameObject item = BB_LodoutData.instance != null ? BB_LodoutData.instance.GetItemById(itemId) : null;
-        CurrencyOffer offer = item.GetComponentSafe<CurrencyOffer>();
-
-        return offer != null && offer.IsFree();
+        return new InventoryItem { level = ContainerHolder.Container.Resolve<UpgradesModule>().GetLevel(itemId) };
     }
 }

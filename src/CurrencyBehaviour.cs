@@ -21,4 +21,13 @@ public class CurrencyBehaviour : MonoBehaviour
     {
         return new Currency(type, ContainerHolder.Container.Resolve<MoneyModule>());
     }
+
+    /// <summary>
+    /// Gives the player an amount of the currency; source names what paid it (for the log).
+    /// </summary>
+    public void AddCurrency(CurrencyType type, int amount, string source)
+    {
+        ContainerHolder.Container.Resolve<MoneyModule>().Give(type, amount);
+        Debug.Log("Currency +" + amount + " " + type + " (" + source + ")");
+    }
 }

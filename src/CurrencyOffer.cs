@@ -2,11 +2,13 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The price of the item on the same prefab: one cost per currency, and a LEVEL cost for the player level it asks for.
+/// The price of the item on the same prefab: one cost per currency, and a LEVEL cost for the player level it asks for;
+/// a real-money item is sold in the store instead.
 /// </summary>
 public class CurrencyOffer : MonoBehaviour
 {
     public List<CurrencyCost> _costsList = new List<CurrencyCost>();
+    public ItemCostType _costType;
 
     /// <summary>
     /// The player level the item asks for; 0 when it asks for none.

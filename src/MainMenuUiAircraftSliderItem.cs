@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One item in the hangar's slider: its icon, name and nation's flag, and a lock while the player does not own it.
+/// One item in the hangar's slider, named after its item: its icon, name and nation's flag, and a lock while the player
+/// does not own it.
 /// </summary>
 public class MainMenuUiAircraftSliderItem : MainMenuUiScrollViewItem
 {
@@ -21,6 +22,7 @@ public class MainMenuUiAircraftSliderItem : MainMenuUiScrollViewItem
         set
         {
             _ship = value;
+            name = value.itemId;
             _icon.sprite = value._icon;
             _name.text = value.GetItemName();
         }

@@ -79,6 +79,8 @@ public class MainMenuUiPlayerPanelBehaviour : MainMenuUiPanelBase
          // Shows total experience against the threshold of the next level.
          _levelExpirienceText.text = currency + " / " + player.GetRankExpirincesNeed(level + 1);
          _rankText.text = ScriptLocalization.Get(player.GetRankDesc(level));
+         _playerMoney.text = _currencyBehaviour.GetCurency(CurrencyType.Money).Value.ToString();
+         _playerGold.text = _currencyBehaviour.GetCurency(CurrencyType.Gold).Value.ToString();
 
          // Slider fills with the fraction of the current level done: (exp - start) / (next -
          // start), e.g. exp 150, start 100, next 200 gives 0.5. The next level index is clamped to

@@ -33,4 +33,12 @@ public class StatisticTracker : MonoBehaviour
     {
         PlayerPrefsExtended.SetInt(key, PlayerPrefsExtended.GetInt(key) + value);
     }
+
+    /// <summary>
+    /// The statistic counted under the key, e.g. "Survival" for the survival record.
+    /// </summary>
+    public StatisticLabel GetLabel(string key)
+    {
+        return new StatisticLabel { _key = key, _value = PlayerPrefsExtended.GetInt(key) };
+    }
 }

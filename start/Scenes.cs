@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using CaltaTix.Legion.UI;
 using DraviBex.UI;
 using ModernWarplanes.Upgrades;
 using UnityEngine;
@@ -20,6 +19,7 @@ public static partial class Scenes
         Engine.RegisterPrefab(SceneLoader.GuiPrefabName, LoadingScreenPrefab);
         Engine.RegisterPrefab(GenericMessageBoxScreen.PrefabName, MessageBoxPrefab);
         RegisterBattle();
+        RegisterMenuLevels();
     }
 
     private static GameObject Add(string name, Transform parent, params Type[] components)
@@ -51,53 +51,7 @@ public static partial class Scenes
 
         Add("PlayerName", null, typeof(PlayerName));
         Add("Lodout", null, typeof(BB_LodoutData), typeof(UpgradesController), typeof(BB_PlayerInfo));
-
-        var canvas = Add("Canvas", null, typeof(RectTransform));
-        PremiumShopTabs(canvas.transform);
-        LanguagePage(canvas.transform);
-    }
-
-    /// <summary>The premium shop's tab bar: one toggle per page, in the same sibling order as the pages.</summary>
-    private static void PremiumShopTabs(Transform canvas)
-    {
-        var shop = Add("PremiumShop", canvas, typeof(RectTransform));
-        var tabs = Add("Tabs", shop.transform, typeof(RectTransform), typeof(ToggleGroup));
-        var pages = Add("Pages", shop.transform, typeof(RectTransform));
-        var customTabs = tabs.AddComponent<CustomTabs>();
-        customTabs._customTabs = new List<CustomTab>();
-        foreach (var name in new[] { "Planes", "Packages", "Currency" })
-        {
-            var tab = Add(name, tabs.transform, typeof(RectTransform), typeof(Image));
-            var label = Add("Label", tab.transform, typeof(RectTransform), typeof(Text));
-            label.GetComponent<Text>().text = name;
-            var toggle = tab.AddComponent<Toggle>();
-            toggle.group = tabs.GetComponent<ToggleGroup>();
-            var customTab = tab.AddComponent<CustomTab>();
-            customTab._background = tab.GetComponent<Image>();
-            customTab._text = label.GetComponent<Text>();
-            customTabs._customTabs.Add(customTab);
-            Add(name, pages.transform, typeof(RectTransform));
-        }
-        var panel = shop.AddComponent<TabPanel>();
-        panel._pagesContainer = pages;
-        panel._toggleGroup = tabs.GetComponent<ToggleGroup>();
-    }
-
-    /// <summary>The language page: one item a language of the term table under the page's grid, each a button with its selection mark.</summary>
-    private static void LanguagePage(Transform canvas)
-    {
-        var page = Add("InterfacePage", canvas, typeof(RectTransform));
-        var grid = Add("Languages", page.transform, typeof(RectTransform));
-        foreach (var language in new[] { "English", "Russian" })
-        {
-            var item = Add(language, grid.transform, typeof(RectTransform), typeof(Button));
-            var selection = Add("Selection", item.transform, typeof(RectTransform), typeof(Image));
-            var languageItem = item.AddComponent<UiLanguageItem>();
-            languageItem._language = language;
-            languageItem._selection = selection.GetComponent<Image>();
-            item.GetComponent<Button>().onClick.AddListener(languageItem.ClickSelection);
-        }
-        page.AddComponent<InterfacePage>()._gridTransform = (RectTransform)grid.transform;
+        MenuScene();
     }
 
     /// <summary>A battle level: its loader adds the battle's gui scene and the level's environment.</summary>

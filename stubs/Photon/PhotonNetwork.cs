@@ -32,6 +32,24 @@ public static class PhotonNetwork
         get { return offlineMode; }
     }
 
+    /// <summary>Players and rooms on the server (its app stats); without a server there are none.</summary>
+    public static int countOfPlayers
+    {
+        get { return 0; }
+    }
+
+    public static int countOfRooms
+    {
+        get { return 0; }
+    }
+
+    /// <summary>Connects to the game's server. The client of the stand-in server is a later step: none answers yet.</summary>
+    public static bool ConnectUsingSettings(string gameVersion)
+    {
+        Debug.LogError("Connect failed: no Photon server answers (game version " + gameVersion + ").");
+        return false;
+    }
+
     public static Room room { get; private set; }
 
     public static bool inRoom

@@ -769,10 +769,11 @@ namespace UnityEngine
 
         private static void RunLoads()
         {
-            while (_pendingLoads.Count > 0)
+            // A scene asked for while these load (e.g. from an Awake) loads next frame, as in the engine.
+            var loads = _pendingLoads.ToList();
+            _pendingLoads.Clear();
+            foreach (var load in loads)
             {
-                var load = _pendingLoads[0];
-                _pendingLoads.RemoveAt(0);
                 LoadNow(load.Key, load.Value);
             }
         }

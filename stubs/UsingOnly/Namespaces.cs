@@ -13,3 +13,17 @@ namespace HeavyDutyInspector
     {
     }
 }
+
+namespace Facebook.Unity
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace FreeYourPlatform.Social
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

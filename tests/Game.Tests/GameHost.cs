@@ -1,7 +1,13 @@
 using System;
 using System.IO;
 using System.Reflection;
+using Backend;
+using DraviBex.ServerClientUtils;
+using DraviBex.SharedLogic.Modules;
+using DraviBex.SharedLogicBase;
 using DraviBex.SharedLogicClient;
+using DraviBex.UniversalSerializer;
+using UnityDI;
 using ModernWarplanes;
 using Tools.GameSettings;
 using UnityEngine;
@@ -56,6 +62,28 @@ namespace Game.Tests
                 Program.Execute(command, output);
             }
             return output.ToString();
+        }
+
+        /// <summary>The backend's copy of the player's profile, or null while it knows no such player.</summary>
+        protected static UserProfile BackendProfile()
+        {
+            var profile = BackendServer.GetProfile(ContainerHolder.Container.Resolve<RequestQueue>().PlayerId);
+            return profile == null ? null : Serializer.Deserialize<UserProfile>(profile);
+        }
+
+        /// <summary>Gives currency to the player's profile and to the backend's copy (no shared command gives any yet).</summary>
+        protected static void GiveCurrency(CurrencyType type, int amount)
+        {
+            ContainerHolder.Container.Resolve<MoneyModule>().Give(type, amount);
+            var run = BackendServer.RunCommand;
+            BackendServer.RunCommand = (state, command) =>
+            {
+                BackendServer.RunCommand = run;
+                var profile = state == null ? new UserProfile() : Serializer.Deserialize<UserProfile>(state);
+                profile.Currencies.TryGetValue(type, out var balance);
+                profile.Currencies[type] = balance + amount;
+                return run(Serializer.Serialize(profile), command);
+            };
         }
 
         protected static T Find<T>(string path) where T : Component

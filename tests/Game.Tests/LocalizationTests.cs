@@ -5,7 +5,7 @@ namespace Game.Tests
 {
     public class LocalizationTests : GameHost
     {
-        private const string Languages = "Canvas/InterfacePage/Languages";
+        private const string Languages = "Canvas/Settings/InterfacePage/Languages";
 
         private static bool Marked(string language)
         {
@@ -15,7 +15,7 @@ namespace Game.Tests
         [Fact]
         public void ChoosingALanguageSwitchesTheTermsMarksTheItemAndOutlastsARestart()
         {
-            Run("frames 2");
+            Run("frames 2", "click Canvas/MainPanel/Settings", "frames 1");
             Assert.Equal("English", LocalizationManager.CurrentLanguage);
             Assert.True(Marked("English"));
             Assert.Equal("Error", ScriptLocalization.Get("Error"));
@@ -31,7 +31,7 @@ namespace Game.Tests
             Assert.Equal("Ошибка", ScriptLocalization.Get("Error"));
 
             Program.Boot(DataPath);
-            Run("frames 2");
+            Run("frames 2", "click Canvas/MainPanel/Settings", "frames 1");
 
             Assert.Equal("Russian", LocalizationManager.CurrentLanguage);
             Assert.True(Marked("Russian"));

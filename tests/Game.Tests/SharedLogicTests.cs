@@ -22,12 +22,6 @@ namespace Game.Tests
             return Serializer.Deserialize<UserProfile>(ContainerHolder.Container.Resolve<ISharedLogic>().SerializedState);
         }
 
-        private static UserProfile BackendProfile()
-        {
-            var profile = BackendServer.GetProfile(ContainerHolder.Container.Resolve<RequestQueue>().PlayerId);
-            return profile == null ? null : Serializer.Deserialize<UserProfile>(profile);
-        }
-
         /// <summary>Counts the commands that reach the backend from now on.</summary>
         private static Func<int> CountBackendCommands()
         {

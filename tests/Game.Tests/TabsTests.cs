@@ -8,7 +8,7 @@ namespace Game.Tests
 {
     public class TabsTests : GameHost
     {
-        private const string Shop = "Canvas/PremiumShop";
+        private const string Shop = "Canvas/PremiumMenu";
 
         private static string ShownPage()
         {
@@ -19,28 +19,28 @@ namespace Game.Tests
         [Fact]
         public void ClickingATabShowsItsPageAndMarksTheTab()
         {
-            Run("frames 2");
-            Assert.Equal("Planes", ShownPage());
+            Run("frames 2", "click Canvas/PlayerBar/Premium", "frames 1");
+            Assert.Equal("GCPacks", ShownPage());
 
-            Run("click " + Shop + "/Tabs/Packages", "frames 1");
+            Run("click " + Shop + "/Tabs/CCPacks", "frames 1");
 
-            Assert.Equal("Packages", ShownPage());
-            Assert.True(Find<CustomTab>(Shop + "/Tabs/Packages").Active);
-            Assert.False(Find<CustomTab>(Shop + "/Tabs/Planes").Active);
-            Assert.Equal(Color.black, Find<Text>(Shop + "/Tabs/Packages/Label").color);
+            Assert.Equal("CCPacks", ShownPage());
+            Assert.True(Find<CustomTab>(Shop + "/Tabs/CCPacks").Active);
+            Assert.False(Find<CustomTab>(Shop + "/Tabs/GCPacks").Active);
+            Assert.Equal(Color.black, Find<Text>(Shop + "/Tabs/CCPacks/Label").color);
         }
 
         [Fact]
         public void OpenCustomTabFromCodeShowsThatPage()
         {
-            Run("frames 2");
+            Run("frames 2", "click Canvas/PlayerBar/Premium", "frames 1");
 
             Find<TabPanel>(Shop).OpenCustomTab(2);
             Run("frames 1");
 
-            Assert.Equal("Currency", ShownPage());
+            Assert.Equal("Subscriptions", ShownPage());
             Assert.Single(Find<ToggleGroup>(Shop + "/Tabs").ActiveToggles());
-            Assert.True(Find<CustomTab>(Shop + "/Tabs/Currency").Active);
+            Assert.True(Find<CustomTab>(Shop + "/Tabs/Subscriptions").Active);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace DraviBex.ServerClientUtils
 {
@@ -8,11 +9,14 @@ namespace DraviBex.ServerClientUtils
     public class SharedTime : ITimeProvider
     {
         /// <summary>
-        /// The backend runs on this machine, so its clock is the local UTC clock (DateTimeKind.Utc).
+        /// The backend runs on this machine, so its clock is the local UTC clock (DateTimeKind.Utc), read when this
+        /// clock is made and then advanced by the engine's real time since start-up.
         /// </summary>
+        private readonly DateTime _startUp = DateTime.UtcNow.AddSeconds(-Time.realtimeSinceStartup);
+
         public DateTime Now
         {
-            get { return DateTime.UtcNow; }
+            get { return _startUp.AddSeconds(Time.realtimeSinceStartup); }
         }
     }
 }

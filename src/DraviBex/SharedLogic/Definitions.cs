@@ -33,5 +33,15 @@ namespace DraviBex.SharedLogic
         /// Each heat trap's stats at each level.
         /// </summary>
         public List<TrapInfo> trapsData;
+
+        /// <summary>
+        /// The game's tuning values by id.
+        /// </summary>
+        public List<Settings> Settingss;
+
+        /// <summary>
+        /// Each item's upgrade to each level above 1.
+        /// </summary>
+        public List<UpgradeDef> upgradesData;
     }
 }

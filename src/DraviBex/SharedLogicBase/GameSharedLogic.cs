@@ -27,6 +27,8 @@ namespace DraviBex.SharedLogicBase
             get { return Serializer.Serialize(_profile); }
         }
 
+        public DateTime Now { get; private set; }
+
         public T GetModule<T>() where T : SharedLogicModule, new()
         {
             SharedLogicModule module;
@@ -51,10 +53,11 @@ namespace DraviBex.SharedLogicBase
         }
 
         /// <summary>
-        /// Runs the command that the container holds: its id picks the argument type.
+        /// Runs the command that the container holds at the time it carries: its id picks the argument type.
         /// </summary>
         public object Execute(CommandContainer container)
         {
+            Now = new DateTime(container.Time, DateTimeKind.Utc);
             Type type;
             if (!SharedCommands.Types.TryGetValue(container.CommandId, out type))
             {

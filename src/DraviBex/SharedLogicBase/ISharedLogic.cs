@@ -14,5 +14,10 @@ namespace DraviBex.SharedLogicBase
         /// The profile as bytes of DraviBex.UniversalSerializer.Serializer, readable as UserProfile.
         /// </summary>
         byte[] SerializedState { get; }
+
+        /// <summary>
+        /// The time that the command being run was given at (UTC).
+        /// </summary>
+        System.DateTime Now { get; }
     }
 }

@@ -46,5 +46,11 @@ namespace DraviBex.SharedLogicBase
 
         // PropertyModule
         public List<string> Properties = new List<string>();
+
+        // UpgradesModule: each upgraded item's level, and the upgrade running (none while UpgradeItemId is null)
+        public Dictionary<string, int> ItemLevels = new Dictionary<string, int>();
+        public string UpgradeItemId;
+        public int UpgradeLevel;
+        public long UpgradeEndTime;
     }
 }

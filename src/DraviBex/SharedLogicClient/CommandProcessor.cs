@@ -29,6 +29,9 @@ namespace DraviBex.SharedLogicClient
         [Dependency]
         private Definitions _definitions;
 
+        [Dependency]
+        private ITimeProvider _time;
+
         private GameSharedLogic _sharedLogic;
         private List<byte[]> _commandsLog;
 
@@ -55,7 +58,8 @@ namespace DraviBex.SharedLogicClient
         }
 
         /// <summary>
-        /// Runs the command in commandData (a serialized CommandContainer) and gives its result as T.
+        /// Runs the command in commandData (a serialized CommandContainer) and gives its result as T. The command is
+        /// stamped with the shared time first, and sent so, for the backend to run it at the same time.
         /// </summary>
         public T ExecuteCommand<T>(byte[] commandData)
         {
@@ -64,7 +68,10 @@ namespace DraviBex.SharedLogicClient
                 Debug.LogWarning("CommandProcessor: blocked until the game restarts, command dropped");
                 return default(T);
             }
-            var result = _sharedLogic.Execute(Serializer.Deserialize<CommandContainer>(commandData));
+            var container = Serializer.Deserialize<CommandContainer>(commandData);
+            container.Time = _time.Now.Ticks;
+            commandData = Serializer.Serialize(container);
+            var result = _sharedLogic.Execute(container);
             _commandsLog.Add(commandData);
             _storage.Write(ProfileKey, _sharedLogic.SerializedState);
             SaveLog();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using DraviBex.SharedLogicBase;
 
 namespace DraviBex.SharedLogic.Modules
@@ -19,6 +20,21 @@ namespace DraviBex.SharedLogic.Modules
                 return false;
             }
             Profile.Currencies[currency] = balance - amount;
+            return true;
+        }
+
+        /// <summary>
+        /// Takes every cost if the player has enough of each; otherwise takes nothing and gives false. A LEVEL cost is
+        /// the level asked for, not a payment.
+        /// </summary>
+        public bool Pay(List<CurrencyCost> costs)
+        {
+            costs = costs.FindAll(x => x.Type != CurrencyType.LEVEL);
+            if (costs.Exists(x => GetBalance(x.Type) < x.Cost))
+            {
+                return false;
+            }
+            costs.ForEach(x => Pay(x.Type, x.Cost));
             return true;
         }
 

@@ -1,26 +1,52 @@
+using System.Collections.Generic;
 using DraviBex.SharedLogicBase;
 
 namespace DraviBex.SharedLogic.Modules
 {
     /// <summary>
-    /// The properties the player owns. Each is bought once, at its price in the definitions.
+    /// The properties the player owns: those of the definitions' property table and the items of the item table. Each
+    /// is bought once, at its price in the definitions.
     /// </summary>
     public class PropertyModule : SharedLogicModule
     {
         /// <summary>
-        /// Buys the property if the player does not own it yet and can pay for it; otherwise nothing happens.
+        /// Buys the property or item if the player does not own it yet and can pay all of its price; otherwise nothing
+        /// happens.
         /// </summary>
         public void BuyProperty(string propertyId)
         {
-            var property = Definitions.PropertyDefs.Find(x => x.Id == propertyId);
-            if (property == null || Profile.Properties.Contains(propertyId))
+            var price = GetPrice(propertyId);
+            if (price == null || Profile.Properties.Contains(propertyId))
             {
                 return;
             }
-            if (Logic.GetModule<MoneyModule>().Pay(property.PriceCurrency, property.Price))
+            if (Logic.GetModule<MoneyModule>().Pay(price))
             {
                 Profile.Properties.Add(propertyId);
             }
+        }
+
+        /// <summary>
+        /// Whether the player owns the property or item; an item that asks for no currency is the player's from the start.
+        /// </summary>
+        public bool HaveProperty(string propertyId)
+        {
+            var item = Definitions.itemsData.Find(x => x.Id == propertyId);
+            return Profile.Properties.Contains(propertyId) || (item != null && item.Costs.TrueForAll(x => x.Type == CurrencyType.LEVEL || x.Cost == 0));
+        }
+
+        /// <summary>
+        /// The property's price, or the item's costs; null for an id that neither table holds.
+        /// </summary>
+        private List<CurrencyCost> GetPrice(string propertyId)
+        {
+            var property = Definitions.PropertyDefs.Find(x => x.Id == propertyId);
+            if (property != null)
+            {
+                return new List<CurrencyCost> { new CurrencyCost { Type = property.PriceCurrency, Cost = property.Price } };
+            }
+            var item = Definitions.itemsData.Find(x => x.Id == propertyId);
+            return item != null ? item.Costs : null;
         }
     }
 }

@@ -1,0 +1,94 @@
+using System.Linq;
+using CaltaTix.Legion.UI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The main menu of the start's first scene, driven by clicks, keys and frames.</summary>
+    public class MenuTests : GameHost
+    {
+        private static readonly string[] Panels = { "MainPanel", "PlayGame", "Settings", "PlayerInfo", "PremiumMenu", "DailyRewards" };
+
+        private static string[] Open()
+        {
+            return Panels.Where(p => GameObject.Find("Canvas").transform.Find(p).gameObject.activeSelf).ToArray();
+        }
+
+        private static string Shown(string path)
+        {
+            return Find<Text>(path).text;
+        }
+
+        [Fact]
+        public void EachButtonShowsItsPanelAloneAndEscapeReturnsToTheMainPanel()
+        {
+            Run("frames 3");
+            Assert.Equal(new[] { "MainPanel" }, Open());
+
+            var buttons = new[]
+            {
+                ("Canvas/PlayerBar/Play", "PlayGame"), ("Canvas/MainPanel/Settings", "Settings"),
+                ("Canvas/PlayerBar/Statistics", "PlayerInfo"), ("Canvas/PlayerBar/Premium", "PremiumMenu"),
+            };
+            foreach (var (button, panel) in buttons)
+            {
+                Run("click " + button, "frames 1");
+                Assert.Equal(new[] { panel }, Open());
+                Run("key Escape", "frames 1");
+                Assert.Equal(new[] { "MainPanel" }, Open());
+            }
+            Run("click Canvas/MainPanel/DailyRewards", "frames 1");
+            Assert.Equal(new[] { "DailyRewards" }, Open());
+        }
+
+        [Fact]
+        public void BankTransferOpensThePremiumMenuOnTheCurrencysTab()
+        {
+            Run("frames 3", "click Canvas/PlayerBar/_playerMoney/Bank", "frames 3");
+            Assert.Equal(new[] { "PremiumMenu" }, Open());
+            Assert.True(Find<CustomTab>("Canvas/PremiumMenu/Tabs/CCPacks").Active);
+
+            Run("key Escape", "click Canvas/PlayerBar/_playerGold/Bank", "frames 3");
+            Assert.True(Find<CustomTab>("Canvas/PremiumMenu/Tabs/GCPacks").Active);
+        }
+
+        [Fact]
+        public void PlayerBarShowsTheProfileAndAnAdsGoldRewardAtOnceInItsMessageBox()
+        {
+            Run("frames 3");
+            Assert.Equal("Player", Shown("Canvas/PlayerBar/_playerNameText"));
+            Assert.Equal("1", Shown("Canvas/PlayerBar/_playerLevelText"));
+            Assert.Equal("Cadet", Shown("Canvas/PlayerBar/_rankText"));
+            Assert.Equal("0 / 500", Shown("Canvas/PlayerBar/_levelExpirienceText"));
+            Assert.Equal("0", Shown("Canvas/PlayerBar/_playerGold"));
+
+            Run("click Canvas/PlayerBar/GetGold", "frames 2");
+            Assert.Equal("REWARD", Shown("Canvas/MessageBox/Root/Message/Header"));
+            Assert.Contains("gold coins", Shown("Canvas/MessageBox/Root/Message/Text"));
+            Assert.Equal("2", Shown("Canvas/PlayerBar/_playerGold"));
+            Assert.DoesNotContain(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.loop && s.clip != null && s.clip.name != "Soundtrack");
+
+            Run("click Canvas/MessageBox/Root/Message/Ok", "frames 1");
+            Assert.False(GameObject.Find("Canvas").transform.Find("MessageBox/Root").gameObject.activeInHierarchy);
+        }
+
+        [Theory]
+        [InlineData("Training", "01_Training")]
+        [InlineData("Survival", "02_Survival")]
+        public void PlayItemShowsTheLoadingBoxAndSpawnsTheEquippedPlaneInItsLevel(string item, string level)
+        {
+            Run("frames 3", "click Canvas/PlayerBar/Play", "frames 1");
+            Find<Button>("Canvas/PlayGame/" + item).onClick.Invoke();
+            Assert.True(Object.FindObjectOfType<MainMenuUiLoadingBoxBehaviour>().State);
+
+            Run("frames 3");
+            Assert.Equal(level, SceneManager.GetActiveScene().name);
+            Assert.True(SceneManager.GetSceneByName("BattleGui").isLoaded);
+            var plane = GameMode.instance.GlobalPlayer.Vehicle;
+            Assert.Equal("f16", plane._ship.GetBbItem().itemId);
+        }
+    }
+}
