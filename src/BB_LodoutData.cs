@@ -186,9 +186,11 @@ public class BB_LodoutData : MonoBehaviour
         item._nation = def.Nation;
         item._displayName = def.Name;
         item._hiddenEffect = def.Hidden;
+        item.packageId = def.PackageId;
 
         CurrencyOffer offer = prefab.GetComponentSafe<CurrencyOffer>() ?? prefab.AddComponent<CurrencyOffer>();
         offer._costsList = def.Costs;
+        offer._costType = def.PackageId == null ? ItemCostType.GameCurrency : ItemCostType.RealMoney;
 
         if (def.Class == ItemClass.SHIP)
         {

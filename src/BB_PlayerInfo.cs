@@ -88,6 +88,22 @@ public class BB_PlayerInfo : MonoBehaviour
     }
 
     /// <summary>
+    /// The level after this one; the highest level stays.
+    /// </summary>
+    public int GetNextLevel(int level)
+    {
+        return Mathf.Min(level + 1, GetRankExpiriencesMax());
+    }
+
+    /// <summary>
+    /// Whether the experience reaches the next level's, so that it is more than this level holds.
+    /// </summary>
+    public bool IsMoreForThisLevel(int level, int expiriences)
+    {
+        return level < GetRankExpiriencesMax() && expiriences >= GetRankExpiriences(level + 1);
+    }
+
+    /// <summary>
     /// The highest level.
     /// </summary>
     public int GetRankExpiriencesMax()

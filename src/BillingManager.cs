@@ -85,6 +85,8 @@ public class BillingManager : MonoBehaviour
     public void ProductConsumed(string productID, bool firstInapp)
     {
         mWaitingForConsuming = false;
+        // The store's id carries the A/B group's prefix; the shop data names its items without it.
+        productID = productID.Substring(productID.StartsWith(userPurchasePrefix) ? userPurchasePrefix.Length : 0);
 
         if (PremiumShopData.instance == null)
         {

@@ -1,4 +1,7 @@
+using System.Linq;
+using DraviBex.SharedLogic;
 using DraviBex.SharedLogic.Modules;
+using DraviBex.SharedLogicClient;
 using UnityDI;
 using UnityEngine;
 
@@ -23,11 +26,15 @@ public class CurrencyBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Gives the player an amount of the currency; source names what paid it (for the log).
+    /// Gives the player an amount of the currency for watching an ad; source names what paid it (for the log). It goes
+    /// through the shared command of the premium shop's item available by ads that pays that amount of that currency,
+    /// so that the backend's copy of the profile gets it too.
     /// </summary>
     public void AddCurrency(CurrencyType type, int amount, string source)
     {
-        ContainerHolder.Container.Resolve<MoneyModule>().Give(type, amount);
+        var item = ContainerHolder.Container.Resolve<Definitions>().WarplanesPremiumShopItemDefDict
+            .First(x => x.Value.AvailableByAds && x.Value.Currency == type && x.Value.Amount == amount);
+        SharedLogicCommand.WarplanesPremiumShop.GiveRewardForWatchingAds(item.Key);
         Debug.Log("Currency +" + amount + " " + type + " (" + source + ")");
     }
 }

@@ -10,6 +10,19 @@ public class CurrencyOffer : MonoBehaviour
     public List<CurrencyCost> _costsList = new List<CurrencyCost>();
     public ItemCostType _costType;
 
+    public List<CurrencyCost> GetCosts()
+    {
+        return _costsList;
+    }
+
+    /// <summary>
+    /// The cost in that currency; null when the item asks none of it.
+    /// </summary>
+    public CurrencyCost GetCostByType(CurrencyType type)
+    {
+        return _costsList.Find(x => x.Type == type);
+    }
+
     /// <summary>
     /// The player level the item asks for; 0 when it asks for none.
     /// </summary>

@@ -8,6 +8,7 @@ public enum CurrencyType
     SC = Soft,
     COIN = Soft,
     Money = Soft,
+    RC = Soft,
 
     Hard = 1,
     HC = Hard,
@@ -26,7 +27,6 @@ public enum CurrencyType
 
     RAD = 4,
     RaidEvent = RAD,
-    RC = RAD,
 
     // Not a currency to hold: a cost of this type is the level an item asks for.
     LEVEL = 5

@@ -1,4 +1,5 @@
 using System.Linq;
+using DraviBex.PremiumShop;
 using DraviBex.SharedLogic;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicClient;
@@ -25,6 +26,7 @@ public class MainMenuUiShopBehaviour : MonoBehaviour
 
     private MainMenuUiItemSelector _selector;
     private BlackBirdPlayerInventory _inventory;
+    private Purchaser _purchaser;
 
     private BB_Item SelectedItem
     {
@@ -35,12 +37,14 @@ public class MainMenuUiShopBehaviour : MonoBehaviour
     {
         _selector = FindObjectOfType<MainMenuUiItemSelector>();
         _inventory = FindObjectOfType<BlackBirdPlayerInventory>();
+        _purchaser = ContainerHolder.Container.Resolve<Purchaser>();
     }
 
     private void OnEnable()
     {
         MainMenuUiItemSelector.OfferChanged += ShowOffer;
         UpgradesController.instance.onStateChanged += ShowOffer;
+        _purchaser.OnProductPurchased += Purchased;
         ShowOffer();
     }
 
@@ -48,6 +52,7 @@ public class MainMenuUiShopBehaviour : MonoBehaviour
     {
         MainMenuUiItemSelector.OfferChanged -= ShowOffer;
         UpgradesController.instance.onStateChanged -= ShowOffer;
+        _purchaser.OnProductPurchased -= Purchased;
     }
 
     public void HideRequairedLevel()
@@ -86,12 +91,29 @@ public class MainMenuUiShopBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// A real-money item's product came with its receipt: once the premium shop has given the item, it is unlocked.
+    /// The real-money buy button: asks the store for the selected item's product (Purchased follows once it is paid).
+    /// </summary>
+    public void BuyForMoney()
+    {
+        _purchaser.BuyProductID(SelectedItem.packageId);
+    }
+
+    /// <summary>
+    /// A real-money item's product came with its receipt: a receipt held but not yet claimed is claimed now (a purchase
+    /// restored); once the premium shop has given the item, it is unlocked.
     /// </summary>
     public void Purchased(Product product)
     {
         BB_Item item = SelectedItem;
-        if (item != null && item.packageId == product.definition.id && _inventory.HaveItem(item.itemId))
+        if (item == null || item.packageId != product.definition.id)
+        {
+            return;
+        }
+        if (!_inventory.HaveItem(item.itemId))
+        {
+            _purchaser.Claim(product);
+        }
+        if (_inventory.HaveItem(item.itemId))
         {
             Bought(item);
         }

@@ -821,6 +821,10 @@ public class VehShip : Photon.MonoBehaviour
     {
         Debug.Log("Kill: " + reward._rewardName + " (" + sender.name + ") by " + weaponName + " at " + distance);
         CountKill();
+        if (RewardTracker.instance != null)
+        {
+            RewardTracker.instance.AddRewardFromSL_ByID(reward._rewardName);
+        }
         if (GameMode.instance != null)
         {
             GameMode.instance.OnKIllObject();

@@ -1,6 +1,5 @@
 // The hangar's part of the main menu: the main panel's item slider by category, the shop of the selected item, its
-// buy, equip and upgrade buttons, the buy effect and the chat window; and the daily rewards' interface.
-using com.lanlerex.dailyrewards;
+// buy, equip and upgrade buttons, the buy effect and the chat window.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -91,11 +90,6 @@ public static partial class Scenes
     }
 
     /// <summary>The daily rewards' panel answers for the set "DailyRewards" (its interface's default).</summary>
-    static partial void DailyRewardsPanel(Transform panel)
-    {
-        panel.gameObject.AddComponent<DailyRewardsInterface>();
-    }
-
     private static Button HangarButton(Transform parent, string name, UnityAction action)
     {
         var button = Add(name, parent, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();

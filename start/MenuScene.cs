@@ -11,6 +11,11 @@ public static partial class Scenes
     /// <summary>The daily rewards panel's interface, from the hangar's owner (start/HangarScene.cs).</summary>
     static partial void DailyRewardsPanel(Transform panel);
 
+    /// <summary>The premium menu's packages, special offer and purchases; the daily rewards and ads; the round stats.</summary>
+    static partial void PremiumScreens(Transform canvas, List<MainMenuUiPanel> panels);
+    static partial void DailyAndAdsScreens(Transform canvas, List<MainMenuUiPanel> panels);
+    static partial void RewardScreens(Transform canvas, List<MainMenuUiPanel> panels);
+
     /// <summary>The survival level: a battle like the training one, over its own environment.</summary>
     private static void RegisterMenuLevels()
     {
@@ -59,6 +64,9 @@ public static partial class Scenes
         };
         panels[0].isMainPanel = true;
         DailyRewardsPanel(panels[5].Panel.transform);
+        PremiumScreens(canvas, panels);
+        DailyAndAdsScreens(canvas, panels);
+        RewardScreens(canvas, panels);
         PlayerBar(canvas);
         MessageBox(canvas);
         LoadingBox(canvas);

@@ -1,3 +1,6 @@
+using DraviBex.SharedLogic.Modules;
+using UnityEngine;
+
 namespace ModernWarplanes
 {
     /// <summary>
@@ -5,5 +8,17 @@ namespace ModernWarplanes
     /// </summary>
     public class RewardConverter
     {
+        public RewardItem ConvertInfoRewardToItem(RewardItemInfo info)
+        {
+            return new RewardItem
+            {
+                _id = info.Id,
+                _name = info.Name,
+                _icon = Resources.Load<Sprite>(info.Icon),
+                _EarningMoney = info.Rewards.ConvertAll(x => new CurrencyCost { Type = x.Type, Cost = x.Cost }),
+                _rewardMultiplayer = info.Multiplier,
+                _rewardLevel = info.Level
+            };
+        }
     }
 }

@@ -17,6 +17,16 @@ namespace GameAnalyticsSDK
             _customDimension01 = dimension;
         }
 
+        public static void NewDesignEvent(string eventName)
+        {
+            Send("design", eventName);
+        }
+
+        public static void NewDesignEvent(string eventName, float eventValue)
+        {
+            Send("design", eventName + " = " + eventValue);
+        }
+
         public static void NewDesignEvent(string eventName, IDictionary<string, object> customFields)
         {
             Send("design", eventName + " {" + string.Join(", ", customFields.Select(x => x.Key + "=" + x.Value)) + "}");

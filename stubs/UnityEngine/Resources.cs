@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine.Resources: a ScriptableObject reads <ResourcesPath>/<path>.json (fields by name), a TextAsset
-// holds the text of <path>.json or <path>.txt, a GameObject is the prefab the host registered under the path, any other
-// asset a blank one named after the path.
+// Stand-in for UnityEngine.Resources: a ScriptableObject reads <ResourcesPath>/<path>.json (fields by name; a component
+// named by a path is that prefab's), a TextAsset holds the text of <path>.json or <path>.txt, a GameObject is the prefab
+// the host registered under the path, any other asset a blank one named after the path.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -142,6 +142,12 @@ namespace UnityEngine
             if (type.IsPrimitive || type == typeof(decimal))
             {
                 return System.Convert.ChangeType(json.GetDouble(), type);
+            }
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                // A reference to a prefab's component: the prefab at that path, which carries it.
+                var prefab = (GameObject)Load(json.GetString(), typeof(GameObject));
+                return prefab.GetComponent(type) ?? prefab.AddComponent(type);
             }
             if (typeof(Object).IsAssignableFrom(type))
             {

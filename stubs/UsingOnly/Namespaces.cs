@@ -27,3 +27,10 @@ namespace FreeYourPlatform.Social
     {
     }
 }
+
+namespace UnityEngine.SocialPlatforms.GameCenter
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

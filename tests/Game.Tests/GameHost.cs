@@ -52,6 +52,7 @@ namespace Game.Tests
             {
                 field.Item1.GetField(field.Item2, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
+            com.lanlerex.dailyrewards.DailyRewards.DailyRewardsInstances.Clear();
         }
 
         protected string Run(params string[] commands)
@@ -84,6 +85,16 @@ namespace Game.Tests
                 profile.Currencies[type] = balance + amount;
                 return run(Serializer.Serialize(profile), command);
             };
+        }
+
+        protected static int Balance(CurrencyType type)
+        {
+            return ContainerHolder.Container.Resolve<MoneyModule>().GetBalance(type);
+        }
+
+        protected static string Shown(string path)
+        {
+            return Find<UnityEngine.UI.Text>(path).text;
         }
 
         protected static T Find<T>(string path) where T : Component

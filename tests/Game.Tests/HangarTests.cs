@@ -17,10 +17,6 @@ namespace Game.Tests
             Run("frames 5");
         }
 
-        private static int Balance(CurrencyType type) => ContainerHolder.Container.Resolve<MoneyModule>().GetBalance(type);
-
-        private static string Shown(string path) => Find<Text>(path).text;
-
         private static string[] Listed()
         {
             var content = GameObject.Find("Canvas").transform.Find("MainPanel/Slider/Content");
@@ -30,7 +26,7 @@ namespace Game.Tests
         [Fact]
         public void EachCategoryListsItsItemsAndTheSelectedOneShowsItsStatsAndOffer()
         {
-            Assert.Equal(new[] { "f16", "su27" }, Listed());
+            Assert.Equal(new[] { "f16", "su35", "su27" }, Listed());
             Run("click " + Panel + "Categories/Colors");
             Assert.Equal(new[] { "camo_grey", "camo_desert" }, Listed());
 
@@ -57,7 +53,7 @@ namespace Game.Tests
             Assert.Contains("su27", BackendProfile().Properties);
             Assert.Equal(5000, BackendProfile().Currencies[CurrencyType.Soft]);
             Assert.Equal("Su-27 Flanker", Shown(Panel + "BuyEffect/ItemName"));
-            Assert.Equal("- 2 / 2", Shown(Panel + "Count"));
+            Assert.Equal("- 2 / 3", Shown(Panel + "Count"));
 
             Run("click " + Panel + "Slider/Content/f16", "click " + Panel + "Have/Equip");
             Restart();

@@ -17,11 +17,6 @@ namespace Game.Tests
             return Panels.Where(p => GameObject.Find("Canvas").transform.Find(p).gameObject.activeSelf).ToArray();
         }
 
-        private static string Shown(string path)
-        {
-            return Find<Text>(path).text;
-        }
-
         [Fact]
         public void EachButtonShowsItsPanelAloneAndEscapeReturnsToTheMainPanel()
         {

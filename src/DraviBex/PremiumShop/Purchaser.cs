@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using DraviBex.SharedLogic;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicClient;
+using DraviBex.UI;
+using I2.Loc;
 using UnityDI;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -96,13 +98,7 @@ namespace DraviBex.PremiumShop
             HideProcessingPayment();
 
             var product = e.purchasedProduct;
-            var receipt = (Dictionary<string, object>)MiniJson.JsonDecode(product.receipt);
-            SharedLogicCommand.PremiumShopModule.ClaimItem(product.definition.id, new UnityPurchaseReceipt
-            {
-                Store = (string)receipt["Store"],
-                TransactionID = (string)receipt["TransactionID"],
-                Payload = (string)receipt["Payload"]
-            });
+            Claim(product);
 
             if (OnProductPurchased != null)
             {
@@ -112,10 +108,34 @@ namespace DraviBex.PremiumShop
             return PurchaseProcessingResult.Complete;
         }
 
+        /// <summary>
+        /// Claims a product that holds its receipt: the shared logic checks the receipt and gives the product.
+        /// </summary>
+        public void Claim(Product product)
+        {
+            var receipt = (Dictionary<string, object>)MiniJson.JsonDecode(product.receipt);
+            SharedLogicCommand.PremiumShopModule.ClaimItem(product.definition.id, new UnityPurchaseReceipt
+            {
+                Store = (string)receipt["Store"],
+                TransactionID = (string)receipt["TransactionID"],
+                Payload = (string)receipt["Payload"]
+            });
+        }
+
+        /// <summary>
+        /// Nothing is given; the player is told that the purchase was not made.
+        /// </summary>
         public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)
         {
             HideProcessingPayment();
             Debug.LogWarning("[Purchaser] Purchase of " + product.definition.id + " failed: " + reason);
+            GenericMessageBoxScreen.Show(new GenericMessageBoxDef
+            {
+                Caption = ScriptLocalization.Get("PurchaseFailedCaption"),
+                Description = ScriptLocalization.Get("PurchaseFailed"),
+                ButtonALabel = ScriptLocalization.Get("OK"),
+                ButtonAAction = () => { }
+            });
         }
 
         private Product GetProduct(string id)

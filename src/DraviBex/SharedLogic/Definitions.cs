@@ -43,5 +43,15 @@ namespace DraviBex.SharedLogic
         /// Each item's upgrade to each level above 1.
         /// </summary>
         public List<UpgradeDef> upgradesData;
+
+        /// <summary>
+        /// Each set of daily rewards by its type: the reward of each day, day 1 first.
+        /// </summary>
+        public Dictionary<string, List<ChestsRewardDef>> dailyRewardsData;
+
+        /// <summary>
+        /// The rewards that battles give by id (kills, landing).
+        /// </summary>
+        public List<DraviBex.SharedLogic.Modules.RewardItemInfo> RewardItemInfos;
     }
 }

@@ -13,6 +13,11 @@ namespace DraviBex.SharedLogic
         public NationType Nation;
         public string Name;
         public bool Hidden;
+
+        /// <summary>
+        /// The store product that sells a real-money item; null for an item bought with the game's currencies.
+        /// </summary>
+        public string PackageId;
         public List<CurrencyCost> Costs = new List<CurrencyCost>();
     }
 }

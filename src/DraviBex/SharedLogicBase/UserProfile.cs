@@ -9,6 +9,7 @@ namespace DraviBex.SharedLogicBase
     {
         // WarplanesPremiumShop
         public string DeveloperPayload;
+        public List<string> PurchaseTransactions = new List<string>();
 
         // RewardModule
         public int SoftReward;

@@ -632,7 +632,7 @@ namespace DraviBex.SharedLogicClient {
 			}
 			
 			[SharedCommand("")]
-			public static ChestsRewardDef ClaimRewards(string moduleType, bool withBonus = false) {
+			public static ChestsRewardDef ClaimRewards(string moduleType, bool withBonus) {
 				
 				CommandContainer commandContainer = new CommandContainer() {
 					CommandId   = 1893927520,

@@ -5,7 +5,7 @@ namespace DraviBex.SharedLogic.Modules
 {
     /// <summary>
     /// The properties the player owns: those of the definitions' property table and the items of the item table. Each
-    /// is bought once, at its price in the definitions.
+    /// is bought once, at its price in the definitions; a real-money item only comes with its store purchase.
     /// </summary>
     public class PropertyModule : SharedLogicModule
     {
@@ -32,11 +32,12 @@ namespace DraviBex.SharedLogic.Modules
         public bool HaveProperty(string propertyId)
         {
             var item = Definitions.itemsData.Find(x => x.Id == propertyId);
-            return Profile.Properties.Contains(propertyId) || (item != null && item.Costs.TrueForAll(x => x.Type == CurrencyType.LEVEL || x.Cost == 0));
+            return Profile.Properties.Contains(propertyId)
+                || (item != null && item.PackageId == null && item.Costs.TrueForAll(x => x.Type == CurrencyType.LEVEL || x.Cost == 0));
         }
 
         /// <summary>
-        /// The property's price, or the item's costs; null for an id that neither table holds.
+        /// The property's price, or the item's costs; null for an id that neither table holds and for a real-money item.
         /// </summary>
         private List<CurrencyCost> GetPrice(string propertyId)
         {
@@ -46,7 +47,7 @@ namespace DraviBex.SharedLogic.Modules
                 return new List<CurrencyCost> { new CurrencyCost { Type = property.PriceCurrency, Cost = property.Price } };
             }
             var item = Definitions.itemsData.Find(x => x.Id == propertyId);
-            return item != null ? item.Costs : null;
+            return item != null && item.PackageId == null ? item.Costs : null;
         }
     }
 }

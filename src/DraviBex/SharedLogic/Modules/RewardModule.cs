@@ -1,3 +1,4 @@
+using System;
 using DraviBex.SharedLogicBase;
 
 namespace DraviBex.SharedLogic.Modules
@@ -23,10 +24,33 @@ namespace DraviBex.SharedLogic.Modules
             get { return Profile.EventReward; }
         }
 
+        /// <summary>
+        /// Gives the reward of that id (Definitions.RewardItemInfos) into the profile: each currency scaled by the
+        /// reward's multiplier and rounded, coins doubled for premium. Its coins and event currency count towards
+        /// the ad's doubling. An unknown id gives nothing and null.
+        /// </summary>
         public RewardItemInfo GiveRewardByID(string rewardID)
         {
-            // The rewards by id come with the rewards' rules; until then none is given.
-            return null;
+            var reward = Definitions.RewardItemInfos.Find(x => x.Id == rewardID);
+            if (reward == null)
+            {
+                return null;
+            }
+            foreach (var cost in reward.Rewards)
+            {
+                var amount = (int)Math.Round(cost.Cost * reward.Multiplier);
+                if (cost.Type == CurrencyType.Soft)
+                {
+                    amount *= Logic.GetModule<SubscribePremiumModule>().GetCoinRewardMultiplier(Logic.Now);
+                    Profile.SoftReward += amount;
+                }
+                else if (cost.Type == CurrencyType.Event)
+                {
+                    Profile.EventReward += amount;
+                }
+                Logic.GetModule<MoneyModule>().Give(cost.Type, amount);
+            }
+            return reward;
         }
 
         public void GiveDailyReward(CurrencyCostSharedLogic reward)
@@ -34,9 +58,14 @@ namespace DraviBex.SharedLogic.Modules
             // Paid through the money module with the daily rewards' rules.
         }
 
+        /// <summary>
+        /// Pays the last battle's coins and event currency once more, once: the amounts are cleared after.
+        /// </summary>
         public void GiveAdDoubleReward()
         {
-            // Paying SoftReward and EventReward once more comes with the rewards' rules.
+            Logic.GetModule<MoneyModule>().Give(CurrencyType.Soft, Profile.SoftReward);
+            Logic.GetModule<MoneyModule>().Give(CurrencyType.Event, Profile.EventReward);
+            ResetAdReward();
         }
 
         public void ResetAdReward()

@@ -18,6 +18,14 @@ namespace DraviBex.SharedLogic.Modules
             return now.Ticks < Profile.PremiumEndTime;
         }
 
+        /// <summary>
+        /// Premium doubles a battle's coin reward.
+        /// </summary>
+        public int GetCoinRewardMultiplier(DateTime now)
+        {
+            return GetIsActive(now) ? 2 : 1;
+        }
+
         public bool GetIsPremiumDailyBonusActive(DateTime now)
         {
             // The premium daily bonus comes with the daily rewards' rules.

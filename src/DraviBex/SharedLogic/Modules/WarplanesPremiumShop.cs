@@ -32,15 +32,55 @@ namespace DraviBex.SharedLogic.Modules
             Profile.DeveloperPayload = developerPayload;
         }
 
+        /// <summary>
+        /// Gives a bought item once per store transaction: a receipt without its store or transaction, or one already
+        /// claimed, gives nothing. An item gives its Amount of its currency, three times over on the player's
+        /// first purchase (a subscription's Amount is days of premium instead), its event currency, and a package's
+        /// Currencies and Items.
+        /// </summary>
         public void ClaimItem(string skuId, UnityPurchaseReceipt receipt)
         {
-            // Checking the receipt, giving the item and raising OnClaimItem come with the premium shop's rules.
+            var def = GetItemDef(skuId);
+            if (def == null || receipt == null || string.IsNullOrEmpty(receipt.Store) || string.IsNullOrEmpty(receipt.TransactionID)
+                || Profile.PurchaseTransactions.Contains(receipt.TransactionID))
+            {
+                return;
+            }
+            bool firstInapp = Profile.PurchaseTransactions.Count == 0;
+            Profile.PurchaseTransactions.Add(receipt.TransactionID);
+
+            var money = Logic.GetModule<MoneyModule>();
+            if (def.Type == "PremiumSubscription")
+            {
+                Profile.PremiumEndTime = Math.Max(Profile.PremiumEndTime, Logic.Now.Ticks) + TimeSpan.FromDays(def.Amount).Ticks;
+                Logic.GetModule<SubscribePremiumModule>().OnPremiumActivated.Handlers?.Invoke(TimeSpan.FromDays(def.Amount));
+            }
+            else if (def.Amount > 0)
+            {
+                money.Give(def.Currency, firstInapp ? def.Amount * 3 : def.Amount);
+            }
+            if (def.EventCurrency > 0)
+            {
+                money.Give(CurrencyType.Event, def.EventCurrency);
+            }
+            def.Currencies.ForEach(x => money.Give(x.Type, x.Cost));
+            Profile.Properties.AddRange(def.Items.FindAll(x => !Profile.Properties.Contains(x)));
+
+            OnClaimItem.Handlers?.Invoke(skuId, firstInapp);
         }
 
+        /// <summary>
+        /// Gives the item's Amount of its currency for an ad watched; an item not available by ads gives nothing.
+        /// </summary>
         public bool GiveRewardForWatchingAds(string itemName)
         {
-            // Nothing is given for an ad until the premium shop's rules come.
-            return false;
+            var def = GetItemDef(itemName);
+            if (def == null || !def.AvailableByAds)
+            {
+                return false;
+            }
+            Logic.GetModule<MoneyModule>().Give(def.Currency, def.Amount);
+            return true;
         }
     }
 }

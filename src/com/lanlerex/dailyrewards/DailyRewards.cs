@@ -152,7 +152,7 @@ namespace com.lanlerex.dailyrewards
             var lastDay = CurrentDay;
             onClaimPrize(lastDay);
 
-            SharedLogicCommand.WarplanesCompositeDailyRewardsModule.ClaimRewards(DailyRewardType);
+            SharedLogicCommand.WarplanesCompositeDailyRewardsModule.ClaimRewards(DailyRewardType, false);
 
             CurrentDay = SharedLogicCommand.WarplanesCompositeDailyRewardsModule.Refresh(DailyRewardType);
 

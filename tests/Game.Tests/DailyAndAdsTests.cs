@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Reflection;
+using DraviBex.ServerClientUtils;
+using UnityDI;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The main menu's daily rewards and ads, through the start's scene table.</summary>
+    public class DailyAndAdsTests : GameHost
+    {
+        public DailyAndAdsTests()
+        {
+            Run("frames 3");
+        }
+
+        /// <summary>Moves the shared clock, as the time passing on the device does.</summary>
+        private static void PassTime(TimeSpan time)
+        {
+            var clock = ContainerHolder.Container.Resolve<SharedTime>();
+            var startUp = typeof(SharedTime).GetField("_startUp", BindingFlags.Instance | BindingFlags.NonPublic);
+            startUp.SetValue(clock, ((DateTime)startUp.GetValue(clock)).Add(time));
+        }
+
+        [Fact]
+        public void TodaysRewardIsClaimedOnceAndTheNextDaysAfterADay()
+        {
+            Run("click Canvas/MainPanel/DailyRewards", "frames 1");
+            Assert.Equal("Today: 500 Soft", Shown("Canvas/DailyRewards/Today"));
+
+            Run("click Canvas/DailyRewards/Claim", "frames 1", "click Canvas/DailyRewards/Claim", "frames 1");
+            Assert.Equal(500, Balance(CurrencyType.Soft));
+            Assert.Equal(500, BackendProfile().Currencies[CurrencyType.Soft]);
+            Assert.Null(DraviBex.SharedLogicClient.SharedLogicCommand.WarplanesCompositeDailyRewardsModule.ClaimRewards("DailyRewards", false));
+
+            PassTime(TimeSpan.FromHours(23));
+            Run("frames 2");
+            Assert.StartsWith("Next reward in", Shown("Canvas/DailyRewards/Today"));
+            PassTime(TimeSpan.FromHours(1));
+            Run("frames 2");
+            Assert.Equal("Today: 1000 Soft", Shown("Canvas/DailyRewards/Today"));
+            Run("click Canvas/DailyRewards/Claim", "frames 1");
+            Assert.Equal(1500, Balance(CurrencyType.Soft));
+        }
+
+        [Fact]
+        public void AnAdGivesGoldOnceThenWaitsForItsCooldown()
+        {
+            Run("click Canvas/PlayerBar/GetGold", "frames 3", "click Canvas/MessageBox/Root/Message/Ok");
+            Assert.Equal(2, Balance(CurrencyType.Hard));
+            Assert.Equal(2, BackendProfile().Currencies[CurrencyType.Hard]);
+
+            Run("click Canvas/PlayerBar/GetGold", "frames 3", "click Canvas/MessageBox/Root/Message/Ok");
+            Assert.Equal(2, Balance(CurrencyType.Hard));
+            Run("frames 1860", "click Canvas/PlayerBar/GetGold", "frames 3");
+            Assert.Equal(4, Balance(CurrencyType.Hard));
+        }
+
+        [Fact]
+        public void TheMenuShowsAnAdOnlyAfterItsVisitsAndForcedAdsStopAtTheirCap()
+        {
+            var log = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                Engine.LoadScene("Loduot");
+                Run("frames 3");
+                Assert.Single(log.ToString().Split('\n'), l => l.Contains("[UnityAds] show:"));
+
+                var completed = 0;
+                for (var i = 0; i < 7; i++)
+                {
+                    UnityAdsController.Instance.ShowForceAds(UnityAdsController.Placements.RewardedVideo, () => completed++);
+                    Run("frames 2");
+                }
+                Assert.Equal(6, completed);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+        }
+    }
+}
