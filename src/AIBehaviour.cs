@@ -742,6 +742,7 @@ public abstract class AritifitialInteligence : MonoBehaviour
     protected virtual void OnDeath()
     {
         onDeath?.Invoke();
+        DestroyObject();
     }
     //---------------------------------------
     protected virtual void DestroyObject()

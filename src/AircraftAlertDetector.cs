@@ -75,9 +75,10 @@ public class AircraftAlertDetector : MonoBehaviour
 	
 	void UpdateAlert ()
 	{
+		// Every vehicle knows of missiles at it (an AI drops flares on it); the alarm and warning are the player's.
+		_detectedAlert = _detectedLaunches.Count > 0;
 		if (Vehicle != null && Vehicle._isGlobalPlayer) 
 		{
-			_detectedAlert = _detectedLaunches.Count > 0;
 			if(_alertSource != null)
 			{
 				_alertSource.volume = _detectedAlert ? 0.8f : 0.0f;

@@ -97,12 +97,13 @@ public class AircraftAritifitialInteligence : AritifitialInteligence
 		if(assigment.GetType().Equals(typeof(AritifitialInteligenceAssigmentAttackTarget)) 
 		   || assigment.GetType().Equals(typeof(AritifitialInteligenceAssigmentAvoid))) 
 		{
-			VehicelTargetibles _tt = _targetiblesList.FirstOrDefault ();
+			// A target destroyed since the last search is skipped: attacking it would end at once and recurse.
+			VehicelTargetibles _tt = _targetiblesList.FirstOrDefault (t => t.target != null);
 			if (_tt != null)
 			{
 				// After an attack or avoid assignment ends, the first known target is attacked
 				// again; with none the AI flies to a random point.
-				Order_AttackTarget (_targetiblesList.First (), true);
+				Order_AttackTarget (_tt, true);
 			}
 			else
 			{

@@ -65,6 +65,11 @@ public static class Analytic
         Send("Disconnect", "screen", screen);
     }
 
+    public static void BattleTutorialStated()
+    {
+        Send("BattleTutorialStarted");
+    }
+
     /// <summary>
     /// namesAndValues: each field's name followed by its value.
     /// </summary>

@@ -62,6 +62,13 @@ public class ArtifitialIntelegenceTeam : MonoBehaviour
             }
         }
 
+        // The unit's AI takes the same team, since its enemy check compares the AI's own team.
+        AritifitialInteligence _ai = SafeGetComponent.GetComponentSafe<AritifitialInteligence>(gameObject);
+        if (_ai != null)
+        {
+            _ai._team = _team;
+        }
+
         _targetable.navElement.Indicator.icon.color = hudColor;
     }
 

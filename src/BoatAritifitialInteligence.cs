@@ -83,6 +83,5 @@ public class BoatAritifitialInteligence : AritifitialInteligence
                 turret.Death();
             }
         }
-        DestroyObject();
     }
 }

@@ -65,12 +65,12 @@ public class GameMode : MonoBehaviour
     }
 
     /// <summary>
-    /// A random air spawn point, or this object's own transform when the scene has none.
+    /// A random player spawn point, or this object's own transform when the scene has none.
     /// </summary>
     public Transform GetRepawnPoint()
     {
         SpawnPointSystem system = SpawnPointSystem.Instance;
-        SpawnPoint point = system != null ? system.GetRespawnPoint(SpawnPointType.AIR) : null;
+        SpawnPoint point = system != null ? system.GetRespawnPoint(SpawnPointType.PLAYER) : null;
         return point != null ? point.transform : transform;
     }
 

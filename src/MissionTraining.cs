@@ -71,6 +71,7 @@ public class MissionTraining : MissionBase
 
     private IEnumerator Mission()
     {
+        GameStatistics.OnStartTutorial();
         GameStatistics.OnTutorialStep(1);
         Analytic.BattleTutorialStated();
 

@@ -1,8 +1,9 @@
 /// <summary>
-/// Where a spawn point puts what it spawns: in the air (aircraft, players) or on the water (ships).
+/// What a spawn point is for: enemy aircraft in the air, ships on the water, or the players' planes.
 /// </summary>
 public enum SpawnPointType
 {
     AIR,
-    WATER
+    WATER,
+    PLAYER
 }

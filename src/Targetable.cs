@@ -8,6 +8,16 @@ public class Targetable : MonoBehaviour
 {
     private bool _hudInfoHidden;
 
+    /// <summary>Its indicator on the HUD: red for an enemy, green for an ally of the local player.</summary>
+    public HudNavigationElement navElement = new HudNavigationElement();
+
+    /// <summary>Set on units of the local player's team.</summary>
+    public bool _isAllyForLocalPlayer;
+
+    /// <summary>Its marker, drawn over it by bl_HudManager while it is a target; the local player's own plane has none shown.</summary>
+    public bl_HudInfo hudInfo = new bl_HudInfo();
+    private bool _marked;
+
     /// <summary>The vehicle of this target; null for targets that are not planes.</summary>
     public VehShip vehicle { get; private set; }
 
@@ -51,6 +61,7 @@ public class Targetable : MonoBehaviour
     private void Awake()
     {
         vehicle = GetComponent<VehShip>();
+        hudInfo.m_Target = transform;
     }
 
     private void OnEnable()
@@ -61,6 +72,27 @@ public class Targetable : MonoBehaviour
     private void Start()
     {
         Register();
+    }
+
+    /// <summary>Keeps its marker on the HUD, in its navElement's colour and with the distance that it asks for on or off screen.</summary>
+    private void Update()
+    {
+        var manager = bl_HudManager.instance;
+        if (!_marked && !_hudInfoHidden && manager != null)
+        {
+            manager.CreateHud(hudInfo);
+            _marked = true;
+        }
+        bool own = vehicle != null && vehicle._isGlobalPlayer;
+        if (own && manager != null)
+        {
+            manager.LocalPlayer = transform;
+        }
+        bool onScreen = IsFitsInCamera;
+        Color color = navElement.Indicator.icon.color;
+        hudInfo.m_Color = new Color(color.r, color.g, color.b, hudInfo.m_Color.a);
+        hudInfo.ShowDistance = onScreen ? navElement.useIndicatorDistanceText : navElement.showOffscreenIndicatorDistance;
+        hudInfo.Hide = own || (!onScreen && !navElement.showOffscreenIndicator);
     }
 
     private void OnDisable()
@@ -100,5 +132,10 @@ public class Targetable : MonoBehaviour
         {
             GameMode.instance.Targets.Remove(this);
         }
+        if (_marked && bl_HudManager.instance != null)
+        {
+            bl_HudManager.instance.RemoveHud(hudInfo);
+        }
+        _marked = false;
     }
 }

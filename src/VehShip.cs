@@ -110,6 +110,10 @@ public class VehShip : Photon.MonoBehaviour
     private InputHandler _input;
     private TouchControlSample.FireButton _fireButton;
     private Mothership _mothership;
+    private VehShip _killer;
+    private Transform _deck;
+    private bool _landingBlock;
+    private bool _landingTimeBlock;
     private bool _isDead;
     private bool _landingProcess;
     private bool _cameraControl;
@@ -151,7 +155,7 @@ public class VehShip : Photon.MonoBehaviour
         if (_fireable != null)
         {
             _fireable.Vehicle = this;
-            _fireable.onDeath += Vehicle_Death;
+            _fireable.onDeath += Vehicle_Die;
         }
         SpecFrontal = new GameObject("SpecFrontal").transform;
         SpecFrontal.SetParent(transform, false);
@@ -344,6 +348,11 @@ public class VehShip : Photon.MonoBehaviour
             view.transform.position = transform.TransformPoint(_cameraOffset);
             view.transform.rotation = transform.rotation;
         }
+        else if (_cameraControl && _isDead && _killer != null && view != null)
+        {
+            // The kill camera: the dead player's camera turns to the killer.
+            view.transform.LookAt(_killer.transform);
+        }
     }
 
     /// <summary>The local player's sticks and buttons: the left stick steers, the fire button holds the guns.</summary>
@@ -405,7 +414,7 @@ public class VehShip : Photon.MonoBehaviour
             if (_fireable != null && !_fireable.Invincible)
             {
                 _fireable.health = 0f;
-                Vehicle_Death();
+                Vehicle_Die();
             }
         }
     }
@@ -757,6 +766,8 @@ public class VehShip : Photon.MonoBehaviour
     [PunRPC]
     private void NetworkDamage(float damage, string weaponName, int attackerViewId)
     {
+        var attackerView = PhotonView.Find(attackerViewId);
+        _killer = attackerView != null ? attackerView.GetComponent<VehShip>() : null;
         if (!photonView.isMine || ApplyDamage(damage, weaponName) == false || IsAIPlayer())
         {
             return;
@@ -780,6 +791,8 @@ public class VehShip : Photon.MonoBehaviour
     /// <summary>Damage from an AI's shot, applied here.</summary>
     public void ApplyDamageOffline(float damage, string weaponName)
     {
+        // The shot names no shooter: it is the AI whose guns or missiles are on this plane.
+        _killer = FindObjectsOfType<VehShip>().FirstOrDefault(v => v != this && (v._vehicleTarget == gameObject || v._vehicleTargetSec.Contains(gameObject)));
         ApplyDamage(damage, weaponName);
     }
 
@@ -844,13 +857,24 @@ public class VehShip : Photon.MonoBehaviour
         }
     }
 
+    /// <summary>Whether the guns are held (sent to the other clients).</summary>
+    public bool IsFiring()
+    {
+        return _controlFirePrimary;
+    }
+
+    public bool Vehicle_Death
+    {
+        get { return _isDead; }
+    }
+
     public bool Vehicle_GetDeathStatus()
     {
         return _isDead;
     }
 
-    /// <summary>Stops the plane and its weapons; the local player comes back after the respawn delay.</summary>
-    public void Vehicle_Death()
+    /// <summary>Stops the plane and its weapons; the local player comes back after the respawn delay, or in survival leaves the battle.</summary>
+    public void Vehicle_Die()
     {
         if (_isDead)
         {
@@ -874,7 +898,17 @@ public class VehShip : Photon.MonoBehaviour
             _targetable.enabled = false;
         }
         OnDeath?.Invoke(this);
-        if (_isGlobalPlayer)
+        if (_isGlobalPlayer && HudSystem != null && _killer != null)
+        {
+            HudSystem.ShowKillCamera(true, _killer.photonView);
+        }
+        var leave = _isGlobalPlayer && Utilities.GetRounType() == RoundType.BB_SURVIVAL ? FindObjectOfType<LeaveBattleBehaviour>() : null;
+        if (leave != null)
+        {
+            // Survival gives one life: the player's death ends the round.
+            leave.LeaveGame();
+        }
+        else if (_isGlobalPlayer)
         {
             StartCoroutine(RespawnAfterDelay());
         }
@@ -896,6 +930,11 @@ public class VehShip : Photon.MonoBehaviour
         }
         ResetFlight();
         _isDead = false;
+        _killer = null;
+        if (HudSystem != null)
+        {
+            HudSystem.ShowKillCamera(false, null);
+        }
         _landingProcess = false;
         _cautionSaid = false;
         if (_fireable != null)
@@ -936,20 +975,26 @@ public class VehShip : Photon.MonoBehaviour
             _landingSearchTimer = 0.5f;
             _mothership = FindObjectsOfType<Mothership>().FirstOrDefault(m => Vector3.Distance(m._landingPoint.position, transform.position) <= m._landingRadius);
         }
-        bool near = _mothership != null && !_landingProcess && !_isDead;
+        bool near = _mothership != null && !_landingProcess && !_isDead && !_landingBlock && !_landingTimeBlock;
         _landingDetected = near && _forsageSpeed < 0.5f;
         LandingInForsageDetected = near && _forsageSpeed >= 0.5f;
         if (_landingPresed)
         {
             _landingPresed = false;
             _landingProcess = _landingDetected;
+            _deck = _landingProcess ? _mothership._landingPoint : _deck;
         }
     }
 
-    /// <summary>Glides onto the deck point and stays on the mothership.</summary>
+    /// <summary>Glides onto the deck point and stays on the mothership; parked there, pulling the stick takes off.</summary>
     private void UpdateLanding(float dt)
     {
-        var deck = _mothership._landingPoint;
+        var deck = _deck;
+        if (transform.parent == deck && _isGlobalPlayer && _controlOrientY < -0.3f)
+        {
+            TakeOff();
+            return;
+        }
         _forwardSpeed = Mathf.MoveTowards(_forwardSpeed, 0f, dt * 0.5f);
         transform.position = Vector3.MoveTowards(transform.position, deck.position, Mathf.Max(_speed, 5f) * dt);
         transform.rotation = Quaternion.RotateTowards(transform.rotation, deck.rotation, 90f * dt);
@@ -958,6 +1003,45 @@ public class VehShip : Photon.MonoBehaviour
             transform.SetParent(deck, true);
             _speed = 0f;
         }
+    }
+
+    /// <summary>Leaves the deck; landing stays blocked until the mission lifts the time block.</summary>
+    private void TakeOff()
+    {
+        transform.SetParent(null, true);
+        _landingProcess = false;
+        _landingTimeBlock = true;
+        ResetFlight();
+    }
+
+    /// <summary>Puts the plane at once on a mothership's deck point, parked; blockLanding keeps it from landing until UnlockLandingBlock.</summary>
+    public void FastLandingToMothership(Mothership mothership, Transform point, bool blockLanding)
+    {
+        _mothership = mothership;
+        _deck = point;
+        _landingBlock = blockLanding;
+        _landingProcess = true;
+        _speed = 0f;
+        _forwardSpeed = 0f;
+        transform.SetParent(point, false);
+        transform.localPosition = Vector3.zero;
+        transform.localRotation = Quaternion.identity;
+    }
+
+    /// <summary>Parked on the deck, not only gliding onto it.</summary>
+    public bool GetLandingComplete()
+    {
+        return _landingProcess && _deck != null && transform.parent == _deck;
+    }
+
+    public void SetLandingTimeBlock(bool block)
+    {
+        _landingTimeBlock = block;
+    }
+
+    public void UnlockLandingBlock()
+    {
+        _landingBlock = false;
     }
     #endregion
 }

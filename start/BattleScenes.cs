@@ -23,6 +23,7 @@ public static partial class Scenes
         Engine.RegisterPrefab("Missile", () => BulletPrefab("Missile", "missile", 80f, 8f, true));
         Engine.RegisterPrefab("Flares", FlaresPrefab);
         Engine.RegisterPrefab("IKLights", IKLightsPrefab);
+        RegisterHud();
     }
 
     /// <summary>
@@ -34,6 +35,7 @@ public static partial class Scenes
         var plane = Add(bBPhotonGame.PlayerPrefabName, null, typeof(VehShip), typeof(Player), typeof(PhotonView),
             typeof(FireableObjects), typeof(Targetable), typeof(HeatTrap), typeof(AircraftAlertDetector), typeof(AircraftVoiceComputer));
         plane.layer = LayerMask.NameToLayer("Player");
+        plane.AddComponent<bBPhotonNetworkPlayer>();
         plane.AddComponent<BoxCollider>().size = new Vector3(10f, 3f, 12f);
         var vehicle = plane.GetComponent<VehShip>();
         plane.GetComponent<Player>()._Team = 1;
@@ -212,11 +214,10 @@ public static partial class Scenes
         return button;
     }
 
-    /// <summary>The aircraft HUD: one widget of its own for each text, image and reload widget that it shows.</summary>
+    /// <summary>The level's part of the HUD (the rest is the gui scene's, start/HudScene.cs): the match leaders board.</summary>
     private static void BattleHud()
     {
-        var hud = Add("AircraftHud", null, typeof(RectTransform)).AddComponent<UiPlayerAcircrafthud>();
-        OwnParts(hud, typeof(Text), typeof(Image), typeof(UiReloadingWidget));
+        LeadersBoard();
     }
 
     /// <summary>

@@ -16,19 +16,6 @@ public static partial class Scenes
     static partial void DailyAndAdsScreens(Transform canvas, List<MainMenuUiPanel> panels);
     static partial void RewardScreens(Transform canvas, List<MainMenuUiPanel> panels);
 
-    /// <summary>The survival level: a battle like the training one, over its own environment.</summary>
-    private static void RegisterMenuLevels()
-    {
-        Engine.RegisterScene("02_Survival", () =>
-        {
-            var loader = Add("SceneLoader", null).AddComponent<SceneLoader>();
-            Set(loader, "_scenesNames", new List<string> { "BattleGui", "02_Survival_enviroment" });
-            TrainingBattle();
-            Object.FindObjectOfType<GameMode>().DefaulMode = RoundType.BB_SURVIVAL;
-        });
-        Engine.RegisterScene("02_Survival_enviroment", () => Add("Environment", null));
-    }
-
     /// <summary>
     /// The menu's own objects. Every panel is active while the scene loads, so that each one wakes and is found;
     /// the menu state on the last root then shows the main panel alone.

@@ -10,16 +10,21 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
+    static partial void RegisterSurvivalLevel();
+    static partial void RegisterMissionLevels();
+    static partial void TrainingMission();
+
     public static void Register()
     {
         Engine.RegisterScene("Loduot", MainMenu);
         Engine.RegisterScene("01_Training", Training);
-        Engine.RegisterScene("BattleGui", () => Add("Hud", null, typeof(RectTransform)));
+        Engine.RegisterScene("BattleGui", BattleGuiScene);
         Engine.RegisterScene("01_Training_enviroment", () => Add("Environment", null));
         Engine.RegisterPrefab(SceneLoader.GuiPrefabName, LoadingScreenPrefab);
         Engine.RegisterPrefab(GenericMessageBoxScreen.PrefabName, MessageBoxPrefab);
         RegisterBattle();
-        RegisterMenuLevels();
+        RegisterSurvivalLevel();
+        RegisterMissionLevels();
     }
 
     private static GameObject Add(string name, Transform parent, params Type[] components)
@@ -60,6 +65,7 @@ public static partial class Scenes
         var loader = Add("SceneLoader", null).AddComponent<SceneLoader>();
         Set(loader, "_scenesNames", new List<string> { "BattleGui", "01_Training_enviroment" });
         TrainingBattle();
+        TrainingMission();
     }
 
     private static GameObject LoadingScreenPrefab()

@@ -27,6 +27,12 @@ public static class PhotonNetwork
         set { player.NickName = value; }
     }
 
+    /// <summary>The round trip to the server in ms; offline there is no server, so 0.</summary>
+    public static int GetPing()
+    {
+        return 0;
+    }
+
     public static bool connected
     {
         get { return offlineMode; }

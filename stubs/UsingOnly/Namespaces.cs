@@ -34,3 +34,10 @@ namespace UnityEngine.SocialPlatforms.GameCenter
     {
     }
 }
+
+namespace IntuitionGames
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

@@ -6,7 +6,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The training battle, loaded through the engine as the start loads it, then driven by touches and frames.</summary>
+    /// <summary>
+    /// The training level's battle without its mission (the plane starts in the air, not on the carrier; no navigation points), loaded through the
+    /// engine as the start loads it, then driven by touches and frames.
+    /// </summary>
     public class BattleTests : GameHost
     {
         private const string HoldFire = "touch 1100 100";
@@ -14,6 +17,12 @@ namespace Game.Tests
         public BattleTests()
         {
             Engine.LoadScene("01_Training");
+            GameObject.Find("Mission").SetActive(false);
+            GameObject.Find("Tutorial").SetActive(false);
+            foreach (var point in Object.FindObjectsOfType<NavigationPoint>())
+            {
+                point.gameObject.SetActive(false);
+            }
             Run("frames 3");
         }
 
@@ -162,7 +171,7 @@ namespace Game.Tests
             Enemy._controlFireSecodary = false;
 
             Assert.True(detector.HasAlert());
-            Assert.True(Find<UnityEngine.UI.Text>("AircraftHud/MissileWarningText").gameObject.activeSelf);
+            Assert.True(Find<UnityEngine.UI.Text>("Hud/AircraftHud/MissileWarningText").gameObject.activeSelf);
             var missile = Assert.Single(Flying("missile"));
 
             Run("click Controls/Flares", "frames 2");
