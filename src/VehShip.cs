@@ -923,6 +923,7 @@ public class VehShip : Photon.MonoBehaviour
     private void Respawn()
     {
         var point = GameMode.instance != null ? GameMode.instance.GetRepawnPoint() : null;
+        transform.SetParent(null, true);
         if (point != null)
         {
             transform.position = point.position;
