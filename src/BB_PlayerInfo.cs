@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using ModernWarplanes.Definitions;
 using UnityEngine;
@@ -42,6 +43,15 @@ public class BB_PlayerInfo : MonoBehaviour
     /// <summary>
     /// Null for a rank with no icon.
     /// </summary>
+    /// <summary>
+    /// Sent by the menu's Photon connection once connected: the player's rank goes into its player properties, where
+    /// the other players' kill camera and leaders board read it.
+    /// </summary>
+    public void LoadNetworkProfile()
+    {
+        PhotonNetwork.player.SetCustomProperties(new Hashtable { { CustomProperties.PLAYER_RANK.ToString(), Utilities.GetPlayerLevel() } });
+    }
+
     public Sprite GetRankIconSprite(int rank)
     {
         return rank >= 1 && rank <= _rankIcons.Length ? _rankIcons[rank - 1] : null;

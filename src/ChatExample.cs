@@ -9,13 +9,15 @@ using UnityEngine;
 public class ChatExample : MonoBehaviour
 {
 	[SerializeField] private ChatClientUnity _chatClient;
+	[SerializeField] private string _host;
+	[SerializeField] private int _port;
 	
 	private static ILog Log = LogManager.GetLogger(typeof(ChatExample));
 
 	void Start()
 	{
-		// Connects with the device name as the user name, to a fixed host and port.
-		_chatClient.Init(SystemInfo.deviceName, "192.168.1.101", 8001);
+		// Connects with the device name as the user name, to the chat server that the scene names.
+		_chatClient.Init(SystemInfo.deviceName, _host, _port);
 		
 		_chatClient.OnConnected += () => Log.Debug("ChatClient: Connected");
 		_chatClient.OnDisconnected += () => Log.Debug("ChatClient: Disconnected");

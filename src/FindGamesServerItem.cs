@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using UnityEngine.UI;
 using I2.Loc;
 using ExitGames.Client.Photon;
@@ -51,7 +52,7 @@ public class FindGamesServerItem : MonoBehaviour
 
             if (Map != null)
             {
-                if (!string.IsNullOrEmpty(_mapId))
+                if (_level != null)
                 {
                     Map.text = _level.LocalizedName;
                 }
@@ -86,7 +87,7 @@ public class FindGamesServerItem : MonoBehaviour
                 CountOfPlayers.text = Mathf.Clamp(reference.playerCount, 0, reference.maxPlayers) + "/" + reference.maxPlayers;
             }
 
-            MapImage.sprite = _level._serverImage;
+            MapImage.sprite = _level != null ? _level._serverImage : null;
 
             // The lock icon changes only when the "password" key exists; an empty password string
             // hides it.

@@ -43,6 +43,11 @@ public class Player : MonoBehaviour
         {
             IsNetPlayer = !view.isMine;
             IsGlobalPlayer = view.isMine;
+            // Online, the owner's "team" player property (set on joining the room) is the plane's team.
+            if (view.owner.CustomProperties["team"] is int team)
+            {
+                _Team = team;
+            }
         }
     }
 

@@ -50,9 +50,10 @@ public class bBPhotonGame : Photon.MonoBehaviour
             RoomOptions roomOptions = new RoomOptions() { IsVisible = false, IsOpen = false, MaxPlayers = 16, CustomRoomProperties = tRoomProps, CustomRoomPropertiesForLobby = keys };
 
             PhotonNetwork.CreateRoom(null, roomOptions, TypedLobby.Default);
-            // Called directly as well as by Photon; the PlayerWasCreated flag keeps the player
-            // from being spawned twice.
-            OnJoinedRoom();
+            // Called directly when the room is made at once (offline) as well as by Photon; the
+            // PlayerWasCreated flag keeps the player from being spawned twice.
+            if (PhotonNetwork.inRoom)
+                OnJoinedRoom();
             return;
 		}
         else

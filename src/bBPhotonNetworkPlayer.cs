@@ -30,7 +30,7 @@ public class bBPhotonNetworkPlayer : Photon.MonoBehaviour
             PlayerScr.IsNetPlayer = true;
 		}
 		
-		gameObject.name = PhotonNetwork.playerName;
+		gameObject.name = photonView.owner.NickName;
 
         VehicleScr.OnRespawn += VehicleScrOnOnRespawn;
 	}

@@ -139,7 +139,7 @@ public static partial class Scenes
 
         // The player spawns at the game mode's place, 100 m over the sea, heading north.
         Add("GameMode", null, typeof(GameMode)).transform.position = new Vector3(0f, 100f, 0f);
-        Add("PhotonGame", null, typeof(PhotonView), typeof(bBPhotonGame)).GetComponent<bBPhotonGame>().OfflineMode = true;
+        Add("PhotonGame", null, typeof(PhotonView), typeof(bBPhotonGame), typeof(bBChatbox)).GetComponent<bBPhotonGame>().OfflineMode = true;
 
         var water = Add("Water", null, typeof(BoxCollider));
         water.tag = "Water";

@@ -57,6 +57,7 @@ public static partial class Scenes
         var window = Add("Window", chat.transform, typeof(RectTransform), typeof(Image));
         window.SetActive(false);
         Set(chat, "_window", window);
+        MenuChat(chat, window);
 
         // The buy effect waits hidden until a purchase shows it; the menu's MainMenuUiBehaviour.buyEffect finds it.
         var effect = Add("BuyEffect", mainPanel, typeof(RectTransform), typeof(Animator)).AddComponent<MainMenuUiBuyEffect>();

@@ -15,6 +15,8 @@ public static partial class Scenes
     {
         Engine.RegisterPrefab("HudMark", HudMarkPrefab);
         Engine.RegisterPrefab("LeaderRow", LeaderRowPrefab);
+        Engine.RegisterPrefab(bBPhotonGame.PlayerPrefabName, () => DisconnectIcon(PlayerPlanePrefab()));
+        RegisterOnline();
         Engine.RegisterScene(Utilities.MainMenuPreloaderLevelName, () =>
         {
             Add("LoadingMenu", null, typeof(LoadingMenu));
@@ -64,6 +66,15 @@ public static partial class Scenes
         var markers = Add("Markers", hud.transform, typeof(RectTransform)).AddComponent<bl_HudManager>();
         Set(markers, "_hudMark", Resources.Load<GameObject>("HudMark").GetComponent<HudMark>());
         Engine.KeepEmpty(markers, "LocalPlayer");
+    }
+
+    /// <summary>The disconnect icon: a player's plane carries its monitor, whose sprite the HUD marker shows while no data comes.</summary>
+    private static GameObject DisconnectIcon(GameObject plane)
+    {
+        var monitor = plane.AddComponent<DisconnectStatusMonitor>();
+        Set(monitor, "_disconnectSprite", Resources.Load<Sprite>("Hud/Disconnected"));
+        Set(monitor, "_iconColor", Color.gray);
+        return plane;
     }
 
     /// <summary>A target marker: its icon, name and distance.</summary>

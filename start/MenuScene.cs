@@ -54,6 +54,7 @@ public static partial class Scenes
         PremiumScreens(canvas, panels);
         DailyAndAdsScreens(canvas, panels);
         RewardScreens(canvas, panels);
+        OnlineMenu(canvas, panels);
         PlayerBar(canvas);
         MessageBox(canvas);
         LoadingBox(canvas);

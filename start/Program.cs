@@ -42,6 +42,16 @@ public static class Program
         BackendServer.DataPath = Path.Combine(Application.persistentDataPath, "backend");
         // The backend runs the same shared logic as the client, on its own copy of the profile.
         BackendServer.RunCommand = (profile, command) => GameSharedLogic.Run(profile, command, ContainerHolder.Container.Resolve<Definitions>());
+        // The chat server stand-in (port: CHAT_PORT): this start hosts it unless one already answers there.
+        Chat.ChatServer.StartUnlessAnswering();
+        // log4net (the chat example's log) writes to the console.
+        var log4netRepository = log4net.LogManager.GetRepository(typeof(ChatExample).Assembly);
+        if (!log4netRepository.Configured)
+        {
+            log4net.Config.BasicConfigurator.Configure(log4netRepository);
+        }
+        // The Photon server stand-in (port: PHOTON_PORT): this start hosts it unless one already answers there.
+        PhotonStandIn.Server.StartIfNone();
         Scenes.Register();
         var startUp = new TaskQueue();
         startUp.Add(new TaskInitDependencyInjection());

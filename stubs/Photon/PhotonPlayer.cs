@@ -25,10 +25,15 @@ public class PhotonPlayer
 
     public Hashtable CustomProperties { get; } = new Hashtable();
 
-    /// <summary>Merges the properties (a null value removes the key) and sends OnPhotonPlayerPropertiesChanged.</summary>
+    /// <summary>Merges the properties (a null value removes the key), sends OnPhotonPlayerPropertiesChanged and, online,
+    /// the change to the others in the room.</summary>
     public void SetCustomProperties(Hashtable propertiesToSet)
     {
         Room.Merge(CustomProperties, propertiesToSet);
+        if (PhotonNetwork.OnlineRoom)
+        {
+            PhotonNetwork.Send("playerprops", ID, propertiesToSet);
+        }
         PhotonNetwork.SendMonoMessage("OnPhotonPlayerPropertiesChanged", new object[] { this, propertiesToSet });
     }
 

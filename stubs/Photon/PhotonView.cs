@@ -1,5 +1,6 @@
 // Stand-in for Photon PUN's PhotonView and its RPCs: a networked object's id, owner and instantiation data;
-// RPCs run on this machine, the only one in an offline room.
+// RPCs run on this machine (offline, the only one in the room) and, online, on the targets through the server;
+// the owner's OnPhotonSerializeView streams reach the others' copies.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,17 +59,36 @@ public class PhotonView : Photon.MonoBehaviour
         get { return ownerId == PhotonNetwork.player.ID || (owner == null && PhotonNetwork.isMasterClient); }
     }
 
+    private static object _idScene;
+    private static int _lastSceneViewId;
+
     internal static void Reset()
     {
         _views.Clear();
+        _idScene = null;
     }
 
-    // A view placed in the scene gets a scene id (owner 0) here; an instantiated one came with its id.
+    internal static List<PhotonView> Live()
+    {
+        return _views.Values.Where(v => v).ToList();
+    }
+
+    // A view placed in the scene gets a scene id (owner 0) here, numbered in each scene from 1 so that every client
+    // that loads the scene gives its views the same ids; an instantiated one came with its id.
     private void Awake()
     {
         if (viewID == 0)
         {
-            viewID = PhotonNetwork.AllocateViewId(0);
+            if (_idScene != gameObject._scene)
+            {
+                _idScene = gameObject._scene;
+                _lastSceneViewId = 0;
+            }
+            do
+            {
+                viewID = ++_lastSceneViewId;
+            }
+            while (Find(viewID) != null);
         }
         _views[viewID] = this;
     }
@@ -91,38 +111,73 @@ public class PhotonView : Photon.MonoBehaviour
         return _views.TryGetValue(viewID, out PhotonView view) && view ? view : null;
     }
 
+    /// <summary>Calls the [PunRPC] method on this view's object for the targets: All runs it here at once and sends it to
+    /// the others, the ViaServer targets get it back from the server, Buffered ones also reach later joiners.</summary>
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        // Others get nothing offline; the server client will send to them from here.
-        bool toSelf = target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered;
-        Send(methodName, toSelf, parameters);
+        if (!CanSend(methodName))
+        {
+            return;
+        }
+        parameters = parameters ?? new object[0];
+        bool others = target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered;
+        if (!PhotonNetwork.OnlineRoom)
+        {
+            if (!others)
+            {
+                Execute(methodName, parameters, PhotonNetwork.player, PhotonNetwork.time);
+            }
+            return;
+        }
+        if (target == PhotonTargets.MasterClient)
+        {
+            RPC(methodName, PhotonNetwork.masterClient, parameters);
+            return;
+        }
+        bool viaServer = target == PhotonTargets.AllViaServer || target == PhotonTargets.AllBufferedViaServer;
+        bool buffered = target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered || target == PhotonTargets.AllBufferedViaServer;
+        double timestamp = PhotonNetwork.time;
+        PhotonNetwork.SendEvent(viaServer ? 1 : 0, 0, buffered, "rpc", viewID, methodName, parameters, timestamp);
+        if (!others && !viaServer)
+        {
+            Execute(methodName, parameters, PhotonNetwork.player, timestamp);
+        }
     }
 
     public void RPC(string methodName, PhotonPlayer targetPlayer, params object[] parameters)
     {
-        Send(methodName, targetPlayer != null && targetPlayer.IsLocal, parameters);
+        if (!CanSend(methodName))
+        {
+            return;
+        }
+        parameters = parameters ?? new object[0];
+        if (targetPlayer != null && targetPlayer.IsLocal)
+        {
+            Execute(methodName, parameters, PhotonNetwork.player, PhotonNetwork.time);
+        }
+        else if (targetPlayer != null && PhotonNetwork.OnlineRoom)
+        {
+            PhotonNetwork.SendEvent(2, targetPlayer.ID, false, "rpc", viewID, methodName, parameters, PhotonNetwork.time);
+        }
     }
 
-    private void Send(string methodName, bool toSelf, object[] parameters)
+    private static bool CanSend(string methodName)
     {
         if (!PhotonNetwork.connected)
         {
             Debug.LogError("Cannot send messages when not connected. Either connect to Photon OR use offline mode!");
-            return;
+            return false;
         }
         if (!PhotonNetwork.inRoom)
         {
             Debug.LogWarning("RPCs can only be sent in rooms. Call of \"" + methodName + "\" gets executed locally only, if at all.");
-            return;
+            return false;
         }
-        if (toSelf)
-        {
-            Execute(methodName, parameters ?? new object[0], PhotonNetwork.player);
-        }
+        return true;
     }
 
     // Calls the [PunRPC] methods of that name on the object's MonoBehaviours, adding the PhotonMessageInfo when asked for.
-    private void Execute(string methodName, object[] parameters, PhotonPlayer sender)
+    internal void Execute(string methodName, object[] parameters, PhotonPlayer sender, double timestamp)
     {
         bool found = false;
         foreach (UnityEngine.MonoBehaviour behaviour in GetComponents<UnityEngine.MonoBehaviour>())
@@ -137,27 +192,68 @@ public class PhotonView : Photon.MonoBehaviour
                 object[] args = parameters;
                 if (declared.Length == parameters.Length + 1 && declared[declared.Length - 1].ParameterType == typeof(PhotonMessageInfo))
                 {
-                    args = parameters.Concat(new object[] { new PhotonMessageInfo(sender, Time.time, this) }).ToArray();
+                    args = parameters.Concat(new object[] { new PhotonMessageInfo(sender, timestamp, this) }).ToArray();
                 }
                 if (declared.Length != args.Length)
                 {
                     continue;
                 }
                 found = true;
-                try
-                {
-                    method.Invoke(behaviour, args);
-                }
-                catch (TargetInvocationException e)
-                {
-                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                }
+                Invoke(behaviour, method, args);
             }
         }
         if (!found)
         {
             Debug.LogError("PhotonView with ID " + viewID + " has no method \"" + methodName + "\" marked with the [PunRPC](C#) or @PunRPC(JS) property! Args: "
                 + string.Join(", ", parameters.Select(p => p == null ? "null" : p.GetType().Name)));
+        }
+    }
+
+    /// <summary>The owner's side: what the object's OnPhotonSerializeView methods write, or null when it has none.</summary>
+    internal object[] Serialize(double timestamp)
+    {
+        var stream = new PhotonStream(true, null);
+        return Observe(stream, new PhotonMessageInfo(PhotonNetwork.player, timestamp, this)) ? stream.ToArray() : null;
+    }
+
+    /// <summary>The others' side: the owner's values, read by the same methods in the same order.</summary>
+    internal void Deserialize(object[] values, PhotonPlayer sender, double timestamp)
+    {
+        if (!isMine)
+        {
+            Observe(new PhotonStream(false, values), new PhotonMessageInfo(sender, timestamp, this));
+        }
+    }
+
+    private bool Observe(PhotonStream stream, PhotonMessageInfo info)
+    {
+        bool any = false;
+        foreach (UnityEngine.MonoBehaviour behaviour in GetComponents<UnityEngine.MonoBehaviour>())
+        {
+            for (Type type = behaviour.GetType(); type != typeof(UnityEngine.MonoBehaviour); type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethod("OnPhotonSerializeView", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
+                    null, new[] { typeof(PhotonStream), typeof(PhotonMessageInfo) }, null);
+                if (method != null)
+                {
+                    any = true;
+                    Invoke(behaviour, method, new object[] { stream, info });
+                    break;
+                }
+            }
+        }
+        return any;
+    }
+
+    private static void Invoke(UnityEngine.MonoBehaviour behaviour, MethodInfo method, object[] args)
+    {
+        try
+        {
+            method.Invoke(behaviour, args);
+        }
+        catch (TargetInvocationException e)
+        {
+            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
         }
     }
 }

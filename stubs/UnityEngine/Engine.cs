@@ -150,6 +150,7 @@ namespace UnityEngine
             }
             Time.Advance();
             Input.BeginFrame();
+            PhotonNetwork.Service();
             RunStarts();
             Broadcast("FixedUpdate");
             Broadcast("Update");
@@ -1004,6 +1005,11 @@ namespace UnityEngine
             if (value == null)
             {
                 return null;
+            }
+            // A listener that the original's author set on a method of its own parts calls the copy's, as a persistent call does.
+            if (value is Delegate call && call.Target is Object callTarget && map.TryGetValue(callTarget, out var copyTarget))
+            {
+                return Delegate.CreateDelegate(call.GetType(), copyTarget, call.Method);
             }
             if (value is Object o)
             {

@@ -41,3 +41,10 @@ namespace IntuitionGames
     {
     }
 }
+
+namespace Rewired
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
