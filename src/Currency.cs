@@ -31,6 +31,14 @@ public class Currency
     }
 
     /// <summary>
+    /// The colour of the currency's amounts: gold for the hard currency, white for the others.
+    /// </summary>
+    public Color Color
+    {
+        get { return Type == CurrencyType.Hard ? new Color(1f, 0.84f, 0f) : Color.white; }
+    }
+
+    /// <summary>
     /// The big picture of the currency, from Resources/Currencies/&lt;type&gt;Big.
     /// </summary>
     public Sprite BigIcon

@@ -902,10 +902,11 @@ public class VehShip : Photon.MonoBehaviour
         {
             HudSystem.ShowKillCamera(true, _killer.photonView);
         }
-        var leave = _isGlobalPlayer && Utilities.GetRounType() == RoundType.BB_SURVIVAL ? FindObjectOfType<LeaveBattleBehaviour>() : null;
+        var leave = _isGlobalPlayer && (Utilities.GetRounType() == RoundType.BB_SURVIVAL || Utilities.GetRounType() == RoundType.HQ_RAID)
+            ? FindObjectOfType<LeaveBattleBehaviour>() : null;
         if (leave != null)
         {
-            // Survival gives one life: the player's death ends the round.
+            // Survival and the raid give one life: the player's death ends the round.
             leave.LeaveGame();
         }
         else if (_isGlobalPlayer)

@@ -54,6 +54,8 @@ public static partial class Scenes
         PremiumScreens(canvas, panels);
         DailyAndAdsScreens(canvas, panels);
         RewardScreens(canvas, panels);
+        RaidAndSkillScreens(canvas);
+        AchievementAndEventScreens(canvas);
         PlayerBar(canvas);
         MessageBox(canvas);
         LoadingBox(canvas);

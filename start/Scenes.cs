@@ -25,6 +25,7 @@ public static partial class Scenes
         RegisterBattle();
         RegisterSurvivalLevel();
         RegisterMissionLevels();
+        RegisterRaidLevel();
     }
 
     private static GameObject Add(string name, Transform parent, params Type[] components)

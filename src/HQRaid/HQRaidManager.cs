@@ -1,16 +1,100 @@
+using System;
+using System.Linq;
+using DraviBex.ServerClientUtils;
+using DraviBex.SharedLogic.Modules;
+using DraviBex.SharedLogicClient;
+using I2.Loc;
 using SpecialStore;
+using UnityDI;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace HQRaid
 {
     /// <summary>
-    /// The HQ raid in the menu: its store lists the raid's items (HQRaidData's store).
+    /// The HQ raid in the menu: the raid's state that its tile shows (locked below the required level, a new raid, a
+    /// raid in progress, a reward to take), the tickets and the time until the next one, playing for a ticket, and the
+    /// raid's store (HQRaidData's store).
     /// </summary>
     public class HQRaidManager : MonoBehaviour
     {
+        public enum RaidState
+        {
+            unknown,
+            lowLevel,
+            tutorial,
+            newBattle,
+            progressBattle,
+            reward
+        }
+
         [SerializeField] private EventSpecialStoreView _storePrefab;
+        [SerializeField] private Text _ticketsText;
+
+        [Dependency] private HQRaidModule _raidModule;
+        [Dependency] private HQRaidTicketModule _ticketModule;
+        [Dependency] private ITimeProvider _time;
 
         private EventSpecialStoreView _store;
+
+        /// <summary>
+        /// Raised when raidState changes.
+        /// </summary>
+        public Action onRaidStateChanged;
+
+        public RaidState raidState { get; private set; }
+
+        /// <summary>
+        /// The time until the next ticket comes back; null while every ticket is held.
+        /// </summary>
+        public TimeSpan? raidTime
+        {
+            get { return _ticketModule.GetTicketTime(_time.Now); }
+        }
+
+        void Awake()
+        {
+            ContainerHolder.Container.BuildUp(this);
+        }
+
+        void Update()
+        {
+            _ticketsText.text = string.Format(ScriptLocalization.Get("RaidTickets"), _ticketModule.GetTickets(_time.Now), _ticketModule.maxTickets);
+            RaidState state = BB_PlayerInfo.instance.playerLevel < HQRaidData.instance.requiredLevel ? RaidState.lowLevel
+                : _raidModule.hasReward ? RaidState.reward
+                : _raidModule.hasVerifiedShortState ? RaidState.progressBattle : RaidState.newBattle;
+            if (state != raidState)
+            {
+                raidState = state;
+                onRaidStateChanged?.Invoke();
+            }
+        }
+
+        /// <summary>
+        /// A waiting reward is taken and shown; otherwise a ticket is spent and the raid launched, or, with none held,
+        /// the player is told so.
+        /// </summary>
+        public void OnPlayPressed(Action launch)
+        {
+            var messageBox = FindObjectOfType<MainMenuUiMessageBox>();
+            if (raidState == RaidState.lowLevel)
+            {
+                return;
+            }
+            if (raidState == RaidState.reward)
+            {
+                RaidReward reward = SharedLogicCommand.HQRaidModule.GiveReward();
+                messageBox.ShowMessageBox(ScriptLocalization.Get("RaidWinMessage"),
+                    string.Join(", ", reward.Rewards.Select(x => x.Amount + " " + x.Type)), MainMenuUiMessageBoxType.Message);
+                return;
+            }
+            if (SharedLogicCommand.HQRaidTicketModule.UseTicket())
+            {
+                launch();
+                return;
+            }
+            messageBox.ShowMessageBox(ScriptLocalization.Get("RaidNoTickets"), ScriptLocalization.Get("RaidNoTicketsDescription"), MainMenuUiMessageBoxType.Message);
+        }
 
         /// <summary>
         /// The store's window is made and filled on the first open and shown again on later ones.

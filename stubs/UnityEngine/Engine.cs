@@ -1010,6 +1010,11 @@ namespace UnityEngine
                 Object mapped;
                 return map.TryGetValue(o, out mapped) ? mapped : o;
             }
+            // A listener set on an object of the hierarchy calls that object's copy, as a persistent listener does.
+            if (value is Delegate call && call.Target is Object target && map.TryGetValue(target, out var copyTarget))
+            {
+                return Delegate.CreateDelegate(call.GetType(), copyTarget, call.Method);
+            }
             if (value is Array array)
             {
                 var copy = (Array)array.Clone();

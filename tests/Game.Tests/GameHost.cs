@@ -47,6 +47,7 @@ namespace Game.Tests
                 Tuple.Create(typeof(PlayerPrefsProxy), "_playerPrefsModule"),
                 Tuple.Create(typeof(IngameEventController), "_wasEventWindowShownOnStartUp"),
                 Tuple.Create(typeof(GameSettings), "_Settings"),
+                Tuple.Create(typeof(HQRaid.HQRaidData), "_instance"),
             };
             foreach (var field in statics)
             {

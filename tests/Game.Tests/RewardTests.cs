@@ -1,3 +1,4 @@
+using UnityDI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -17,6 +18,7 @@ namespace Game.Tests
         [Fact]
         public void AKillsRewardReachesTheRoundStatsAfterLeavingAndAnAdDoublesItOnce()
         {
+            ContainerHolder.Container.Resolve<ModernWarplanes.WarplanesConfig>().ForceDisableIngameEvent = true;
             GiveCurrency(CurrencyType.Exp, 400);
             Run("frames 3", "click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Training", "frames 60");
             GameObject.Find("Enemy").GetComponent<FireableObjects>().AddDamage(new FireableObjects.DamageOptions { dmg = 1e6f, weaponName = "M61" });

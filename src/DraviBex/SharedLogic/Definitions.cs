@@ -25,6 +25,13 @@ namespace DraviBex.SharedLogic
         public List<CamouflageInfo> camouflageData;
 
         /// <summary>
+        /// Each gun's and missile's damage at each level, and the lowest and highest stats the sliders show.
+        /// </summary>
+        public List<WeaponInfo> cannonsData;
+        public List<WeaponInfo> misslesData;
+        public List<LimitsInfo> limits;
+
+        /// <summary>
         /// The experience each player level asks for, level 1 first.
         /// </summary>
         public List<int> ranksData;
@@ -53,5 +60,20 @@ namespace DraviBex.SharedLogic
         /// The rewards that battles give by id (kills, landing).
         /// </summary>
         public List<DraviBex.SharedLogic.Modules.RewardItemInfo> RewardItemInfos;
+
+        /// <summary>
+        /// Each achievement's rewards, one a currency.
+        /// </summary>
+        public List<AchievementRewardDef> AchievementRewardDefs;
+
+        /// <summary>
+        /// Each chest's rarity and rewards.
+        /// </summary>
+        public List<ChestDef> chestsData;
+
+        /// <summary>
+        /// The chest that the HQ raid gives for each wave destroyed, the first wave first; the last one for every wave past them.
+        /// </summary>
+        public List<string> raidRewardsData;
     }
 }

@@ -29,6 +29,11 @@ namespace DraviBex.SharedLogicBase
         public float? RaidStabHp;
         public bool RaidHasVerifiedShortState;
         public bool RaidTutorialFinished;
+        public bool RaidRewardWaiting;
+
+        // HQRaidTicketModule: the tickets spent and not back yet, and when the first of them began to come back
+        public int RaidTicketsSpent;
+        public long RaidTicketTime;
 
         // AchievementModule
         public List<string> Achievements = new List<string>();

@@ -1,7 +1,8 @@
 namespace ModernWarplanes.Definitions
 {
     /// <summary>
-    /// A camouflage's bonus at one level, in percent: armor raises the plane's health, speed its speeds.
+    /// A camouflage's bonus at one level, in percent: armor raises the plane's health, speed its speeds,
+    /// damage its damage.
     /// </summary>
     public class CamouflageInfo
     {
@@ -9,5 +10,6 @@ namespace ModernWarplanes.Definitions
         public int level;
         public float armor;
         public float speed;
+        public float damage;
     }
 }

@@ -1,7 +1,8 @@
 namespace ModernWarplanes.Definitions
 {
     /// <summary>
-    /// A plane's stats at one level: health, flight speed, afterburner speed and the top speed shown in km/h.
+    /// A plane's stats at one level: health, flight speed, afterburner speed, the top speed shown in km/h
+    /// and the damage shown.
     /// </summary>
     public class PlaneInfo
     {
@@ -11,5 +12,6 @@ namespace ModernWarplanes.Definitions
         public float speed;
         public float forsageSpeed;
         public float metricsSpeedMax;
+        public float showingDamage;
     }
 }

@@ -9,15 +9,27 @@ namespace DraviBex.SharedLogic.Modules
     /// </summary>
     public class ChestModule : SharedLogicModule
     {
+        /// <summary>
+        /// Gives each reward of the chest (Definitions.chestsData) into the profile; an unknown chest gives nothing.
+        /// </summary>
         public List<ChestsRewardDef> GiveChestById(string chestId)
         {
-            // The chests' contents come with the chests' rules; until then a chest holds nothing.
-            return new List<ChestsRewardDef>();
+            var chest = Definitions.chestsData.Find(x => x.Id == chestId);
+            if (chest == null)
+            {
+                return new List<ChestsRewardDef>();
+            }
+            chest.Rewards.ForEach(x => Logic.GetModule<MoneyModule>().Give(x.Type, x.Amount));
+            return chest.Rewards;
         }
 
+        /// <summary>
+        /// Gives the first chest of that rarity; none of it gives nothing.
+        /// </summary>
         public List<ChestsRewardDef> GiveChestByRarity(int chestRarity)
         {
-            return new List<ChestsRewardDef>();
+            var chest = Definitions.chestsData.Find(x => x.Rarity == chestRarity);
+            return chest == null ? new List<ChestsRewardDef>() : GiveChestById(chest.Id);
         }
     }
 }

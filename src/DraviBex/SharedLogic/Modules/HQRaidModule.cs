@@ -32,14 +32,36 @@ namespace DraviBex.SharedLogic.Modules
             get { return Profile.RaidStabHp; }
         }
 
-        public RaidReward GiveReward()
+        /// <summary>
+        /// Whether the reward of the last stab destroyed waits to be taken.
+        /// </summary>
+        public bool hasReward
         {
-            // The raid's rewards come with the raid's rules; until then none is given.
-            return null;
+            get { return Profile.RaidRewardWaiting; }
         }
 
+        /// <summary>
+        /// Gives the waiting reward once: the chest of the wave destroyed (Definitions.raidRewardsData, the last chest
+        /// for the waves past them). Null when none waits.
+        /// </summary>
+        public RaidReward GiveReward()
+        {
+            if (!Profile.RaidRewardWaiting)
+            {
+                return null;
+            }
+            Profile.RaidRewardWaiting = false;
+            var chests = Definitions.raidRewardsData;
+            var chest = chests[System.Math.Min(Profile.RaidLevel, chests.Count) - 1];
+            return new RaidReward { Wave = Profile.RaidLevel, Chest = chest, Rewards = Logic.GetModule<ChestModule>().GiveChestById(chest) };
+        }
+
+        /// <summary>
+        /// The stab of this wave is destroyed: the next wave is reached, with a full stab, and this one's reward waits.
+        /// </summary>
         public void OnStabDestroyed()
         {
+            Profile.RaidRewardWaiting = true;
             Profile.RaidLevel++;
             Profile.RaidStabHp = null;
             Profile.RaidHasVerifiedShortState = false;

@@ -1,0 +1,4 @@
+// The maker's client-server namespace: the raid tile names it in a using directive only.
+namespace DraviBex.ServerClientCommon
+{
+}
