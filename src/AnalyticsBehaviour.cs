@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
+using GameAnalyticsSDK;
 
 /// <summary>
 /// Core analytics behaviour
@@ -47,10 +48,14 @@ public class AnalyticsBehaviour : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Events are accepted but sent nowhere; callers still build their parameters.
+	/// Hands the event, with its parameters when it has any, to the analytics service.
 	/// </summary>
 	public void AddEvent(string eventName, IDictionary<string, object> paramsDictionary = null)
 	{
+		if (paramsDictionary == null)
+			GameAnalytics.NewDesignEvent(eventName);
+		else
+			GameAnalytics.NewDesignEvent(eventName, paramsDictionary);
 	}
 
 	/// <summary>

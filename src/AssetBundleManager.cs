@@ -238,9 +238,12 @@ public class AssetBundleManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The bundle index that the editor helpers write to Resources/BundleData.xml.
+	/// </summary>
 	static string GetXmlSource()
 	{
-		return null;
+		return Resources.Load<TextAsset>("BundleData").text;
 	}
 
 	public static void AssetDebugLog(string msg)

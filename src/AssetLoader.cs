@@ -35,8 +35,13 @@ public class AssetLoader : MonoBehaviour
 			yield return www;
 			if (www == null)
 				yield return false;
+			// A failed download is not cached: the handlers get null, and a later request downloads again.
 			if(www.error != null)
-				yield return false;
+			{
+				onLoadComplete.TryCall(null);
+				Kill();
+				yield break;
+			}
 			// Cached under the icon name so later requests skip the download.
 			AssetBundleManager.loadedObjects[texture.name] = www.texture;
 		}
@@ -104,6 +109,12 @@ public class AssetLoader : MonoBehaviour
 			yield return www;
 			if(www == null)
 				yield return false;
+			if (www.error != null)
+			{
+				onLoadComplete.TryCall(null);
+				Kill();
+				yield break;
+			}
 			AssetBundleManager.loadedObjects[elName] = www.assetBundle;
 		}
 
@@ -119,7 +130,7 @@ public class AssetLoader : MonoBehaviour
 		foreach (BundleElement element in AssetBundleManager.bundleElements)
 		{
 			Debug.Log(AssetBundleManager.bundleElements);
-			if (element.GetName() == name)
+			if (element.GetBundle() == name)
 				return element;
 		}
 		return null;

@@ -57,6 +57,14 @@ public class GooglePlayLogin : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Sign-in starts with the game, once the object that carries this is set up.
+    /// </summary>
+    private void Start()
+    {
+        Init();
+    }
+
     void OnDestroy()
     {
         UnityEngine.SceneManagement.SceneManager.activeSceneChanged -= SceneManagerOnActiveSceneChanged;
@@ -214,8 +222,9 @@ public class GooglePlayLogin : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs after cloud bytes are read. Null or empty data leaves _saveIsAvailable false, so saving
-    /// stays off. The player is asked only when the cloud has strictly more experience.
+    /// Runs after cloud bytes are read. Null data leaves _saveIsAvailable false, so saving stays off;
+    /// empty data is a save never written, so saving starts. The player is asked only when the cloud
+    /// has strictly more experience.
     /// </summary>
     private void OnCloudDataBytesLoaded(GooglePlayGames.BasicApi.SavedGame.SavedGameRequestStatus savedGameRequestStatus, byte[] bytes)
     {
@@ -230,6 +239,7 @@ public class GooglePlayLogin : MonoBehaviour
             if (bytes.Length == 0)
             {
                 ServerLog.LogError("SaveSystem", "GooglePlayLogin: cloud returned 0 bytes instead of save");
+                _saveIsAvailable = true;
                 return;
             }
 
@@ -316,8 +326,34 @@ public class GooglePlayLogin : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Writes the profile to the saved game, as the copy of the PlayerPrefs that the cloud load reads.
+    /// Nothing is written until the cloud save has been read without a conflict left open.
+    /// </summary>
     public void SaveDataToCloud()
     {
+        if (!_saveIsAvailable)
+        {
+            ServerLog.LogInfo("SaveSystem", "GooglePlayLogin: SaveDataToCloud: save is not available");
+            return;
+        }
+        var savedGameClient = GooglePlayGames.PlayGamesPlatform.Instance.SavedGame;
+        savedGameClient.OpenWithManualConflictResolution(AutosaveFilename,
+            GooglePlayGames.BasicApi.DataSource.ReadCacheOrNetwork,
+            true, ConflictCallback,
+            (status, game) =>
+            {
+                if (status != GooglePlayGames.BasicApi.SavedGame.SavedGameRequestStatus.Success)
+                {
+                    ServerLog.LogInfo("SaveSystem", "GooglePlayLogin: can't SAVE cloud data: " + status);
+                    return;
+                }
+                var save = _savedDataUtils.GetSaveFromProfile();
+                var update = new GooglePlayGames.BasicApi.SavedGame.SavedGameMetadataUpdate.Builder()
+                    .WithUpdatedDescription("Exp: " + ModernWarplanes.SavedDataUtils.GetExpFromSave(save)).Build();
+                savedGameClient.CommitUpdate(game, update, Serializer.Serialize(save),
+                    (commitStatus, committed) => ServerLog.LogInfo("SaveSystem", "GooglePlayLogin: saved to cloud: " + commitStatus));
+            });
     }
 
     /// <summary>

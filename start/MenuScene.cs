@@ -54,11 +54,13 @@ public static partial class Scenes
         PremiumScreens(canvas, panels);
         DailyAndAdsScreens(canvas, panels);
         RewardScreens(canvas, panels);
+        ServiceObjects(canvas);
         RaidAndSkillScreens(canvas);
         AchievementAndEventScreens(canvas);
         PlayerBar(canvas);
         MessageBox(canvas);
         LoadingBox(canvas);
+        RemoteAssetsScene(canvas);
 
         var menu = Add("MenuUi", null, typeof(MainMenuUiState)).AddComponent<MainMenuUiBehaviour>();
         menu.PanelsList = panels;

@@ -75,7 +75,7 @@ public static partial class Scenes
             Unit("EnemyBoat", "EnemyWarship2", new Vector3(100f, 0f, 800f), 180f, true);
             MissionDialogue();
         });
-        Engine.RegisterScene("03_ArmyBattle_enviroment", () => Add("Environment", null));
+        Engine.RegisterScene("03_ArmyBattle_enviroment", Environment);
     }
 
     /// <summary>

@@ -42,11 +42,16 @@ public static class Program
         BackendServer.DataPath = Path.Combine(Application.persistentDataPath, "backend");
         // The backend runs the same shared logic as the client, on its own copy of the profile.
         BackendServer.RunCommand = (profile, command) => GameSharedLogic.Run(profile, command, ContainerHolder.Container.Resolve<Definitions>());
+        // The asset host stand-in (port: ASSET_HOST_PORT): this start hosts it unless one already answers there.
+        AssetHost.AssetHostServer.StartUnlessAnswering();
+        AssetBundleManager.baseUrl = "127.0.0.1:" + AssetHost.AssetHostServer.Port + "/";
         Scenes.Register();
         var startUp = new TaskQueue();
         startUp.Add(new TaskInitDependencyInjection());
         startUp.Add(new TaskInitScene());
         startUp.Start();
+        // The receipt validator stand-in answers at the address that the game's config names.
+        ReceiptValidator.ReceiptValidatorServer.Url = ContainerHolder.Container.Resolve<DraviBex.ClientConfig.Config>().IapValidatorUrl;
         Engine.LoadScene(FirstScene);
     }
 
@@ -88,6 +93,12 @@ public static class Program
                 break;
             case "release":
                 Engine.ReleaseTouch();
+                break;
+            case "pause":
+                Engine.Pause(true);
+                break;
+            case "resume":
+                Engine.Pause(false);
                 break;
             case "show":
                 Engine.Frame();

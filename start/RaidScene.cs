@@ -44,7 +44,7 @@ public static partial class Scenes
             ui._waveText = Add("Wave", ui.transform, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
             Engine.KeepEmpty(ui, "_startTimerText");
         });
-        Engine.RegisterScene("04_Raid_enviroment", () => Add("Environment", null));
+        Engine.RegisterScene("04_Raid_enviroment", Environment);
     }
 
     /// <summary>The menu's raid tile and skills page (called by MenuScene).</summary>

@@ -19,13 +19,14 @@ public static partial class Scenes
         Engine.RegisterScene("Loduot", MainMenu);
         Engine.RegisterScene("01_Training", Training);
         Engine.RegisterScene("BattleGui", BattleGuiScene);
-        Engine.RegisterScene("01_Training_enviroment", () => Add("Environment", null));
+        Engine.RegisterScene("01_Training_enviroment", Environment);
         Engine.RegisterPrefab(SceneLoader.GuiPrefabName, LoadingScreenPrefab);
         Engine.RegisterPrefab(GenericMessageBoxScreen.PrefabName, MessageBoxPrefab);
         RegisterBattle();
         RegisterSurvivalLevel();
         RegisterMissionLevels();
         RegisterRaidLevel();
+        RegisterPortal();
     }
 
     private static GameObject Add(string name, Transform parent, params Type[] components)

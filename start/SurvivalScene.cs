@@ -62,7 +62,7 @@ public static partial class Scenes
             Object.Instantiate(Resources.Load<GameObject>("AllyFighter"), new Vector3(40f, 100f, -40f), Quaternion.identity).name = "Wingman";
             SurvivalMission();
         });
-        Engine.RegisterScene("02_Survival_enviroment", () => Add("Environment", null));
+        Engine.RegisterScene("02_Survival_enviroment", Environment);
     }
 
     private static void SurvivalSpawnPoint(Transform parent, SpawnPointType type, Vector3 position, float heading)

@@ -3,6 +3,7 @@ using DraviBex.PlayerPrefsUtils;
 using DraviBex.ServerClientUtils;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicBase;
+using DraviBex.SharedLogicClient;
 using DraviBex.UniversalSerializer;
 using UnityDI;
 using UnityEngine;
@@ -55,7 +56,22 @@ namespace ModernWarplanes
         }
 
         /// <summary>
-        /// Asks the backend to keep this profile for the player instead of its own; onReplaced runs once it has.
+        /// The save of the player's profile: its currencies under the PlayerPrefs keys that the legacy save used.
+        /// </summary>
+        public PlayerPrefsData GetSaveFromProfile()
+        {
+            var profile = Serializer.Deserialize<UserProfile>(ContainerHolder.Container.Resolve<ISharedLogic>().SerializedState);
+            var save = new PlayerPrefsData();
+            foreach (var currency in profile.Currencies)
+            {
+                save.Ints[CURRENCY_SAVE_PREFIX + currency.Key] = currency.Value;
+            }
+            return save;
+        }
+
+        /// <summary>
+        /// Asks the backend to keep this profile for the player instead of its own, and keeps it on the device for the
+        /// next start; onReplaced runs once the backend has.
         /// </summary>
         public static void ReplaceUserProfileOnBackend(UserProfile profile, Action onReplaced)
         {
@@ -67,6 +83,7 @@ namespace ModernWarplanes
                     Debug.LogError("SavedDataUtils: the backend kept its profile: " + response.Error);
                     return;
                 }
+                ContainerHolder.Container.Resolve<CommandProcessor>().SaveProfileForNextStart(profile);
                 onReplaced();
             });
         }

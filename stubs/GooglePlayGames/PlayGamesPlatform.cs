@@ -1,6 +1,6 @@
 // Stand-in for Google Play Games (GooglePlayGames): signs in the device's one local user (UnityEngine.Social) and
-// keeps saved games as files in a folder under Application.persistentDataPath. With one device there is never a
-// second version of a save, so no conflict is reported.
+// keeps saved games as files in a folder under Application.persistentDataPath (copy the folder to carry them to
+// another device). With one device there is never a second version of a save, so no conflict is reported.
 using System;
 using System.IO;
 using GooglePlayGames.BasicApi;
@@ -63,6 +63,33 @@ namespace GooglePlayGames.BasicApi.SavedGame
             ConflictCallback conflictCallback, Action<SavedGameRequestStatus, ISavedGameMetadata> completedCallback);
 
         void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback);
+
+        void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData,
+            Action<SavedGameRequestStatus, ISavedGameMetadata> callback);
+    }
+
+    /// <summary>
+    /// The save's description as the player's save list shows it.
+    /// </summary>
+    public struct SavedGameMetadataUpdate
+    {
+        public string UpdatedDescription { get; private set; }
+
+        public class Builder
+        {
+            private string _description;
+
+            public Builder WithUpdatedDescription(string description)
+            {
+                _description = description;
+                return this;
+            }
+
+            public SavedGameMetadataUpdate Build()
+            {
+                return new SavedGameMetadataUpdate { UpdatedDescription = _description };
+            }
+        }
     }
 }
 
@@ -140,6 +167,21 @@ namespace GooglePlayGames
                 }
                 var path = PathOf(metadata.Filename);
                 completedCallback(SavedGameRequestStatus.Success, File.Exists(path) ? File.ReadAllBytes(path) : new byte[0]);
+            }
+
+            public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData,
+                Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
+            {
+                if (!Social.localUser.authenticated)
+                {
+                    callback(SavedGameRequestStatus.AuthenticationError, null);
+                    return;
+                }
+                var path = PathOf(metadata.Filename);
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllBytes(path, updatedBinaryData);
+                Debug.Log("[PlayGames] saved game " + metadata.Filename + " written: " + updateForMetadata.UpdatedDescription);
+                callback(SavedGameRequestStatus.Success, metadata);
             }
         }
     }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's social API (UnityEngine.Social, UnityEngine.SocialPlatforms) as Google Play Games backs it:
-// the device has one local user, whom Authenticate signs in at once.
+// the device has one local user, whom Authenticate signs in at once; a new start (Engine.Reset) begins signed out.
 using System;
 
 namespace UnityEngine.SocialPlatforms

@@ -1,5 +1,5 @@
-// Stands in for the receipt validator server, in process at the address that the start gives it (Url). It holds no
-// store's keys and so can prove no receipt paid: every receipt is answered as not valid.
+// Stands in for the receipt validator server, in process at the address that the start gives it (Url). A receipt is
+// valid when the billing stand-in (UnityPurchasing) issued it for that product; none is a test purchase.
 namespace ReceiptValidator
 {
     public static class ReceiptValidatorServer
@@ -18,8 +18,9 @@ namespace ReceiptValidator
             {
                 return null;
             }
-            UnityEngine.Debug.Log("[ReceiptValidator] " + productId + ": receipt not valid");
-            return "{\"IsValid\":false,\"IsTest\":false}";
+            var valid = UnityEngine.Purchasing.UnityPurchasing.Issued(productId, receipt);
+            UnityEngine.Debug.Log("[ReceiptValidator] " + productId + ": receipt " + (valid ? "valid" : "not valid"));
+            return "{\"IsValid\":" + (valid ? "true" : "false") + ",\"IsTest\":false}";
         }
     }
 }

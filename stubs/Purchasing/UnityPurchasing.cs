@@ -1,6 +1,7 @@
 // Stand-in for Unity IAP's set-up and purchase flow (UnityEngine.Purchasing): the store sells the products it was
 // set up with and answers at once. Every purchase fails as unpaid (PaymentDeclined), except the next purchase of a
-// product that a test has marked paid, which gets a fake-store receipt and goes to ProcessPurchase.
+// product that a test has marked paid, which gets a Google Play receipt and goes to ProcessPurchase. The store keeps
+// the receipts it issued, for the receipt validator stand-in to check.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -86,6 +87,7 @@ namespace UnityEngine.Purchasing
     public static class UnityPurchasing
     {
         private static readonly HashSet<string> _paid = new HashSet<string>();
+        private static readonly HashSet<string> _issued = new HashSet<string>();
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
@@ -99,6 +101,24 @@ namespace UnityEngine.Purchasing
         internal static void MarkPaid(string productId)
         {
             _paid.Add(productId);
+        }
+
+        /// <summary>
+        /// Whether this store issued the receipt for the product.
+        /// </summary>
+        internal static bool Issued(string productId, string receipt)
+        {
+            return _issued.Contains(productId + "\n" + receipt);
+        }
+
+        private static string Json(params string[] namesAndValues)
+        {
+            var fields = new Dictionary<string, string>();
+            for (var i = 0; i < namesAndValues.Length; i += 2)
+            {
+                fields[namesAndValues[i]] = namesAndValues[i + 1];
+            }
+            return System.Text.Json.JsonSerializer.Serialize(fields);
         }
 
         private class StoreController : IStoreController
@@ -120,8 +140,12 @@ namespace UnityEngine.Purchasing
                     _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                     return;
                 }
-                product.receipt = "{\"Store\":\"fake\",\"TransactionID\":\"" + Guid.NewGuid().ToString("N")
-                    + "\",\"Payload\":\"ThisIsFakeReceiptData\"}";
+                // Unity's receipt; on Google Play its Payload holds the purchase's json and its signature.
+                var transaction = Guid.NewGuid().ToString("N");
+                var purchase = Json("orderId", transaction, "productId", product.definition.id);
+                product.receipt = Json("Store", "GooglePlay", "TransactionID", transaction,
+                    "Payload", Json("json", purchase, "signature", Guid.NewGuid().ToString("N")));
+                _issued.Add(product.definition.id + "\n" + product.receipt);
                 _listener.ProcessPurchase(new PurchaseEventArgs(product));
             }
         }

@@ -69,8 +69,15 @@ namespace UnityEngine
             Debug.Log("OpenURL: " + url);
         }
 
+        // The hosting web page runs the script or the function (stubs/WebPortal).
         public static void ExternalEval(string script)
         {
+            WebPortal.Portal.Eval(script);
+        }
+
+        public static void ExternalCall(string functionName, params object[] args)
+        {
+            WebPortal.Portal.Call(functionName, args);
         }
     }
 

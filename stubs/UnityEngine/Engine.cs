@@ -88,6 +88,7 @@ namespace UnityEngine
             PlayerPrefs.Reload();
             I2.Loc.LocalizationManager.Reset();
             PhotonNetwork.Reset();
+            Social.SignOut();
         }
 
         /// <summary>Adds a scene to the table; build indices follow the order of registration.</summary>

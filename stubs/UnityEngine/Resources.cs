@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Resources: a ScriptableObject reads <ResourcesPath>/<path>.json (fields by name; a component
-// named by a path is that prefab's), a TextAsset holds the text of <path>.json or <path>.txt, a GameObject is the prefab
+// named by a path is that prefab's), a TextAsset holds the text of <path>.json, .txt or .xml, a GameObject is the prefab
 // the host registered under the path, any other asset a blank one named after the path.
 using System;
 using System.Collections;
@@ -78,7 +78,7 @@ namespace UnityEngine
             if (type == typeof(TextAsset))
             {
                 var textAsset = new TextAsset { name = Path.GetFileName(path) };
-                foreach (var extension in new[] { ".json", ".txt" })
+                foreach (var extension in new[] { ".json", ".txt", ".xml" })
                 {
                     var file = Path.Combine(Engine.ResourcesPath, path + extension);
                     if (File.Exists(file))

@@ -112,7 +112,7 @@ namespace Game.Tests
 
             Enemy.GetComponent<FireableObjects>().AddDamage(new FireableObjects.DamageOptions { dmg = 1e6f, weaponName = "M61" });
             Run("click Leaders/Show", "frames 70");
-            Assert.Equal("Player", Shown("Leaders/DM/Grid/100000/_name"));
+            Assert.Equal(Social.localUser.userName, Shown("Leaders/DM/Grid/100000/_name"));
             Assert.Equal("1", Shown("Leaders/DM/Grid/100000/_frags"));
             Assert.Equal("1", Shown("Leaders/DM/Grid/100000/_deaths"));
             Assert.Equal("1", Shown("Leaders/PlayerCount"));

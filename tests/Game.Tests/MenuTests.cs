@@ -54,7 +54,7 @@ namespace Game.Tests
         public void PlayerBarShowsTheProfileAndAnAdsGoldRewardAtOnceInItsMessageBox()
         {
             Run("frames 3");
-            Assert.Equal("Player", Shown("Canvas/PlayerBar/_playerNameText"));
+            Assert.Equal(Social.localUser.userName, Shown("Canvas/PlayerBar/_playerNameText"));
             Assert.Equal("1", Shown("Canvas/PlayerBar/_playerLevelText"));
             Assert.Equal("Cadet", Shown("Canvas/PlayerBar/_rankText"));
             Assert.Equal("0 / 500", Shown("Canvas/PlayerBar/_levelExpirienceText"));

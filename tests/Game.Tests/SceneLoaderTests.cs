@@ -19,7 +19,7 @@ namespace Game.Tests
             Run("frames 2");
 
             Assert.Equal("Hud", Assert.Single(SceneManager.GetSceneByName("BattleGui").GetRootGameObjects()).name);
-            Assert.Equal("Environment", Assert.Single(SceneManager.GetSceneByName("01_Training_enviroment").GetRootGameObjects()).name);
+            Assert.Contains(SceneManager.GetSceneByName("01_Training_enviroment").GetRootGameObjects(), r => r.name == "Environment");
             Assert.True(LoadingShown());
 
             Run("frames 3");

@@ -59,8 +59,8 @@ namespace Game.Tests
         {
             Run("frames 1");
             var playerName = PlayerName.instance;
-            Assert.Equal(PlayerName.DEFAULT_PLAYER_NAME, playerName.Name);
-            Assert.Equal(PlayerName.DEFAULT_PLAYER_NAME, PhotonNetwork.playerName);
+            Assert.Equal(Social.localUser.userName, playerName.Name);
+            Assert.Equal(Social.localUser.userName, PhotonNetwork.playerName);
             string announced = null;
             playerName.onNameChanged += name => announced = name;
 

@@ -89,6 +89,14 @@ namespace DraviBex.SharedLogicClient
             _requestQueue.Clear();
         }
 
+        /// <summary>
+        /// Saves profile as the one that the next start loads; the running game goes on with its own.
+        /// </summary>
+        public void SaveProfileForNextStart(UserProfile profile)
+        {
+            _storage.Write(ProfileKey, Serializer.Serialize(profile));
+        }
+
         private void Send(byte[] commandData)
         {
             _requestQueue.SendRequest(ExecuteCommandsRequest, new Request { Commands = new[] { commandData } }, (response, data) =>

@@ -39,6 +39,12 @@ namespace UnityEngine
             _properties = _properties.SetItem(name, value);
         }
 
+        public Texture GetTexture(string name)
+        {
+            object value;
+            return _properties.TryGetValue(name, out value) ? value as Texture : null;
+        }
+
         public void SetFloat(string name, float value)
         {
             _properties = _properties.SetItem(name, value);
@@ -74,6 +80,12 @@ namespace UnityEngine
         public static void SetGlobalTexture(string name, Texture value)
         {
             _globals[name] = value;
+        }
+
+        public static Texture GetGlobalTexture(string name)
+        {
+            object value;
+            return _globals.TryGetValue(name, out value) ? value as Texture : null;
         }
 
         public static void SetGlobalVector(string name, Vector4 value)

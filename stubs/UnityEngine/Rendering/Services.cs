@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.SystemInfo, WWW and AssetBundle: facts about this machine; no network, so downloads fail at once.
+// Stand-in for UnityEngine.SystemInfo: facts about this machine.
 using System;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
@@ -38,67 +38,6 @@ namespace UnityEngine
                 }
                 return _deviceUniqueIdentifier;
             }
-        }
-    }
-
-    public class WWW : IDisposable
-    {
-        private AssetBundle _assetBundle;
-
-        public WWW(string url)
-        {
-        }
-
-        public static WWW LoadFromCacheOrDownload(string url, int version)
-        {
-            return new WWW(url);
-        }
-
-        public bool isDone
-        {
-            get { return true; }
-        }
-
-        public string error
-        {
-            get { return "no network in the stand-in"; }
-        }
-
-        // A new blank texture on each read, as the engine makes one per read.
-        public Texture2D texture
-        {
-            get { return new Texture2D(); }
-        }
-
-        public AssetBundle assetBundle
-        {
-            get
-            {
-                if (_assetBundle == null)
-                {
-                    _assetBundle = new AssetBundle();
-                }
-                return _assetBundle;
-            }
-        }
-
-        // Decodes %XX escapes and '+' as a space.
-        public static string UnEscapeURL(string s)
-        {
-            return Uri.UnescapeDataString(s.Replace('+', ' '));
-        }
-
-        public void Dispose()
-        {
-        }
-    }
-
-    // An empty bundle: it holds no assets.
-    public class AssetBundle : Object
-    {
-        public Object LoadAsset(string name)
-        {
-            return null;
         }
     }
 }

@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Remote assets: the menu's bundle index; icons and bundle elements from the asset host stand-in, cached in memory and on disk.</summary>
+    public class AssetTests : GameHost, IDisposable
+    {
+        private static readonly int Port = FreePort();
+        private readonly StringWriter _log = new StringWriter();
+        private readonly TextWriter _console = Console.Out;
+
+        public AssetTests()
+        {
+            // This process hosts the asset host, on a port of its own, so that the requests are in its log.
+            Environment.SetEnvironmentVariable("ASSET_HOST_PORT", Port.ToString());
+            Restart();
+            // A new process has nothing in memory yet.
+            AssetBundleManager.loadedObjects.Clear();
+            AssetBundleManager.loaders.Clear();
+            Console.SetOut(_log);
+            Run("frames 3");
+        }
+
+        void IDisposable.Dispose()
+        {
+            Console.SetOut(_console);
+            Dispose();
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        private int Requests(string path) => _log.ToString().Split('\n').Count(l => l.Contains("[AssetHost] GET /" + path + " "));
+
+        private Texture Icon(string name)
+        {
+            IconToLoad loaded = null;
+            AssetBundleManager.instance.LoadIcon(new IconToLoad(name, GameObject.Find("Canvas"), icon => loaded = icon));
+            Run("frames 2");
+            return loaded.loadedTexture;
+        }
+
+        private UnityEngine.Object Element(string name)
+        {
+            var called = false;
+            UnityEngine.Object loaded = null;
+            AssetBundleManager.instance.LoadAssetElement(new AssetBundleElementToLoad(name, asset => { called = true; loaded = asset; }));
+            Run("frames 2");
+            Assert.True(called);
+            return loaded;
+        }
+
+        [Fact]
+        public void TheIndexLoadsAndAnIconAndABundleElementAreDownloadedOnceAndShown()
+        {
+            Assert.Contains(AssetBundleManager.bundleElements, e => e.GetName() == "event_background" && e.GetBundle() == "event_background.unity3d" && e.GetVersion() == 1);
+
+            var icon = (Texture2D)Icon("f4u_corsair");
+            Assert.Equal((8, 8), (icon.width, icon.height));
+            Assert.Equal(0.4f, icon.GetPixelBilinear(0.5f, 0.5f).g, 3);
+            var background = (Texture2D)Element("event_background.unity3d");
+            Assert.Equal(("event_background", 16, 8), (background.name, background.width, background.height));
+            Assert.Equal(0.8f, background.GetPixelBilinear(0.5f, 0.5f).b, 3);
+
+            Assert.Same(icon, Icon("f4u_corsair"));
+            Assert.Same(background, Element("event_background.unity3d"));
+            Assert.Equal((1, 1), (Requests("icons/f4u_corsair.png"), Requests("event_background.unity3d")));
+        }
+
+        [Fact]
+        public void AFailedDownloadGivesItsHandlerNothingAndIsTriedAgainLater()
+        {
+            Assert.Null(Icon("missing"));
+            Assert.Null(Icon("missing"));
+            Assert.Equal(2, Requests("icons/missing.png"));
+            Assert.Null(Element("missing.unity3d"));
+            Assert.Empty(AssetBundleManager.loaders);
+        }
+
+        [Fact]
+        public void ABundleComesFromTheDiskCacheUntilTheIndexRaisesItsVersion()
+        {
+            Element("event_background.unity3d");
+            AssetBundleManager.loadedObjects.Clear();
+            Assert.NotNull(Element("event_background.unity3d"));
+            Assert.Equal(1, Requests("event_background.unity3d"));
+
+            AssetBundleManager.loadedObjects.Clear();
+            AssetBundleManager.bundleElements[0] = new BundleElement("event_background", "event_background.unity3d", 2);
+            Assert.NotNull(Element("event_background.unity3d"));
+            Assert.Equal(2, Requests("event_background.unity3d"));
+        }
+
+        [Fact]
+        public void IconReplacerSwapsAStartingImagesSpriteForTheOneUnderItsPrefix()
+        {
+            IconReplacer.ReplacePathPrefix = "Event";
+            try
+            {
+                var image = new GameObject("Icon", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+                image.sprite = Resources.Load<Sprite>("Currencies/Soft");
+                image.gameObject.AddComponent<IconReplacer>();
+                Run("frames 1");
+                Assert.Same(Resources.Load<Sprite>("Event/Soft"), image.sprite);
+            }
+            finally
+            {
+                IconReplacer.ReplacePathPrefix = string.Empty;
+            }
+        }
+    }
+}

@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The small leftovers: the state machine's messages between a battle and the menu, the battle environment's frame
+    /// counter and cursor lock, and the vendors' demo scripts (orbit camera, example browser, NGUI button driver).
+    /// </summary>
+    public class LeftoverTests : GameHost
+    {
+        private const string Kicked = "Вы автоматически завершаете бой из-за отсутствия каких-либо действий с вашей стороны";
+        private const string MessageText = "Canvas/MessageBox/Root/Message/Text";
+
+        private static LegionStateMachine StateMachine => Object.FindObjectOfType<LegionStateMachine>();
+
+        private static bool MessageShown() => GameObject.Find("Canvas").transform.Find("MessageBox/Root/Message").gameObject.activeInHierarchy;
+
+        private void EnterBattle()
+        {
+            Run("frames 3", "click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Training", "frames 30");
+        }
+
+        [Fact]
+        public void AKickNoticeLeftInABattleForTheMenuIsShownThereOnce()
+        {
+            EnterBattle();
+            Assert.Equal(LegionState.IN_CONTRACT, StateMachine.GetCurrentState());
+            StateMachine.AddStateMessage(LegionStateMessageType.KICKED_BY_ACTION_TIME_OUT, LegionState.IN_LODOUT);
+
+            Run("key Escape", "click Hud/ExitBox/Box/Accept", "frames 120");
+            Assert.Single(Object.FindObjectsOfType<LegionStateMachine>());
+            Assert.Equal(LegionState.IN_LODOUT, StateMachine.GetCurrentState());
+            Run("click Canvas/MainPanel/Settings", "key Escape", "frames 2");
+            Assert.True(MessageShown());
+            Assert.Equal(Kicked, Shown(MessageText));
+
+            Run("click Canvas/MessageBox/Root/Message/Ok", "click Canvas/MainPanel/Settings", "key Escape", "frames 2");
+            Assert.False(MessageShown());
+        }
+
+        [Fact]
+        public void AMessageIsShownOnlyInTheStateItIsTaggedWithTheCurrentOneByDefault()
+        {
+            Run("frames 3");
+            StateMachine.AddStateMessage(LegionStateMessageType.KICKED_BY_ACTION_TIME_OUT, LegionState.IN_CONTRACT);
+            StateMachine.AddStateMessage(LegionStateMessageType.KICKED_BY_ACTION_TIME_OUT);
+
+            Run("click Canvas/MainPanel/Settings", "key Escape", "frames 2");
+            Assert.True(MessageShown());
+            Run("click Canvas/MessageBox/Root/Message/Ok", "click Canvas/MainPanel/Settings", "key Escape", "frames 2");
+            Assert.False(MessageShown());
+            Assert.Null(StateMachine.HasMessageOnCurrentState(LegionStateMessageType.KICKED_BY_ACTION_TIME_OUT));
+
+            Engine.LoadScene("01_Training");
+            Run("frames 1");
+            Assert.NotNull(StateMachine.HasMessageOnCurrentState(LegionStateMessageType.KICKED_BY_ACTION_TIME_OUT));
+        }
+
+        [Fact]
+        public void ABattlesEnvironmentCountsFramesAndLocksTheCursor()
+        {
+            EnterBattle();
+            Run("frames 60");
+            Assert.Equal("33.3 MS (30 FPS)", Shown("Stats/FPS"));
+            Assert.True(Screen.lockCursor);
+        }
+
+        [Fact]
+        public void TheDemoScriptsOrbitTheCameraBrowseTheExamplesAndDriveAButton()
+        {
+            var target = new GameObject("Target");
+            var orbit = new GameObject("Orbit").AddComponent<MoveCamera>();
+            orbit.camera = new GameObject("Camera", typeof(Camera));
+            orbit.camera.transform.position = new Vector3(0f, 0f, -10f);
+            orbit.target = target;
+            orbit.speed = 90f;
+            Run("frames 1", "key LeftArrow", "key UpArrow");
+            var position = orbit.camera.transform.position;
+            Assert.Equal(9.9f, position.magnitude, 3);
+            Assert.Equal(3f, Vector3.Angle(Vector3.back, position), 2);
+
+            var browser = new GameObject("Examples").AddComponent<bl_LEExampleManager>();
+            browser.Panel = new GameObject("Panel", typeof(RectTransform)).transform;
+            browser.AllPrefabs = new List<GameObject> { new GameObject("Spinner", typeof(RectTransform)), new GameObject("Bar", typeof(RectTransform)) };
+            browser.Change(false);
+            var last = browser.CurrentObj;
+            browser.Change(true);
+            Run("frames 1");
+            Assert.Equal("Bar(Clone)", last.name);
+            Assert.False(last);
+            Assert.Equal("Spinner(Clone)", browser.CurrentObj.name);
+            Assert.Same(browser.Panel, browser.CurrentObj.transform.parent);
+
+            var box = Object.FindObjectOfType<MainMenuUiLoadingBoxBehaviour>();
+            var driver = new GameObject("Tip").AddComponent<ButtonDriver>();
+            driver._sendTo = box.gameObject;
+            driver._message = "ShowMessage";
+            driver._parametr1 = "Fly low";
+            driver.autoActivate = true;
+            driver.autoActivateGO = box._loadingPanelRoot;
+            driver.SendMessage("OnClick");
+            Assert.Equal("Fly low", Shown("Canvas/LoadingBox/Panel/Tip"));
+            Assert.True(box.State);
+            driver.SendMessage("OnClick");
+            Assert.False(box.State);
+        }
+    }
+}
