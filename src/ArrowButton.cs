@@ -53,7 +53,7 @@ public class ArrowButton : MonoBehaviour
     {
         if (Content.Count > 0)
         {
-            Select((Mathf.Max(_selected, 0) + direction + Content.Count) % Content.Count);
+            Select(_selected < 0 ? (direction > 0 ? 0 : Content.Count - 1) : (_selected + direction + Content.Count) % Content.Count);
         }
     }
 

@@ -46,4 +46,12 @@ public class BB_Item : MonoBehaviour
     {
         return _icon;
     }
+
+    /// <summary>The item's class as the item tables name it: "Ship", "PrimaryWeapon", "SecondaryWeapon", "Color", "Ability".</summary>
+    public string GetClass()
+    {
+        return ClassNames[(int)_itemClass];
+    }
+
+    private static readonly string[] ClassNames = { "Ship", "PrimaryWeapon", "SecondaryWeapon", "Color", "Ability" };
 }

@@ -25,6 +25,11 @@ public class Hangar : MonoBehaviour
         _levelSystem = FindObjectOfType<LevelSystem>();
         // Back in the menu an offline battle is over: the menu plays online unless the build is offline.
         PhotonNetwork.offlineMode = GlobalSettings.Mode == GlobalMode.OFFLINE;
+        // A tournament's loadout ends with its battle: the menu equips the saved items again.
+        if (BB_LodoutData.instance != null)
+        {
+            BB_LodoutData.instance.LoadEquip();
+        }
     }
 
     /// <summary>The training level makes its own offline room (bBPhotonGame), so only the level is loaded here.</summary>
@@ -60,6 +65,18 @@ public class Hangar : MonoBehaviour
         string aircraft, string gun, string missiles)
     {
         Debug.Log("Create match '" + serverName + "': " + (RoundType)roundType + " on " + map + (tournament ? ", tournament" : ""));
+        if (tournament)
+        {
+            // A tournament flies the loadout that the tournament options chose, owned or not; SaveEquip never keeps it.
+            foreach (string itemId in new[] { aircraft, gun, missiles })
+            {
+                GameObject item = BB_LodoutData.instance.GetItemById(itemId);
+                if (item != null)
+                {
+                    BB_LodoutData.instance.Equip(item);
+                }
+            }
+        }
         WhenConnected(() => CreateOnlineRoom(serverName, map, (RoundType)roundType, password, tournament));
     }
 

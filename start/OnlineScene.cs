@@ -65,6 +65,7 @@ public static partial class Scenes
         MenuButton(custom.transform, "FindTab", custom.ShowFindGames);
         MenuButton(custom.transform, "Back", custom.ReturnBack);
         custom._createPage = CreateGamePage(custom.transform);
+        TournamentScreens(canvas, custom._createPage.GetComponent<MainMenuUiCreateGame>());
         custom._findPage = FindGamesPage(custom);
         custom._findPage.SetActive(false);
         panels.Add(Panel(custom.gameObject, MainMenuUiState.UserInterfaceState.CustomGames));

@@ -23,6 +23,8 @@ public static class Program
     public static int Main(string[] args)
     {
         var dataPath = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? "./data";
+        // The build switch: TOURNAMENT_BUILD=1 makes this a tournament build.
+        TournamentBuildType.Type = Environment.GetEnvironmentVariable("TOURNAMENT_BUILD") == "1" ? TournamentBuildTypeEnum.TOURNAMENT : TournamentBuildTypeEnum.NoTournament;
         Boot(dataPath);
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)

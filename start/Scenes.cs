@@ -27,6 +27,7 @@ public static partial class Scenes
         RegisterMissionLevels();
         RegisterRaidLevel();
         RegisterPortal();
+        RegisterTournament();
     }
 
     private static GameObject Add(string name, Transform parent, params Type[] components)

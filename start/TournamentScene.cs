@@ -1,0 +1,29 @@
+// The tournament's part of the scene table: the create-game page's tournament options (aircraft, gun and missile
+// arrows, shown while their toggle is on), the main panel's tournament badge, and the event shop's plane and gun.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    private static void RegisterTournament()
+    {
+        Engine.RegisterPrefab("Mig29", () => PlaneModelPrefab("Mig29"));
+        Engine.RegisterPrefab("GSh30", () => WeaponPrefab("GSh30", "Bullet", new Vector3(0f, 0f, 6f), 15f, 20f, 0.15f, 0, 0.07f));
+    }
+
+    private static void TournamentScreens(Transform canvas, MainMenuUiCreateGame page)
+    {
+        var options = Add("TournamentOptionsPanel", page.transform, typeof(RectTransform)).AddComponent<MainMenuUiTournamentOptions>();
+        options.AircraftArrowButton = Arrows(options.transform, "Aircraft");
+        options.GunArrowButton = Arrows(options.transform, "Gun");
+        options.MissilesArrowButton = Arrows(options.transform, "Missiles");
+        options.AicraftImage = Add("Icon", options.AircraftArrowButton.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+        options.GunImage = Add("Icon", options.GunArrowButton.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+        options.MissilesImage = Add("Icon", options.MissilesArrowButton.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+        options.gameObject.SetActive(false);
+        page._tournamentOptionToggle.onValueChanged.AddListener(options.gameObject.SetActive);
+
+        var badge = Add("TournamentBadge", canvas.Find("MainPanel"), typeof(RectTransform)).AddComponent<MainMenuUiStatusByTournament>();
+        Label(badge.transform, "Label", "TOURNAMENT");
+    }
+}
