@@ -41,9 +41,6 @@ public class BB_PlayerInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Null for a rank with no icon.
-    /// </summary>
-    /// <summary>
     /// Sent by the menu's Photon connection once connected: the player's rank goes into its player properties, where
     /// the other players' kill camera and leaders board read it.
     /// </summary>
@@ -52,6 +49,9 @@ public class BB_PlayerInfo : MonoBehaviour
         PhotonNetwork.player.SetCustomProperties(new Hashtable { { CustomProperties.PLAYER_RANK.ToString(), Utilities.GetPlayerLevel() } });
     }
 
+    /// <summary>
+    /// Null for a rank with no icon.
+    /// </summary>
     public Sprite GetRankIconSprite(int rank)
     {
         return rank >= 1 && rank <= _rankIcons.Length ? _rankIcons[rank - 1] : null;

@@ -32,12 +32,4 @@ public class CurrencyOffer : MonoBehaviour
 
         return cost != null ? cost.Cost : 0;
     }
-
-    /// <summary>
-    /// No currency is asked (a LEVEL cost is no payment): the player has such an item from the start.
-    /// </summary>
-    public bool IsFree()
-    {
-        return _costsList.TrueForAll(x => x.Type == CurrencyType.LEVEL || x.Cost == 0);
-    }
 }

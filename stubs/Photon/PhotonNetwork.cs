@@ -120,16 +120,6 @@ public static class PhotonNetwork
         return true;
     }
 
-    public static bool JoinLobby()
-    {
-        if (_state != ConnectionState.Connected || _onlineRoom)
-        {
-            return false;
-        }
-        _connection.Send("lobby");
-        return true;
-    }
-
     /// <summary>The lobby's visible rooms, as the server last listed them.</summary>
     public static RoomInfo[] GetRoomList()
     {

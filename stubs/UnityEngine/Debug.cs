@@ -15,29 +15,14 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
         public static void LogWarning(object message, Object context = null)
         {
             Console.WriteLine("Warning: " + message);
         }
 
-        public static void LogWarningFormat(string format, params object[] args)
-        {
-            LogWarning(string.Format(format, args));
-        }
-
         public static void LogError(object message, Object context = null)
         {
             Console.WriteLine("Error: " + message);
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            LogError(string.Format(format, args));
         }
 
         public static void LogException(Exception exception, Object context = null)
@@ -49,8 +34,5 @@ namespace UnityEngine
         {
         }
 
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f)
-        {
-        }
     }
 }

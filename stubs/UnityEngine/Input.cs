@@ -60,11 +60,6 @@ namespace UnityEngine
             return button == 0 && _touches.Length > 0 && _touches[0].phase == TouchPhase.Began;
         }
 
-        public static Vector3 mousePosition
-        {
-            get { return _lastPosition; }
-        }
-
         public static int touchCount
         {
             get { return _touches.Length; }
@@ -73,11 +68,6 @@ namespace UnityEngine
         public static Touch[] touches
         {
             get { return (Touch[])_touches.Clone(); }
-        }
-
-        public static Touch GetTouch(int index)
-        {
-            return _touches[index];
         }
 
         internal static void Press(KeyCode key)

@@ -48,10 +48,6 @@ namespace UnityEngine
         }
 
         // "" for an unnamed layer.
-        public static string LayerToName(int layer)
-        {
-            return _layerNames.TryGetValue(layer, out string name) ? name : "";
-        }
 
         // Mask with the bits of the named layers; unknown names add nothing.
         public static int GetMask(params string[] layerNames)

@@ -69,15 +69,6 @@ namespace UnityEngine
             SetMinMax(Vector3Min(min, bounds.min), Vector3Max(max, bounds.max));
         }
 
-        public bool Intersects(Bounds bounds)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            Vector3 otherLo = bounds.min;
-            Vector3 otherHi = bounds.max;
-            return lo.x <= otherHi.x && hi.x >= otherLo.x && lo.y <= otherHi.y && hi.y >= otherLo.y && lo.z <= otherHi.z && hi.z >= otherLo.z;
-        }
-
         public bool IntersectRay(Ray ray)
         {
             return IntersectRay(ray, out _);
@@ -147,6 +138,5 @@ namespace UnityEngine
             set => _direction = value.normalized;
         }
 
-        public Vector3 GetPoint(float distance) => origin + _direction * distance;
     }
 }

@@ -24,11 +24,6 @@ namespace UnityEngine.SceneManagement
             get { return _data?.Name; }
         }
 
-        public int buildIndex
-        {
-            get { return _data == null ? -1 : _data.BuildIndex; }
-        }
-
         public bool isLoaded
         {
             get { return _data != null && _data.Loaded; }
