@@ -135,9 +135,8 @@ public class AimingControl : MonoBehaviour
 
     public void Reset()
     {
-        // Starts from the node's world yaw with zero elevation; this value is then written back as
-        // a local rotation.
-        Vector2 azimEl = new Vector2(_azimuthNode.eulerAngles.y, 0f);
+        // Starts from the node's own yaw with zero elevation, written back as its local rotation.
+        Vector2 azimEl = new Vector2(_azimuthNode.localEulerAngles.y, 0f);
         _currentRotationEuler = azimEl;
         _targetRotationEuler = azimEl;
         SetRotation(azimEl);

@@ -65,6 +65,8 @@ public class VehShip : Photon.MonoBehaviour
     public float _lockSpeed = 0.01f;
 
     public float _respawnDelay = 3f;
+    /// <summary>Seconds that the local player may fly outside the level's SceneSizes before the plane is lost.</summary>
+    public float _outOfMapTime = 10f;
     public Vector3 _cameraOffset = new Vector3(0f, 4f, -16f);
 
     /// <summary>Throttle and afterburner, each from 0 to 1.</summary>
@@ -132,6 +134,8 @@ public class VehShip : Photon.MonoBehaviour
     private bool _cautionSaid;
     private Vector3 _lastPosition;
     private Vector3 _realVelocity;
+    private SceneBehaviour _scene;
+    private float _outOfMapLeft;
 
     public bool _isGlobalPlayer
     {
@@ -333,6 +337,7 @@ public class VehShip : Photon.MonoBehaviour
             _fireable.Regeneration();
         }
         UpdateMetrics();
+        UpdateWarnings(dt);
     }
 
     private void LateUpdate()
@@ -364,6 +369,7 @@ public class VehShip : Photon.MonoBehaviour
             if (_input != null)
             {
                 _input.SetupVehicle(this);
+                SetupAiming();
             }
         }
         if (_fireButton == null)
@@ -411,11 +417,58 @@ public class VehShip : Photon.MonoBehaviour
         {
             transform.position = new Vector3(transform.position.x, 0f, transform.position.z);
             _pitch = Mathf.Min(_pitch, 0f);
-            if (_fireable != null && !_fireable.Invincible)
-            {
-                _fireable.health = 0f;
-                Vehicle_Die();
-            }
+            Crash();
+        }
+    }
+
+    private void Crash()
+    {
+        if (_fireable != null && !_fireable.Invincible)
+        {
+            _fireable.health = 0f;
+            Vehicle_Die();
+        }
+    }
+
+    /// <summary>The right stick aims the guns: the AimingControl beside the InputHandler turns the first gun and its fire point.</summary>
+    private void SetupAiming()
+    {
+        var aiming = FindObjectOfType<AimingControl>();
+        var gun = Weapon(PrimaryWeapons, 1);
+        if (aiming != null && gun != null)
+        {
+            aiming._azimuthNode = gun.transform;
+            aiming._elevationNode = gun.FirePoints.Length > 0 ? gun.FirePoints[0] : gun.transform;
+            aiming.Reset();
+        }
+    }
+
+    /// <summary>
+    /// The local player's HUD warnings: too low (shown height at most 60), and outside the level's SceneSizes around its
+    /// centre with the seconds left, after which the plane is lost as in a crash.
+    /// </summary>
+    private void UpdateWarnings(float dt)
+    {
+        if (!_isGlobalPlayer || AircraftHud == null)
+        {
+            return;
+        }
+        AircraftHud.AltitudeWarning = Mathf.RoundToInt(vehHeight * 1.5f) <= 60;
+        _scene = _scene != null ? _scene : FindObjectOfType<SceneBehaviour>();
+        var size = _scene != null ? _scene.GetSceneSizes() : Vector3.zero;
+        bool outside = _scene != null && (Mathf.Abs(transform.position.x) > size.x || Mathf.Abs(transform.position.z) > size.z);
+        _outOfMapLeft = outside ? _outOfMapLeft - dt : _outOfMapTime;
+        if (AircraftHud.OutOfMapWarning != outside)
+        {
+            AircraftHud.OutOfMapWarning = outside;
+        }
+        if (outside)
+        {
+            AircraftHud.UpdateOutOfMapWarning(Mathf.Max(0f, _outOfMapLeft));
+        }
+        if (_outOfMapLeft <= 0f)
+        {
+            Crash();
         }
     }
 
@@ -560,10 +613,10 @@ public class VehShip : Photon.MonoBehaviour
         ProximalToSightTarget = sight;
     }
 
-    /// <summary>Living vehicles of another team, and anything targetable that has no pilot.</summary>
+    /// <summary>Living vehicles of another team, and anything targetable that has no pilot and is no navigation point.</summary>
     private bool IsEnemy(Targetable target)
     {
-        if (target.vehicle != null && target.vehicle.Vehicle_GetDeathStatus())
+        if ((target.vehicle != null && target.vehicle.Vehicle_GetDeathStatus()) || target.GetComponent<NavigationPoint>() != null)
         {
             return false;
         }
@@ -681,7 +734,7 @@ public class VehShip : Photon.MonoBehaviour
     #endregion
 
     #region abilities
-    /// <summary>The ability control drops a heat trap when the plane carries one, else starts the ship's ability.</summary>
+    /// <summary>The ability control drops a heat trap while the plane has one left, else starts the ship's ability.</summary>
     private void UpdateAbility(float dt)
     {
         _trapCooldown -= dt;
@@ -690,9 +743,9 @@ public class VehShip : Photon.MonoBehaviour
         {
             return;
         }
-        if (heatTrap != null)
+        if (heatTrap != null && _heatTrapCnt > 0)
         {
-            if (_heatTrapCnt > 0 && _trapCooldown <= 0f)
+            if (_trapCooldown <= 0f)
             {
                 heatTrap.UseTrap();
                 _heatTrapCnt--;
@@ -746,14 +799,14 @@ public class VehShip : Photon.MonoBehaviour
 
     /// <summary>
     /// Damages another object: a networked vehicle through an RPC that its owner applies, anything else through its
-    /// FireableObjects at once.
+    /// FireableObjects at once. A plane that damages itself (a hit with no attacker) names no attacker.
     /// </summary>
     public void NetworkDamageHim(GameObject target, float damage, string weaponName, Vector3 hitPoint)
     {
         var view = target.GetPhotonView();
         if (view != null && target.GetComponent<VehShip>() != null)
         {
-            view.RPC("NetworkDamage", PhotonTargets.All, damage, weaponName, photonView != null ? photonView.viewID : 0);
+            view.RPC("NetworkDamage", PhotonTargets.All, damage, weaponName, photonView != null && target != gameObject ? photonView.viewID : 0);
             return;
         }
         var fireable = SafeGetComponent.GetComponentSafe<FireableObjects>(target);
@@ -780,11 +833,11 @@ public class VehShip : Photon.MonoBehaviour
     }
 
     [PunRPC]
-    private void NetworkKill(string weaponName)
+    private void NetworkKill(string weaponName, PhotonMessageInfo info)
     {
         if (photonView.isMine)
         {
-            CountKill();
+            CountKill(info.sender != null ? info.sender.NickName : "");
         }
     }
 
@@ -833,7 +886,7 @@ public class VehShip : Photon.MonoBehaviour
     public void OfflineKill(KillReward reward, string weaponName, GameObject sender, string distance)
     {
         Debug.Log("Kill: " + reward._rewardName + " (" + sender.name + ") by " + weaponName + " at " + distance);
-        CountKill();
+        CountKill(sender.name.Replace("(Clone)", ""));
         if (RewardTracker.instance != null)
         {
             RewardTracker.instance.AddRewardFromSL_ByID(reward._rewardName);
@@ -844,9 +897,19 @@ public class VehShip : Photon.MonoBehaviour
         }
     }
 
-    private void CountKill()
+    /// <summary>A kill: the local player's also counts for the analytics and shows the kill effect with the victim's name.</summary>
+    private void CountKill(string victim)
     {
         KillsCount++;
+        if (_isGlobalPlayer)
+        {
+            AnalyticsHelpers.Kills++;
+        }
+        if (_isGlobalPlayer && AircraftHud != null)
+        {
+            AircraftHud._killEffect.gameObject.SetActive(true);
+            AircraftHud._killEffect.StartEffect(victim);
+        }
         if (_voiceComputer != null)
         {
             _voiceComputer.AddVoice(_voiceComputer.GetVoice(AircraftVoiceComputer.VOICE_ENEMYDEAD));
@@ -881,6 +944,10 @@ public class VehShip : Photon.MonoBehaviour
             return;
         }
         _isDead = true;
+        if (_isGlobalPlayer)
+        {
+            AnalyticsHelpers.Deaths++;
+        }
         _controlFirePrimary = _controlFireSecodary = _controlAbilityUse = false;
         foreach (var weapon in Weapons(PrimaryWeapons).Concat(Weapons(SecondaryWeapons)))
         {

@@ -22,7 +22,9 @@ public static partial class Scenes
         Engine.RegisterPrefab("Bullet", () => BulletPrefab("Bullet", "bullet", 300f, 2f, false));
         Engine.RegisterPrefab("Missile", () => BulletPrefab("Missile", "missile", 80f, 8f, true));
         Engine.RegisterPrefab("Flares", FlaresPrefab);
-        Engine.RegisterPrefab("IKLights", IKLightsPrefab);
+        Engine.RegisterPrefab("IKLights", () => AbilityPrefab<Ability_IKLights>("IKLights", 5f, null));
+        Engine.RegisterPrefab("Shockwave", () => AbilityPrefab<Ability_Shockwave>("Shockwave", 1f, null));
+        Engine.RegisterPrefab("SmallRockets", () => AbilityPrefab<Ability_SmallRockets>("SmallRockets", 3f, "AIM9"));
         RegisterHud();
     }
 
@@ -58,7 +60,10 @@ public static partial class Scenes
         return plane;
     }
 
-    /// <summary>A plane model: the ship's stats and animators, with wings that fold in the menu.</summary>
+    /// <summary>
+    /// A plane model: the ship's stats and animators, its name, its ability (the Su-27's a shockwave, the MiG-29's small
+    /// rockets, the others' IK lights; the F-16 also turns back), with wings that fold in the menu.
+    /// </summary>
     private static GameObject PlaneModelPrefab(string name)
     {
         var model = Add(name, null, typeof(Ship));
@@ -66,7 +71,9 @@ public static partial class Scenes
         ShipParts(ship);
         ship.ShipRoot = Add("ShipRoot", model.transform, typeof(Animator));
         ship.AnimationRoot = ship.ShipRoot;
-        ship._shipAbility = Resources.Load<GameObject>("IKLights");
+        ship._shipDisplayName = name;
+        ship.prop_UseFastback = name == "F16";
+        ship._shipAbility = Resources.Load<GameObject>(name == "Su27" ? "Shockwave" : name == "Mig29" ? "SmallRockets" : "IKLights");
         ship._shipAbilityUseCnt = 2;
         ship._shipAbilityDelayMax = 10f;
         model.AddComponent<AircraftFoldingWings>().AnimController = ship.ShipRoot.GetComponent<Animator>();
@@ -120,11 +127,12 @@ public static partial class Scenes
         return trap.gameObject;
     }
 
-    /// <summary>The ship ability: the plane cannot be hit for five seconds.</summary>
-    private static GameObject IKLightsPrefab()
+    /// <summary>A ship ability for its time, with the weapon that it fires (IK lights: the plane cannot be hit for five seconds).</summary>
+    private static GameObject AbilityPrefab<T>(string name, float time, string weapon) where T : BB_Ability_Base
     {
-        var ability = Add("IKLights", null).AddComponent<Ability_IKLights>();
-        ability._abTimer = 5f;
+        var ability = Add(name, null).AddComponent<T>();
+        ability._abTimer = time;
+        ability._abWeapon = weapon != null ? Resources.Load<GameObject>(weapon) : null;
         Engine.KeepEmpty(ability, "_abVehicle", "_abWeapon", "_abWpn", "_abSfx");
         return ability.gameObject;
     }
@@ -174,13 +182,17 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The touch controls: the steering stick on the left half, the aiming stick top right, the fire button bottom
+    /// The touch controls: the steering stick on the left half, the aiming stick top right (AimingControl turns the
+    /// player's gun by it), the fire button bottom
     /// right, and the buttons of missiles, flares, turn back, afterburner and landing.
     /// </summary>
     private static void BattleControls()
     {
         var controls = Add("Controls", null, typeof(RectTransform));
         var input = controls.AddComponent<InputHandler>();
+        var aiming = controls.AddComponent<AimingControl>();
+        aiming._elevetaionMinimumDegress = -15f;
+        aiming._elevetaionMaximumDegress = 15f;
         Set(input, "_left", Stick(controls.transform, "MoveStick", new Vector2(0f, 0f), new Vector2(0.5f, 1f)));
         Set(input, "_right", Stick(controls.transform, "AimStick", new Vector2(0.5f, 0.5f), new Vector2(1f, 1f)));
         Set(input, "_aimingSensivity", 1f);

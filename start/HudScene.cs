@@ -40,6 +40,9 @@ public static partial class Scenes
         OwnParts(aircraft.AbilityReloading, typeof(Text), typeof(Image));
         OwnParts(aircraft._killEffect, typeof(Text), typeof(Animator));
         aircraft.MissileWarningText.gameObject.SetActive(false);
+        aircraft._killEffect.gameObject.SetActive(false);
+        aircraft.AltirudeWarningText.text = "Pull up";
+        aircraft.OutOfMapWarningText.text = "Return to the battle area: {0} s";
         HudTaskList(aircraft);
         system._hudAcircrafthud = aircraft;
 

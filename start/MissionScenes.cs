@@ -137,11 +137,15 @@ public static partial class Scenes
         return way;
     }
 
-    /// <summary>A copy of an AI unit prefab (start/SurvivalScene.cs) at a place and heading.</summary>
+    /// <summary>A copy of an AI unit prefab (start/SurvivalScene.cs) at a place and heading; it ignores the level's navigation points.</summary>
     private static GameObject Unit(string prefab, string name, Vector3 position, float heading, bool active)
     {
         var unit = Object.Instantiate(Resources.Load<GameObject>(prefab), position, Quaternion.Euler(0f, heading, 0f));
         unit.name = name;
+        foreach (var point in Object.FindObjectsOfType<NavigationPoint>())
+        {
+            unit.GetComponent<AritifitialInteligence>().AddInIgroneTargetList(point.GetComponent<Targetable>());
+        }
         unit.SetActive(active);
         return unit;
     }

@@ -79,7 +79,7 @@ public static partial class Scenes
     /// </summary>
     private static GameObject AiPlanePrefab(string name, AritifitialIntelegenceTeam team, AritifitialInteligencePreset preset, float health)
     {
-        var plane = Add(name, null, typeof(VehShip), typeof(Player), typeof(FireableObjects), typeof(Targetable),
+        var plane = Add(name, null, typeof(VehShip), typeof(Player), typeof(PhotonView), typeof(FireableObjects), typeof(Targetable),
             typeof(HeatTrap), typeof(AircraftAlertDetector), typeof(BoxCollider), typeof(KillReward));
         plane.GetComponent<BoxCollider>().size = new Vector3(10f, 3f, 12f);
         ShipParts(Add("Model", plane.transform, typeof(Ship)).GetComponent<Ship>());

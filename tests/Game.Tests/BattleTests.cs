@@ -209,6 +209,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnceTheFlaresAreSpentTheFlaresButtonStartsThePlanesAbility()
+        {
+            Plane._heatTrapCnt = 1;
+            Run("click Controls/Flares", "frames 1");
+            Assert.Null(Object.FindObjectOfType<Ability_IKLights>());
+            Run("click Controls/Flares", "frames 1");
+            Assert.Same(Plane, Object.FindObjectOfType<Ability_IKLights>()._abVehicle);
+        }
+
+        [Fact]
+        public void TheRightStickAimsTheGunAndBackupTurnsTheF16Back()
+        {
+            var point = Plane.PrimaryWeapons[0].GetComponent<VehWeapon>().FirePoints[0];
+            Run("touch 1000 500", "touch 1000 560", "frames 10", "release");
+            Assert.InRange(Mathf.DeltaAngle(0f, point.localEulerAngles.x), -15.1f, -5f);
+
+            Run("click Controls/Backup", "frames 50");
+            Assert.True(Plane.transform.forward.z < -0.95f);
+        }
+
+        [Fact]
         public void SprayShowsOverWaterWhenFlyingLow()
         {
             var spray = Plane.GetComponentInChildren<AircraftTileControl>().WaterTile.gameObject;

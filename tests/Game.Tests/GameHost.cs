@@ -54,6 +54,7 @@ namespace Game.Tests
                 field.Item1.GetField(field.Item2, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
             com.lanlerex.dailyrewards.DailyRewards.DailyRewardsInstances.Clear();
+            AnalyticsHelpers.Kills = AnalyticsHelpers.Deaths = 0;
         }
 
         protected string Run(params string[] commands)

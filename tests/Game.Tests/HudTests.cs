@@ -89,12 +89,48 @@ namespace Game.Tests
             Plane.ApplyDamageOffline(1e5f, "M61");
             Run("frames 2");
             Assert.True(Hud._killCamera.gameObject.activeSelf);
+            Assert.Same(Enemy.gameObject, Hud._killCamera.PhotonView.gameObject);
             Assert.False(Hud._hudAcircrafthud.gameObject.activeSelf);
             Assert.True(FacesEnemy());
 
             Run("frames 30");
             Assert.True(FacesEnemy());
             Assert.Equal("Mission failed", Shown("Hud/WinStatus/_missioNStatusText"));
+        }
+
+        [Fact]
+        public void ThePlayersKillShowsTheKillEffectWithTheVictimsNameForTwoSeconds()
+        {
+            Play("Survival");
+            var effect = Hud._hudAcircrafthud._killEffect;
+            Assert.False(effect.gameObject.activeSelf);
+            var victim = Enemy.name.Replace("(Clone)", "");
+            Enemy.GetComponent<FireableObjects>().AddDamage(new FireableObjects.DamageOptions { dmg = 1e6f, weaponName = "M61" });
+            Run("frames 2");
+            Assert.True(effect.gameObject.activeSelf);
+            Assert.Equal(victim, effect._itemName.text);
+            Run("frames 60");
+            Assert.False(effect.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void LowFlightWarnsAndOutsideTheMapTheCountdownEndsInACrash()
+        {
+            Play("Survival");
+            var hud = Hud._hudAcircrafthud;
+            Assert.False(hud.AltirudeWarningText.gameObject.activeSelf);
+            Plane.transform.position = new Vector3(0f, 38f, -300f);
+            Run("frames 2");
+            Assert.True(hud.AltirudeWarningText.gameObject.activeSelf);
+            Assert.False(hud.OutOfMapWarningText.gameObject.activeSelf);
+
+            Plane.transform.position = new Vector3(0f, 150f, -1500f);
+            Run("frames 30");
+            Assert.True(hud.OutOfMapWarningText.gameObject.activeSelf);
+            Assert.Equal("Return to the battle area: 9.00 s", hud.OutOfMapWarningText.text);
+            Assert.False(Plane.Vehicle_GetDeathStatus());
+            Run("frames 275");
+            Assert.True(Plane.Vehicle_GetDeathStatus());
         }
 
         [Fact]

@@ -103,6 +103,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NavigationPointsAreMarkedButNeitherTheLockNorTheAiTakesThem()
+        {
+            Run("click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Training", "frames 150");
+            var point = GameObject.Find("NavPoint1").GetComponent<Targetable>();
+            var warship = UnityEngine.Object.FindObjectOfType<MissionTraining>()._trainingWarship[0];
+            warship.transform.position = point.transform.position + new Vector3(100f, -150f, 0f);
+            warship.gameObject.SetActive(true);
+            Run("frames 100");
+            Assert.NotNull(Find<bl_HudManager>("Hud/Markers").GetWidgetByTarget(point.gameObject));
+            Assert.DoesNotContain(Plane.VehicleTargets, t => t.target == point);
+            Assert.Contains(warship._targetiblesList, t => t.target == Plane.GetComponent<Targetable>());
+            Assert.DoesNotContain(warship._targetiblesList, t => t.target == point);
+        }
+
+        [Fact]
         public void ArmyBattlesUnitsPatrolAndOnceTheEnemySideIsDestroyedLandingEndsIt()
         {
             PhotonNetwork.offlineMode = true;

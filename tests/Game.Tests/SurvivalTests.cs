@@ -131,6 +131,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABoatTurretsShellThatDownsThePlayerCreditsNoKill()
+        {
+            Object.Destroy(GameObject.Find("Wingman"));
+            Until(() => Survival._targets.Count > 0);
+            Kill(Enemy<AircraftAritifitialInteligence>());
+            var boat = Enemy<BoatAritifitialInteligence>();
+            Plane.GetComponent<FireableObjects>().health = 1f;
+            Until(() => Plane.Vehicle_GetDeathStatus(), () => Plane.transform.position = boat.transform.position + new Vector3(200f, 100f, -200f));
+            Assert.Equal(1, Plane.KillsCount);
+            Assert.False(Object.FindObjectOfType<HudSystemController>()._killCamera.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ThePlayersKillsAndDeathCountForTheAbandonReport()
+        {
+            Until(() => Survival._targets.Count > 0);
+            Kill(Enemy<AircraftAritifitialInteligence>());
+            Kill(Plane);
+            Assert.Equal(1, AnalyticsHelpers.Kills);
+            Assert.Equal(1, AnalyticsHelpers.Deaths);
+        }
+
+        [Fact]
         public void ThePlayersDeathEndsTheRoundWithoutRespawnBackInTheMenu()
         {
             Until(() => Survival._targets.Count > 0);
