@@ -28,7 +28,8 @@ public static partial class Scenes
             hq.GetComponent<BoxCollider>().size = new Vector3(80f, 40f, 80f);
             raid.Stab = hq.GetComponent<FireableObjects>();
 
-            Add("Scene", null, typeof(SceneBehaviour)).GetComponent<SceneBehaviour>().SceneSizes = new Vector3(800f, 100f, 800f);
+            // The map reaches past the HQ (the player flies outside it only for its time).
+            Add("Scene", null, typeof(SceneBehaviour)).GetComponent<SceneBehaviour>().SceneSizes = new Vector3(1600f, 100f, 1600f);
             var points = Add("SpawnPoints", null, typeof(SpawnPointSystem)).transform;
             raid.SpawnPoints = new List<SpawnPoint>();
             for (int i = 0; i < 6; i++)
