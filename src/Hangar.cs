@@ -32,11 +32,22 @@ public class Hangar : MonoBehaviour
         }
     }
 
-    /// <summary>The training level makes its own offline room (bBPhotonGame), so only the level is loaded here.</summary>
+    /// <summary>
+    /// One of the missions at random: the training level makes its own offline room (bBPhotonGame), so only the level is
+    /// loaded here; another mission plays in an offline mission room.
+    /// </summary>
     public void PlayTutorialGame()
     {
+        string level = _levelSystem.GetRandomLevelByCategoy(GameTypeMode.TUTORIAL)._levelName;
         PhotonNetwork.offlineMode = true;
-        PhotonNetwork.LoadLevel(_levelSystem.GetRandomLevelByCategoy(GameTypeMode.TUTORIAL)._levelName);
+        if (level == Utilities.TrainingLevelName)
+        {
+            PhotonNetwork.LoadLevel(level);
+        }
+        else
+        {
+            PlayOffline(level, RoundType.BB_MISSION);
+        }
     }
 
     public void PlaySutvivalGame()
@@ -88,7 +99,11 @@ public class Hangar : MonoBehaviour
     /// <summary>A closed room of this player alone, with the properties that the battle reads (level, round, difficulty).</summary>
     private void PlayOffline(GameTypeMode mode, RoundType round)
     {
-        string level = _levelSystem.GetRandomLevelByCategoy(mode)._levelName;
+        PlayOffline(_levelSystem.GetRandomLevelByCategoy(mode)._levelName, round);
+    }
+
+    private void PlayOffline(string level, RoundType round)
+    {
         PhotonNetwork.offlineMode = true;
         var properties = new Hashtable { { "level", level }, { "serverIdx", 0 }, { "prop", (int)round }, { "diff", -1 } };
         PhotonNetwork.CreateRoom(null, new RoomOptions { IsVisible = false, IsOpen = false, MaxPlayers = 1, CustomRoomProperties = properties }, TypedLobby.Default);

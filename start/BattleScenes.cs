@@ -73,12 +73,14 @@ public static partial class Scenes
         return model;
     }
 
-    /// <summary>The model's own gun place (3 m ahead), pylons, gear and wreck.</summary>
+    /// <summary>The model's own gun place (3 m ahead), pylons, gear and wreck (hidden once the model starts).</summary>
     private static void ShipParts(Ship ship)
     {
         OwnParts(ship, typeof(ShipMainGun), typeof(ShipSpecialWeapon), typeof(ShipChassing), typeof(Distruction_Aircraft));
         ship.MainGun.GunPlace = Add("GunPlace", ship.MainGun.transform).transform;
         ship.MainGun.GunPlace.localPosition = new Vector3(0f, 0f, 3f);
+        ship.DistructionModel.Wreck = Add("Wreck", ship.DistructionModel.transform);
+        Set(ship.gameObject.AddComponent<DisableOnStart>(), "_objectsToDisable", new List<GameObject> { ship.DistructionModel.Wreck });
     }
 
     /// <summary>A gun or launcher with one fire point.</summary>
@@ -107,6 +109,7 @@ public static partial class Scenes
         bullet._bulletSpeed = speed;
         bullet._bulletGuidance = guided;
         bullet._bulletGuidanceSpeed = 3f;
+        bullet._BulletEndEffect = Resources.Load<GameObject>(guided ? "Explosion" : "BulletHit");
         Engine.KeepEmpty(bullet, "Vehicle", "Weapon", "VehicleTransform", "target", "SpewerBullet", "_tvCamera");
         return bullet.gameObject;
     }

@@ -8,7 +8,7 @@ public static partial class Scenes
 {
     /// <summary>
     /// The main panel carries the panel's behaviour with the item selector and the slider menu that it reads from its own
-    /// object, the customizer and the nations' table.
+    /// object, the customizer with the turning place of the plane's model, and the nations' table.
     /// </summary>
     static void MainPanelHangar(Transform mainPanel)
     {
@@ -20,7 +20,9 @@ public static partial class Scenes
         }
         var selector = go.AddComponent<MainMenuUiItemSelector>();
         var slider = go.AddComponent<MainMenuUiAircraftSliderMenu>();
-        go.AddComponent<BB_Customizer>();
+        var place = Add("ModelPlace", null).AddComponent<Turnable>();
+        place.vec = new Vector3(0f, 0.5f, 0f);
+        Set(go.AddComponent<BB_Customizer>(), "_modelPlace", place.transform);
         go.AddComponent<BB_NationBehaviour>();
 
         var categories = Add("Categories", mainPanel, typeof(RectTransform)).transform;

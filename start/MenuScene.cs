@@ -36,6 +36,7 @@ public static partial class Scenes
         levels.LevelList = new List<Level>
         {
             new Level { _levelName = Utilities.TrainingLevelName, _gameModes = new List<GameTypeMode> { GameTypeMode.TUTORIAL } },
+            new Level { _levelName = "03_ArmyBattle", _gameModes = new List<GameTypeMode> { GameTypeMode.TUTORIAL } },
             new Level { _levelName = "02_Survival", _gameModes = new List<GameTypeMode> { GameTypeMode.SURVIVAL } }
         };
 

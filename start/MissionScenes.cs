@@ -47,7 +47,7 @@ public static partial class Scenes
     /// <summary>
     /// The army battle: from the carrier the player flies two navigation points to the front, where two allied fighters
     /// and an allied warship fight two enemy fighters and two enemy warships; when the enemies are gone the way back
-    /// leads to the carrier, and landing on it ends the mission. The menu's play panel has no game type that leads here.
+    /// leads to the carrier, and landing on it ends the mission. The menu's Training picks it or the training at random.
     /// </summary>
     static partial void RegisterMissionLevels()
     {
@@ -80,7 +80,7 @@ public static partial class Scenes
 
     /// <summary>
     /// What a mission adds to the battle's objects: the mission round (GameModeMission), the AI's patrol area and the
-    /// flying carrier "Skat" 1200 m behind the spawn, heading north, with its deck point.
+    /// flying carrier "Skat" 1200 m behind the spawn, heading north, with its deck point and its turning radar.
     /// </summary>
     private static Mothership MissionBasics()
     {
@@ -95,6 +95,9 @@ public static partial class Scenes
         skat._landingPoint.localPosition = new Vector3(0f, 8f, 0f);
         skat._forwardSpeed = 5f;
         skat._orientSpeed = 0.5f;
+        var radar = Add("Radar", skat.transform).AddComponent<Rotate>();
+        radar.RotateAngle = Vector3.up;
+        radar.RotateSpeed = 90f;
         return skat;
     }
 
@@ -148,7 +151,8 @@ public static partial class Scenes
 
     /// <summary>
     /// The radio dialogue: its heroes and lines (names and texts are terms of the term table, each line has its voice
-    /// clip), the player that queues and voices them, and the subtitle panel with the speaker's name and icon.
+    /// clip), the player that queues and voices them, and the subtitle panel with the speaker's name and icon (a click on
+    /// it skips the line); beside it the unit voices' player with the wingmen's calls queued.
     /// </summary>
     private static void MissionDialogue()
     {
@@ -176,7 +180,15 @@ public static partial class Scenes
             AuthorLabel = Label(panel.transform, "Author", ""),
             DialogLabel = Label(panel.transform, "Text", "")
         };
+        panel.AddComponent<Button>().onClick.AddListener(Object.FindObjectOfType<UW_Dialogue>().TrySkipDialog);
         panel.SetActive(false);
+
+        var speech = Add("Speech", null).AddComponent<UW_Speech>();
+        speech.SpeechStack = new List<SpeechStackItem>();
+        foreach (var voice in new[] { "Engaging", "CoverMe", "SplashOne" })
+        {
+            speech.SpeechStack.Add(new SpeechStackItem { SpeechClip = new AudioClip { name = voice, length = 1f }, DelayAfterStart = 0.5f });
+        }
     }
 
     private static DialogueBaseStack DialogueLine(string id, string hero, float length)

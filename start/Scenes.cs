@@ -23,6 +23,7 @@ public static partial class Scenes
         Engine.RegisterPrefab(SceneLoader.GuiPrefabName, LoadingScreenPrefab);
         Engine.RegisterPrefab(GenericMessageBoxScreen.PrefabName, MessageBoxPrefab);
         RegisterBattle();
+        RegisterEffects();
         RegisterSurvivalLevel();
         RegisterMissionLevels();
         RegisterRaidLevel();

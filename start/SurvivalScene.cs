@@ -98,7 +98,8 @@ public static partial class Scenes
         ai._preset = preset;
         ai._movementType = AritifitialInteligenceMovementType.VEHICLE;
         ai._movementTargetReachRadius = 60f;
-        Engine.KeepEmpty(ai, "_deathEffect", "_rewardFromKill");
+        Engine.KeepEmpty(ai, "_rewardFromKill");
+        ai._deathEffect = Resources.Load<GameObject>("Explosion");
         if (team == AritifitialIntelegenceTeam.ENEMY)
         {
             ai._rewardFromKill = plane.GetComponent<KillReward>();
@@ -125,7 +126,7 @@ public static partial class Scenes
         var ai = boat.AddComponent<BoatAritifitialInteligence>();
         ai._attackTargetReachRadius = 500f;
         ai._rewardFromKill = boat.GetComponent<KillReward>();
-        Engine.KeepEmpty(ai, "_deathEffect");
+        ai._deathEffect = Resources.Load<GameObject>("Explosion");
         return boat;
     }
 

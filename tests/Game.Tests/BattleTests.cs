@@ -192,7 +192,7 @@ namespace Game.Tests
 
         private static string[] Playing()
         {
-            return Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip.name.StartsWith("Voice")).Select(s => s.clip.name).ToArray();
+            return Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip != null && s.clip.name.StartsWith("Voice")).Select(s => s.clip.name).ToArray();
         }
 
         [Fact]

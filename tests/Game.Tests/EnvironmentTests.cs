@@ -18,7 +18,9 @@ namespace Game.Tests
 
         private void EnterBattle()
         {
-            Run("frames 3", "click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Training", "frames 30");
+            Run("frames 3", "click Canvas/PlayerBar/Play");
+            ClickTraining();
+            Run("frames 30");
         }
 
         private void Level(int level)

@@ -66,6 +66,16 @@ namespace Game.Tests
             return output.ToString();
         }
 
+        /// <summary>
+        /// Clicks the play panel's Training, which loads one of the two missions at random: the engine's random source,
+        /// seeded as the click comes, picks the training (01_Training), or the army battle (03_ArmyBattle) when asked.
+        /// </summary>
+        protected void ClickTraining(bool armyBattle = false)
+        {
+            UnityEngine.Random.InitState(armyBattle ? 0 : 1);
+            Run("click Canvas/PlayGame/Training");
+        }
+
         /// <summary>The backend's copy of the player's profile, or null while it knows no such player.</summary>
         protected static UserProfile BackendProfile()
         {

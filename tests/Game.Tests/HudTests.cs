@@ -13,7 +13,12 @@ namespace Game.Tests
 
         private static VehShip Enemy => Object.FindObjectsOfType<VehShip>().First(v => v != Plane && v.name != "Wingman");
 
-        private void Play(string item) => Run("frames 3", "click Canvas/PlayerBar/Play", "click Canvas/PlayGame/" + item, "frames 300");
+        private void Play(string item)
+        {
+            Run("frames 3", "click Canvas/PlayerBar/Play");
+            Random.InitState(1); // Training picks 01_Training (GameHost.ClickTraining)
+            Run("click Canvas/PlayGame/" + item, "frames 300");
+        }
 
         private static bool FacesEnemy() => Vector3.Angle(Camera.main.transform.forward, Enemy.transform.position - Camera.main.transform.position) < 1f;
 

@@ -76,6 +76,7 @@ namespace Game.Tests
         public void PlayItemShowsTheLoadingBoxAndSpawnsTheEquippedPlaneInItsLevel(string item, string level)
         {
             Run("frames 3", "click Canvas/PlayerBar/Play", "frames 1");
+            Random.InitState(1);
             Find<Button>("Canvas/PlayGame/" + item).onClick.Invoke();
             Assert.True(Object.FindObjectOfType<MainMenuUiLoadingBoxBehaviour>().State);
 

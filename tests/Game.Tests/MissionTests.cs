@@ -61,7 +61,9 @@ namespace Game.Tests
         [Fact]
         public void TrainingLeadsThroughItsPointsInOrderToTheShipsWithPausingHintsAndEndsInAWin()
         {
-            Run("click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Training", "frames 150");
+            Run("click Canvas/PlayerBar/Play");
+            ClickTraining();
+            Run("frames 150");
             Assert.True(Plane.GetLandingComplete());
             Assert.Equal("Pull the stick back to take off from the carrier", Shown("Tutorial/TakeOff/Text"));
             Assert.Equal(1f, Time.timeScale);
@@ -105,10 +107,10 @@ namespace Game.Tests
         [Fact]
         public void ArmyBattlesUnitsPatrolAndOnceTheEnemySideIsDestroyedLandingEndsIt()
         {
-            PhotonNetwork.offlineMode = true;
-            var room = new Hashtable { { "level", "03_ArmyBattle" }, { "prop", (int)RoundType.BB_MISSION } };
-            PhotonNetwork.CreateRoom(null, new RoomOptions { IsVisible = false, IsOpen = false, MaxPlayers = 1, CustomRoomProperties = room }, TypedLobby.Default);
+            Run("click Canvas/PlayerBar/Play");
+            ClickTraining(armyBattle: true);
             Run("frames 150");
+            Assert.Equal("03_ArmyBattle", SceneManager.GetActiveScene().name);
             Assert.Contains("Start mission", _log.ToString());
             var enemies = new[] { "EnemyFighter1", "EnemyFighter2", "EnemyWarship1", "EnemyWarship2" };
             var units = enemies.Append("AllyFighter1").Select(GameObject.Find).ToArray();

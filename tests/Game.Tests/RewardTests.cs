@@ -20,7 +20,9 @@ namespace Game.Tests
         {
             ContainerHolder.Container.Resolve<ModernWarplanes.WarplanesConfig>().ForceDisableIngameEvent = true;
             GiveCurrency(CurrencyType.Exp, 400);
-            Run("frames 3", "click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Training", "frames 60");
+            Run("frames 3", "click Canvas/PlayerBar/Play");
+            ClickTraining();
+            Run("frames 60");
             GameObject.Find("Enemy").GetComponent<FireableObjects>().AddDamage(new FireableObjects.DamageOptions { dmg = 1e6f, weaponName = "M61" });
             Run("frames 2");
             Assert.Equal(150, Balance(CurrencyType.Soft));
