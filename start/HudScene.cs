@@ -25,7 +25,7 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The HUD: the HudSystemController with the aircraft HUD (at most 1920 wide; the missile warning's icon flashes), the win banner, the kill camera, the exit box (opened by
+    /// The HUD: the HudSystemController with the aircraft HUD, the win banner, the kill camera, the exit box (opened by
     /// the Exit button or the back button), the missile lock highlight, the tournament score and the target markers;
     /// the LeaveBattleBehaviour that the exit and the missions' end go through.
     /// </summary>
@@ -40,6 +40,7 @@ public static partial class Scenes
         OwnParts(aircraft.AbilityReloading, typeof(Text), typeof(Image));
         OwnParts(aircraft._killEffect, typeof(Text), typeof(Animator));
         aircraft.MissileWarningText.gameObject.SetActive(false);
+        // The missile warning's icon flashes; the aircraft HUD stays at most 1920 wide on a wider screen.
         Add("Icon", aircraft.MissileWarningText.transform, typeof(RectTransform), typeof(Image)).AddComponent<ImageColorFlashing>();
         Set(aircraft.gameObject.AddComponent<LimitWidth>(), "_rectTransform", aircraft.transform);
         HudTaskList(aircraft);

@@ -172,6 +172,7 @@ namespace Game.Tests
 
             Assert.True(detector.HasAlert());
             Assert.True(Find<UnityEngine.UI.Text>("Hud/AircraftHud/MissileWarningText").gameObject.activeSelf);
+            Assert.Equal(Mathf.Abs(Mathf.Sin(Time.time)), Find<UnityEngine.UI.Image>("Hud/AircraftHud/MissileWarningText/Icon").color.a, 3);
             var missile = Assert.Single(Flying("missile"));
 
             Run("click Controls/Flares", "frames 2");
@@ -224,9 +225,8 @@ namespace Game.Tests
         {
             Assert.Equal(0, WingsWeight(Plane.GetComponentInChildren<AircraftFoldingWings>()));
             Engine.LoadScene("Loduot");
-            var model = Object.Instantiate(Resources.Load<GameObject>("F16"));
             Run("frames 2");
-            Assert.Equal(1, WingsWeight(model.GetComponent<AircraftFoldingWings>()));
+            Assert.Equal(1, WingsWeight(GameObject.Find("ModelPlace").GetComponentInChildren<AircraftFoldingWings>()));
         }
 
         private static float WingsWeight(AircraftFoldingWings wings)

@@ -38,6 +38,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheEquippedPlaneStandsOnATurningPlaceAndTheOneTriedOnReplacesItUntilPlay()
+        {
+            var place = GameObject.Find("ModelPlace").transform;
+            string Shows() => place.Cast<Transform>().Single(m => m.gameObject.activeSelf).name;
+            Assert.Equal("F16(Clone)", Shows());
+            var heading = place.eulerAngles.y;
+            Run("frames 2");
+            Assert.NotEqual(heading, place.eulerAngles.y);
+
+            Run("click " + Panel + "Slider/Content/su27", "frames 1");
+            Assert.Equal("Su27(Clone)", Shows());
+            Run("click Canvas/PlayerBar/Play", "frames 1");
+            Assert.Equal("F16(Clone)", Shows());
+        }
+
+        [Fact]
         public void BuyingTakesThePriceOnlyWhenEnoughAndTheEquippedPlaneOutlastsARestart()
         {
             GiveCurrency(CurrencyType.Exp, 5000);

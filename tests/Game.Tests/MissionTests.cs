@@ -143,6 +143,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void UnitVoicesPlayOneAfterAnotherInTheirOrder()
+        {
+            Run("click Canvas/PlayerBar/Play");
+            ClickTraining();
+            Run("frames 3");
+            var speech = UnityEngine.Object.FindObjectOfType<UW_Speech>();
+            string[] Queued() => speech.SpeechStack.Select(v => v.SpeechClip.name).ToArray();
+            Assert.Equal(new[] { "Engaging", "CoverMe", "SplashOne" }, Queued());
+            Until(() => speech.GetComponent<AudioSource>().isPlaying);
+            Assert.Equal(3, Queued().Length);
+            Until(() => Queued().Length == 2);
+            Assert.Equal(new[] { "CoverMe", "SplashOne" }, Queued());
+            Until(() => Queued().Length == 1);
+            Assert.Equal(new[] { "SplashOne" }, Queued());
+        }
+
+        [Fact]
+        public void AClickOnTheDialoguePanelSkipsToTheNextLine()
+        {
+            Run("click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Survival", "frames 105");
+            var voice = GameObject.Find("Main Camera/Dialogue").GetComponent<AudioSource>();
+            UW_Dialogue.Dialogue("MissileLaunch1");
+            Run("click DialogueUi/Panel");
+            Assert.False(voice.isPlaying);
+            Assert.Null(GameObject.Find("DialogueUi/Panel"));
+            Run("frames 10");
+            Assert.Equal("MissileLaunch1", voice.clip.name);
+            Assert.Equal("Wingman: Fox two! Missile away!", Shown("DialogueUi/Panel/Author") + ": " + Shown("DialogueUi/Panel/Text"));
+        }
+
+        [Fact]
         public void DialogueLinesShowOneAfterAnotherWithSpeakerTextAndVoice()
         {
             Run("click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Survival", "frames 105");
