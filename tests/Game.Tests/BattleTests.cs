@@ -148,6 +148,7 @@ namespace Game.Tests
             Run(HoldFire, "frames 45");
             Assert.True(enemyHealth.health < full);
             Assert.False(Enemy.Vehicle_GetDeathStatus());
+            Assert.NotNull(GameObject.Find("BulletHit(Clone)"));
 
             for (var i = 0; i < 30 && deaths == 0; i++)
             {
