@@ -43,6 +43,9 @@ public static partial class Scenes
         aircraft._killEffect.gameObject.SetActive(false);
         aircraft.AltirudeWarningText.text = "Pull up";
         aircraft.OutOfMapWarningText.text = "Return to the battle area: {0} s";
+        // The missile warning's icon flashes; the aircraft HUD stays at most 1920 wide on a wider screen.
+        Add("Icon", aircraft.MissileWarningText.transform, typeof(RectTransform), typeof(Image)).AddComponent<ImageColorFlashing>();
+        Set(aircraft.gameObject.AddComponent<LimitWidth>(), "_rectTransform", aircraft.transform);
         HudTaskList(aircraft);
         system._hudAcircrafthud = aircraft;
 

@@ -148,6 +148,7 @@ namespace Game.Tests
             Run(HoldFire, "frames 45");
             Assert.True(enemyHealth.health < full);
             Assert.False(Enemy.Vehicle_GetDeathStatus());
+            Assert.NotNull(GameObject.Find("BulletHit(Clone)"));
 
             for (var i = 0; i < 30 && deaths == 0; i++)
             {
@@ -172,6 +173,7 @@ namespace Game.Tests
 
             Assert.True(detector.HasAlert());
             Assert.True(Find<UnityEngine.UI.Text>("Hud/AircraftHud/MissileWarningText").gameObject.activeSelf);
+            Assert.Equal(Mathf.Abs(Mathf.Sin(Time.time)), Find<UnityEngine.UI.Image>("Hud/AircraftHud/MissileWarningText/Icon").color.a, 3);
             var missile = Assert.Single(Flying("missile"));
 
             Run("click Controls/Flares", "frames 2");
@@ -192,7 +194,7 @@ namespace Game.Tests
 
         private static string[] Playing()
         {
-            return Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip.name.StartsWith("Voice")).Select(s => s.clip.name).ToArray();
+            return Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip != null && s.clip.name.StartsWith("Voice")).Select(s => s.clip.name).ToArray();
         }
 
         [Fact]
@@ -245,9 +247,8 @@ namespace Game.Tests
         {
             Assert.Equal(0, WingsWeight(Plane.GetComponentInChildren<AircraftFoldingWings>()));
             Engine.LoadScene("Loduot");
-            var model = Object.Instantiate(Resources.Load<GameObject>("F16"));
             Run("frames 2");
-            Assert.Equal(1, WingsWeight(model.GetComponent<AircraftFoldingWings>()));
+            Assert.Equal(1, WingsWeight(GameObject.Find("ModelPlace").GetComponentInChildren<AircraftFoldingWings>()));
         }
 
         private static float WingsWeight(AircraftFoldingWings wings)

@@ -61,7 +61,9 @@ namespace Game.Tests
         [Fact]
         public void TrainingLeadsThroughItsPointsInOrderToTheShipsWithPausingHintsAndEndsInAWin()
         {
-            Run("click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Training", "frames 150");
+            Run("click Canvas/PlayerBar/Play");
+            ClickTraining();
+            Run("frames 150");
             Assert.True(Plane.GetLandingComplete());
             Assert.Equal("Pull the stick back to take off from the carrier", Shown("Tutorial/TakeOff/Text"));
             Assert.Equal(1f, Time.timeScale);
@@ -105,7 +107,9 @@ namespace Game.Tests
         [Fact]
         public void NavigationPointsAreMarkedButNeitherTheLockNorTheAiTakesThem()
         {
-            Run("click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Training", "frames 150");
+            Run("click Canvas/PlayerBar/Play");
+            ClickTraining();
+            Run("frames 150");
             var point = GameObject.Find("NavPoint1").GetComponent<Targetable>();
             var warship = UnityEngine.Object.FindObjectOfType<MissionTraining>()._trainingWarship[0];
             warship.transform.position = point.transform.position + new Vector3(100f, -150f, 0f);
@@ -120,10 +124,10 @@ namespace Game.Tests
         [Fact]
         public void ArmyBattlesUnitsPatrolAndOnceTheEnemySideIsDestroyedLandingEndsIt()
         {
-            PhotonNetwork.offlineMode = true;
-            var room = new Hashtable { { "level", "03_ArmyBattle" }, { "prop", (int)RoundType.BB_MISSION } };
-            PhotonNetwork.CreateRoom(null, new RoomOptions { IsVisible = false, IsOpen = false, MaxPlayers = 1, CustomRoomProperties = room }, TypedLobby.Default);
+            Run("click Canvas/PlayerBar/Play");
+            ClickTraining(armyBattle: true);
             Run("frames 150");
+            Assert.Equal("03_ArmyBattle", SceneManager.GetActiveScene().name);
             Assert.Contains("Start mission", _log.ToString());
             var enemies = new[] { "EnemyFighter1", "EnemyFighter2", "EnemyWarship1", "EnemyWarship2" };
             var units = enemies.Append("AllyFighter1").Select(GameObject.Find).ToArray();
@@ -153,6 +157,37 @@ namespace Game.Tests
             Run("frames 14", "click Controls/Landing");
             Assert.True(Plane.GetLandingProcess());
             Until(() => SceneManager.GetActiveScene().name == "Loduot");
+        }
+
+        [Fact]
+        public void UnitVoicesPlayOneAfterAnotherInTheirOrder()
+        {
+            Run("click Canvas/PlayerBar/Play");
+            ClickTraining();
+            Run("frames 3");
+            var speech = UnityEngine.Object.FindObjectOfType<UW_Speech>();
+            string[] Queued() => speech.SpeechStack.Select(v => v.SpeechClip.name).ToArray();
+            Assert.Equal(new[] { "Engaging", "CoverMe", "SplashOne" }, Queued());
+            Until(() => speech.GetComponent<AudioSource>().isPlaying);
+            Assert.Equal(3, Queued().Length);
+            Until(() => Queued().Length == 2);
+            Assert.Equal(new[] { "CoverMe", "SplashOne" }, Queued());
+            Until(() => Queued().Length == 1);
+            Assert.Equal(new[] { "SplashOne" }, Queued());
+        }
+
+        [Fact]
+        public void AClickOnTheDialoguePanelSkipsToTheNextLine()
+        {
+            Run("click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Survival", "frames 105");
+            var voice = GameObject.Find("Main Camera/Dialogue").GetComponent<AudioSource>();
+            UW_Dialogue.Dialogue("MissileLaunch1");
+            Run("click DialogueUi/Panel");
+            Assert.False(voice.isPlaying);
+            Assert.Null(GameObject.Find("DialogueUi/Panel"));
+            Run("frames 10");
+            Assert.Equal("MissileLaunch1", voice.clip.name);
+            Assert.Equal("Wingman: Fox two! Missile away!", Shown("DialogueUi/Panel/Author") + ": " + Shown("DialogueUi/Panel/Text"));
         }
 
         [Fact]
