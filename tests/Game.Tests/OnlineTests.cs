@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using DraviBex.SharedLogicClient;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -50,6 +52,38 @@ namespace Game.Tests
             GameMode.instance.GlobalPlayer.Vehicle.NetworkDamageHim(remote.gameObject, 30f, "m61", remote.transform.position);
             Until(other, () => remote.GetComponent<FireableObjects>().health < health);
         }
+
+        [Fact]
+        public void LeavingABattleThroughTheExitBoxLoadsTheMenuOnceAndStaysConnected()
+        {
+            using var other = Connected();
+            SharedLogicCommand.PlayerIdentityModule.ChangeName("Host");
+            Run(QuickTdm);
+            Until(other, () => GameMode.instance != null && GameMode.instance.GlobalPlayer != null);
+            other.Run(QuickTdm);
+            Until(other, () => Planes.Length == 2);
+            other.Until(o => o.Contains("HudMark") && HostShown(o), () => Run("frames 5"), "frames 5", "show");
+
+            var loaded = new List<string>();
+            SceneManager.sceneLoaded += (scene, mode) => loaded.Add(scene.name);
+            var remote = Planes.Single(p => !p.photonView.isMine).gameObject;
+            Run("click Hud/Exit", "click Hud/ExitBox/Box/Accept");
+            while (PhotonNetwork.room != null)
+            {
+                // Until the server confirms the leave, the plane still hits the other: that is dropped.
+                GameMode.instance.GlobalPlayer.Vehicle.NetworkDamageHim(remote, 0.01f, "m61", remote.transform.position);
+                Run("frames 1");
+            }
+            other.Until(o => !o.Contains("HudMark") && !HostShown(o), () => Run("frames 5"), "frames 5", "show");
+            Run("frames 30");
+            Assert.True(PhotonNetwork.connected);
+            Assert.Equal(new[] { "MainMenu", "Loduot" }, loaded.Where(n => n == "MainMenu" || n == "Loduot"));
+
+            Run("click Canvas/PlayerBar/Play", QuickTdm);
+            Until(other, () => PhotonNetwork.room != null && PhotonNetwork.room.PlayerCount == 2);
+        }
+
+        private static bool HostShown(string shown) => shown.Split('\n').Any(l => l.Trim() == "Host");
 
         /// <summary>A second start, once both menus are connected to this start's server (the play panels open).</summary>
         private SecondStart Connected()

@@ -181,6 +181,11 @@ namespace PhotonStandIn
 
         private void Handle(Peer peer, object[] m)
         {
+            if (peer.Room == null && (string)m[0] is "roomprops" or "playerprops" or "nick" or "send")
+            {
+                // Sent for a room that the peer has left (before the client saw its leave confirmed): dropped.
+                return;
+            }
             switch ((string)m[0])
             {
                 case "hello":
