@@ -3,7 +3,6 @@
 /// </summary>
 public class PaymentsItemInfo
 {
-	public string id;
 	public string title;
 	public int price;
 }

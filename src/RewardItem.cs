@@ -9,7 +9,6 @@ using UnityEngine;
 [Serializable]
 public class RewardItem : IRewardItem
 {
-    public string _id;
     public string _name;
     public Sprite _icon;
     public List<CurrencyCost> _EarningMoney = new List<CurrencyCost>();

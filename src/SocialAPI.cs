@@ -136,7 +136,7 @@ public class SocialAPI : MonoBehaviour
 	{
 		Dictionary<string, object> fields = Response(answer) as Dictionary<string, object>;
 		if (fields != null)
-			_items[(string)fields["item_id"]] = new PaymentsItemInfo { id = (string)fields["item_id"], title = (string)fields["title"], price = Convert.ToInt32(fields["price"]) };
+			_items[(string)fields["item_id"]] = new PaymentsItemInfo { title = (string)fields["title"], price = Convert.ToInt32(fields["price"]) };
 	}
 
 	private void OnWallPost(string answer)

@@ -9,17 +9,10 @@ public class UiTaskItem : MonoBehaviour
     public Text _taskName;
     public Text _taskDescription;
 
-    private MissionTask _missionTask;
-
     public MissionTask MissionTask
     {
-        get
-        {
-            return _missionTask;
-        }
         set
         {
-            _missionTask = value;
             _taskName.text = value.GetLocalizedName();
             _taskDescription.text = value.GetLocalizedDescription();
         }

@@ -12,7 +12,6 @@ namespace ModernWarplanes
         {
             return new RewardItem
             {
-                _id = info.Id,
                 _name = info.Name,
                 _icon = Resources.Load<Sprite>(info.Icon),
                 _EarningMoney = info.Rewards.ConvertAll(x => new CurrencyCost { Type = x.Type, Cost = x.Cost }),

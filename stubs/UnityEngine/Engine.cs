@@ -112,11 +112,6 @@ namespace UnityEngine
             }
         }
 
-        internal static int SceneCount
-        {
-            get { return _sceneTable.Count; }
-        }
-
         internal static string SceneNameAt(int index)
         {
             return index >= 0 && index < _sceneTable.Count ? _sceneTable[index].Key : null;
@@ -642,11 +637,6 @@ namespace UnityEngine
         internal static void CancelInvokes(MonoBehaviour owner, string method)
         {
             _invokes.RemoveAll(e => e.Owner == (object)owner && (method == null || e.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return _invokes.Any(e => e.Owner == (object)owner && e.Method == method);
         }
 
         private static void RunInvokes()

@@ -187,14 +187,6 @@ namespace UnityEngine
             Engine.SendMessage(this, methodName, null, options);
         }
 
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var go in Engine.Hierarchy(this).Where(g => g.activeInHierarchy).ToList())
-            {
-                Engine.SendMessage(go, methodName, value, SendMessageOptions.DontRequireReceiver);
-            }
-        }
-
         public static GameObject Find(string name)
         {
             if (name.Contains("/"))
@@ -214,11 +206,6 @@ namespace UnityEngine
                 return null;
             }
             return Engine.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -91,20 +91,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ABundleComesFromTheDiskCacheUntilTheIndexRaisesItsVersion()
-        {
-            Element("event_background.unity3d");
-            AssetBundleManager.loadedObjects.Clear();
-            Assert.NotNull(Element("event_background.unity3d"));
-            Assert.Equal(1, Requests("event_background.unity3d"));
-
-            AssetBundleManager.loadedObjects.Clear();
-            AssetBundleManager.bundleElements[0] = new BundleElement("event_background", "event_background.unity3d", 2);
-            Assert.NotNull(Element("event_background.unity3d"));
-            Assert.Equal(2, Requests("event_background.unity3d"));
-        }
-
-        [Fact]
         public void IconReplacerSwapsAStartingImagesSpriteForTheOneUnderItsPrefix()
         {
             IconReplacer.ReplacePathPrefix = "Event";

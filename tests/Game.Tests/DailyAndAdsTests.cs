@@ -46,9 +46,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnAdGivesGoldOnceThenWaitsForItsCooldown()
+        public void AnAdGivesGoldOnceInAMessageBoxThenWaitsForItsCooldown()
         {
-            Run("click Canvas/PlayerBar/GetGold", "frames 3", "click Canvas/MessageBox/Root/Message/Ok");
+            Run("click Canvas/PlayerBar/GetGold", "frames 2");
+            Assert.Equal("REWARD", Shown("Canvas/MessageBox/Root/Message/Header"));
+            Assert.Contains("gold coins", Shown("Canvas/MessageBox/Root/Message/Text"));
+            Assert.Equal("2", Shown("Canvas/PlayerBar/_playerGold"));
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.loop && s.clip != null && s.clip.name != "Soundtrack");
+            Run("click Canvas/MessageBox/Root/Message/Ok", "frames 1");
+            Assert.False(GameObject.Find("Canvas").transform.Find("MessageBox/Root").gameObject.activeInHierarchy);
             Assert.Equal(2, Balance(CurrencyType.Hard));
             Assert.Equal(2, BackendProfile().Currencies[CurrencyType.Hard]);
 

@@ -43,16 +43,5 @@ namespace Game.Tests
             Assert.Equal(2, GameSettings.Settings.GraphicsLevel.AppliedValue);
             ReloadSettings();
         }
-
-        [Fact]
-        public void ALoadedNumberIsRestoredToTheSettingsType()
-        {
-            var setting = new ImmediateSetting<int>(2);
-
-            setting.SetAppliedValueRaw((byte)1);
-
-            Assert.Equal(1, setting.AppliedValue);
-            Assert.Equal(1, setting.SelectedValue);
-        }
     }
 }

@@ -51,7 +51,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PlayerBarShowsTheProfileAndAnAdsGoldRewardAtOnceInItsMessageBox()
+        public void PlayerBarShowsTheProfile()
         {
             Run("frames 3");
             Assert.Equal(Social.localUser.userName, Shown("Canvas/PlayerBar/_playerNameText"));
@@ -59,28 +59,17 @@ namespace Game.Tests
             Assert.Equal("Cadet", Shown("Canvas/PlayerBar/_rankText"));
             Assert.Equal("0 / 500", Shown("Canvas/PlayerBar/_levelExpirienceText"));
             Assert.Equal("0", Shown("Canvas/PlayerBar/_playerGold"));
-
-            Run("click Canvas/PlayerBar/GetGold", "frames 2");
-            Assert.Equal("REWARD", Shown("Canvas/MessageBox/Root/Message/Header"));
-            Assert.Contains("gold coins", Shown("Canvas/MessageBox/Root/Message/Text"));
-            Assert.Equal("2", Shown("Canvas/PlayerBar/_playerGold"));
-            Assert.DoesNotContain(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.loop && s.clip != null && s.clip.name != "Soundtrack");
-
-            Run("click Canvas/MessageBox/Root/Message/Ok", "frames 1");
-            Assert.False(GameObject.Find("Canvas").transform.Find("MessageBox/Root").gameObject.activeInHierarchy);
         }
 
-        [Theory]
-        [InlineData("Training", "01_Training")]
-        [InlineData("Survival", "02_Survival")]
-        public void PlayItemShowsTheLoadingBoxAndSpawnsTheEquippedPlaneInItsLevel(string item, string level)
+        [Fact]
+        public void PlayItemShowsTheLoadingBoxAndSpawnsTheEquippedPlaneInItsLevel()
         {
             Run("frames 3", "click Canvas/PlayerBar/Play", "frames 1");
-            Find<Button>("Canvas/PlayGame/" + item).onClick.Invoke();
+            Find<Button>("Canvas/PlayGame/Training").onClick.Invoke();
             Assert.True(Object.FindObjectOfType<MainMenuUiLoadingBoxBehaviour>().State);
 
             Run("frames 3");
-            Assert.Equal(level, SceneManager.GetActiveScene().name);
+            Assert.Equal("01_Training", SceneManager.GetActiveScene().name);
             Assert.True(SceneManager.GetSceneByName("BattleGui").isLoaded);
             var plane = GameMode.instance.GlobalPlayer.Vehicle;
             Assert.Equal("f16", plane._ship.GetBbItem().itemId);

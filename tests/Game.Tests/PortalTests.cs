@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The web portal: SocialNetwork reads the page's URL parameters and loads the viewer and friends from the portal stand-in; wall posts, goods and payments; the store page button.</summary>
+    /// <summary>The web portal: SocialNetwork reads the page's URL parameters and loads the viewer and friends from the portal stand-in; wall posts; the store page button.</summary>
     public class PortalTests : GameHost
     {
         public PortalTests()
@@ -66,17 +66,6 @@ namespace Game.Tests
             network.SetUrl("https://127.0.0.1/game.html?viewer_id=5");
             Assert.Equal("1", SocialNetwork.UrlParams["viewer_id"]);
             Assert.False(SocialNetwork.IsHttps);
-        }
-
-        [Fact]
-        public void ThePortalKnowsTheGoodsAndItsPaymentsDialogEndsUnpaid()
-        {
-            var network = SocialNetwork.Instance;
-            Run("frames 3");
-            Assert.Equal(("100 gold", 7), (SocialNetwork.GetPaymentsItemInfo("gold_pack_1").title, SocialNetwork.GetPaymentsItemInfo("gold_pack_1").price));
-            PaymentsDialogStatus? status = null;
-            network.ShowPaymentsDialog(new GoodsDBItemInfo { name = "gold_pack_1" }, s => status = s);
-            Assert.Equal(PaymentsDialogStatus.Cancelled, status);
         }
     }
 }

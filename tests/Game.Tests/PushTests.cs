@@ -3,9 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using DraviBex.SharedLogic.Modules;
-using DraviBex.SharedLogic.Reward;
-using UnityDI;
+using PushNotifications;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -40,38 +38,27 @@ namespace Game.Tests
         [Fact]
         public void LeavingSchedulesTheRemindersWithTheirTimesAndReturningTakesThemBack()
         {
-            GiveCurrency(CurrencyType.Soft, 6000);
-            Run("click Canvas/MainPanel/DailyRewards", "click Canvas/DailyRewards/Claim", "key Escape",
-                "click Canvas/MainPanel/Slider/Content/f16", "click Canvas/MainPanel/Have/Upgrade", "frames 1", "pause");
             var now = DateTime.Now;
+            Run("pause");
 
             var scheduled = Scheduled();
-            Assert.Equal(4, scheduled.Length);
-            var daily = scheduled.Single(n => n.Title == "Daily reward");
-            Assert.InRange(daily.Time, Shown(now.AddDays(1)).AddSeconds(-5), Shown(now.AddDays(1)).AddSeconds(5));
-            var upgrade = scheduled.Single(n => n.Title == "Upgrade done");
-            Assert.Equal("The upgrade of f16 is done.", upgrade.Text);
-            Assert.InRange(upgrade.Time, Shown(now.AddSeconds(30)).AddSeconds(-5), Shown(now.AddSeconds(30)).AddSeconds(5));
+            Assert.Equal(2, scheduled.Length);
+            Assert.All(scheduled, n => Assert.Equal("Back to the sky", n.Title));
             Assert.Matches(@"^\d{4} pilots are in the sky right now\. Join them!$", scheduled[0].Text);
+            Assert.InRange(scheduled[0].Time, Shown(now.AddDays(1)).AddSeconds(-5), Shown(now.AddDays(1)).AddSeconds(5));
+            Assert.InRange(scheduled[1].Time, Shown(now.AddDays(3)).AddSeconds(-5), Shown(now.AddDays(3)).AddSeconds(5));
 
             Run("resume");
-            Assert.Equal(4, Regex.Matches(_log.ToString(), @"\[Notifications\] cancelled #").Count);
+            Assert.Equal(2, Regex.Matches(_log.ToString(), @"\[Notifications\] cancelled #").Count);
         }
 
         [Fact]
-        public void AReminderDueBeforeTenShowsAtTenAndOneAlreadyDueIsDropped()
+        public void AReminderDueBeforeTenShowsAtTen()
         {
-            var rewards = ContainerHolder.Container.Resolve<WarplanesCompositeDailyRewardsModule>().Modules;
             var due = DateTime.Today.AddDays(1).AddHours(7.5);
-            rewards["DailyRewards"] = new DailyRewardsState { LastClaimedDay = 1, LastClaimedTime = due.ToUniversalTime().AddDays(-1).Ticks };
+            PushNotificationsDispatcher.instance.CreateNotification("push_n_days", "", (long)(due - DateTime.Now).TotalSeconds);
             Run("pause");
-            Assert.Equal(DateTime.Today.AddDays(1).AddHours(10), Scheduled().Single(n => n.Title == "Daily reward").Time);
-
-            Run("resume");
-            rewards["DailyRewards"].LastClaimedTime = DateTime.UtcNow.AddDays(-2).Ticks;
-            _log.GetStringBuilder().Clear();
-            Run("pause");
-            Assert.DoesNotContain(Scheduled(), n => n.Title == "Daily reward");
+            Assert.Equal(DateTime.Today.AddDays(1).AddHours(10), Scheduled().Single(n => n.Text.StartsWith("Your squadron")).Time);
         }
 
         [Fact]

@@ -102,7 +102,8 @@ namespace Game.Tests
             {
                 SharedLogicCommand.HQRaidModule.OnStabDestroyed();
             }
-            Assert.Equal("raid_chest_big", SharedLogicCommand.HQRaidModule.GiveReward().Chest);
+            SharedLogicCommand.HQRaidModule.GiveReward();
+            Assert.Equal(20, Balance(CurrencyType.Hard));
             Run("frames 2");
             PlayRaid();
             Assert.Equal(2000f * 1.4f, Stab.Health, 2);

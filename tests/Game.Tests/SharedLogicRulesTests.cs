@@ -66,6 +66,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ADailyRewardIsPaidAndThePremiumDailyBonusRunsWhilePremiumDoes()
+        {
+            Execute(new RewardModule_GiveDailyReward { reward = new CurrencyCostSharedLogic { Type = CurrencyType.Hard, Cost = 5 } });
+            Assert.Equal(5, Balance(CurrencyType.Hard));
+
+            var premium = _logic.GetModule<SubscribePremiumModule>();
+            Assert.False(premium.GetIsPremiumDailyBonusActive(_logic.Now));
+            _profile.PremiumEndTime = _logic.Now.AddDays(1).Ticks;
+            Assert.True(premium.GetIsPremiumDailyBonusActive(_logic.Now));
+        }
+
+        [Fact]
         public void APropertyIsBoughtOnceAndOnlyWhenAffordable()
         {
             var cheap = _definitions.PropertyDefs.First(x => x.PriceCurrency == CurrencyType.Soft);

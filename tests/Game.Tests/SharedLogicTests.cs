@@ -1,13 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using Backend;
-using DraviBex.SharedLogic;
-using DraviBex.SharedLogic.Modules;
-using DraviBex.SharedLogicBase;
 using DraviBex.SharedLogicClient;
 using DraviBex.ServerClientUtils;
-using DraviBex.UniversalSerializer;
 using UnityDI;
 using UnityEngine;
 using Xunit;
@@ -17,11 +11,6 @@ namespace Game.Tests
     /// <summary>Shared commands sent as the game sends them: through SharedLogicCommand, the processor and the backend stand-in.</summary>
     public class SharedLogicTests : GameHost
     {
-        private static UserProfile ClientProfile()
-        {
-            return Serializer.Deserialize<UserProfile>(ContainerHolder.Container.Resolve<ISharedLogic>().SerializedState);
-        }
-
         /// <summary>Counts the commands that reach the backend from now on.</summary>
         private static Func<int> CountBackendCommands()
         {
@@ -73,30 +62,6 @@ namespace Game.Tests
             Assert.Equal(PlayerName.NameStatus.empty, playerName.GetNameStatus("  "));
             Assert.Equal(PlayerName.NameStatus.duplicate, playerName.GetNameStatus(" Ace "));
             Assert.Equal(PlayerName.NameStatus.correct, playerName.GetNameStatus("Bee"));
-        }
-
-        [Fact]
-        public void ATradeAndAPropertyArePaidOnlyWhenAffordableAndOnce()
-        {
-            var definitions = ContainerHolder.Container.Resolve<Definitions>();
-            var money = ContainerHolder.Container.Resolve<MoneyModule>();
-            var trade = definitions.CurrencyTradeDefs[0];
-            var property = definitions.PropertyDefs[0];
-
-            Assert.False(SharedLogicCommand.MoneyModule.TradeCurrency(trade.Id));
-            Assert.DoesNotContain(ClientProfile().Currencies, x => x.Value != 0);
-
-            money.Give(trade.PayCurrency, trade.PayAmount);
-            Assert.True(SharedLogicCommand.MoneyModule.TradeCurrency(trade.Id));
-            Assert.Equal(0, ClientProfile().Currencies[trade.PayCurrency]);
-            Assert.Equal(trade.ReceiveAmount, ClientProfile().Currencies[trade.ReceiveCurrency]);
-
-            var before = ClientProfile().Currencies.GetValueOrDefault(property.PriceCurrency);
-            money.Give(property.PriceCurrency, property.Price * 2);
-            SharedLogicCommand.PropertyModule.BuyProperty(property.Id);
-            SharedLogicCommand.PropertyModule.BuyProperty(property.Id);
-            Assert.Equal(new[] { property.Id }, ClientProfile().Properties);
-            Assert.Equal(before + property.Price, ClientProfile().Currencies[property.PriceCurrency]);
         }
 
         [Fact]

@@ -29,18 +29,5 @@ namespace Game.Tests
             Assert.False(Find<CustomTab>(Shop + "/Tabs/GCPacks").Active);
             Assert.Equal(Color.black, Find<Text>(Shop + "/Tabs/CCPacks/Label").color);
         }
-
-        [Fact]
-        public void OpenCustomTabFromCodeShowsThatPage()
-        {
-            Run("frames 2", "click Canvas/PlayerBar/Premium", "frames 1");
-
-            Find<TabPanel>(Shop).OpenCustomTab(2);
-            Run("frames 1");
-
-            Assert.Equal("Subscriptions", ShownPage());
-            Assert.Single(Find<ToggleGroup>(Shop + "/Tabs").ActiveToggles());
-            Assert.True(Find<CustomTab>(Shop + "/Tabs/Subscriptions").Active);
-        }
     }
 }

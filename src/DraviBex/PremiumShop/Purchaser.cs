@@ -109,7 +109,8 @@ namespace DraviBex.PremiumShop
         }
 
         /// <summary>
-        /// Claims a product that holds its receipt: the shared logic checks the receipt and gives the product.
+        /// Claims a product that holds its receipt: the shared logic gives the product when the receipt names a store and a
+        /// transaction id not claimed before.
         /// </summary>
         public void Claim(Product product)
         {

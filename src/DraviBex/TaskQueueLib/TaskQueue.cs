@@ -9,11 +9,6 @@ namespace DraviBex.TaskQueueLib
     {
         private readonly Queue<Task> _tasks = new Queue<Task>();
 
-        /// <summary>
-        /// True once the queue has been started and every task in it has completed.
-        /// </summary>
-        public bool IsDone { get; private set; }
-
         public void Add(Task task)
         {
             task.OnComplete = OnTaskComplete;
@@ -32,12 +27,10 @@ namespace DraviBex.TaskQueueLib
 
         private void RunNext()
         {
-            if (_tasks.Count == 0)
+            if (_tasks.Count > 0)
             {
-                IsDone = true;
-                return;
+                _tasks.Dequeue().Run();
             }
-            _tasks.Dequeue().Run();
         }
     }
 }

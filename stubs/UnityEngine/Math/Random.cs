@@ -1,16 +1,11 @@
-// Stand-in for UnityEngine.Random: a seedable static random source (InitState), seeded from the clock at start.
+// Stand-in for UnityEngine.Random: a static random source, seeded from the clock at start.
 using System;
 
 namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random _random = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            _random = new System.Random(seed);
-        }
+        private static readonly System.Random _random = new System.Random();
 
         // 0..1, both ends included.
         public static float value => _random.NextInt64(0, (1L << 24) + 1) / (float)(1 << 24);

@@ -59,16 +59,6 @@ namespace UnityEngine
             return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
         }
 
-        public void Encapsulate(Vector3 point)
-        {
-            SetMinMax(Vector3Min(min, point), Vector3Max(max, point));
-        }
-
-        public void Encapsulate(Bounds bounds)
-        {
-            SetMinMax(Vector3Min(min, bounds.min), Vector3Max(max, bounds.max));
-        }
-
         public bool IntersectRay(Ray ray)
         {
             return IntersectRay(ray, out _);
@@ -109,15 +99,6 @@ namespace UnityEngine
             distance = (float)Math.Max(tMin, 0.0);
             return true;
         }
-
-        private void SetMinMax(Vector3 lo, Vector3 hi)
-        {
-            extents = (hi - lo) * 0.5f;
-            center = lo + extents;
-        }
-
-        private static Vector3 Vector3Min(Vector3 a, Vector3 b) => new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
-        private static Vector3 Vector3Max(Vector3 a, Vector3 b) => new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
     }
 
     public struct Ray

@@ -29,11 +29,6 @@ namespace UnityEngine.SceneManagement
             get { return _data != null && _data.Loaded; }
         }
 
-        public bool IsValid()
-        {
-            return _data != null;
-        }
-
         public GameObject[] GetRootGameObjects()
         {
             var data = _data;

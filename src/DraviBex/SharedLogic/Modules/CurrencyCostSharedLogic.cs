@@ -5,5 +5,7 @@ namespace DraviBex.SharedLogic.Modules
     /// </summary>
     public class CurrencyCostSharedLogic
     {
+        public CurrencyType Type;
+        public int Cost;
     }
 }

@@ -53,7 +53,7 @@ namespace DraviBex.SharedLogic.Modules
             Profile.RaidRewardWaiting = false;
             var chests = Definitions.raidRewardsData;
             var chest = chests[System.Math.Min(Profile.RaidLevel, chests.Count) - 1];
-            return new RaidReward { Wave = Profile.RaidLevel, Chest = chest, Rewards = Logic.GetModule<ChestModule>().GiveChestById(chest) };
+            return new RaidReward { Rewards = Logic.GetModule<ChestModule>().GiveChestById(chest) };
         }
 
         /// <summary>

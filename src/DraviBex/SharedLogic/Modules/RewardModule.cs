@@ -55,7 +55,7 @@ namespace DraviBex.SharedLogic.Modules
 
         public void GiveDailyReward(CurrencyCostSharedLogic reward)
         {
-            // Paid through the money module with the daily rewards' rules.
+            Logic.GetModule<MoneyModule>().Give(reward.Type, reward.Cost);
         }
 
         /// <summary>

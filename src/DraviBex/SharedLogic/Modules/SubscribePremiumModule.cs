@@ -26,10 +26,12 @@ namespace DraviBex.SharedLogic.Modules
             return GetIsActive(now) ? 2 : 1;
         }
 
+        /// <summary>
+        /// The premium daily bonus is active while premium is.
+        /// </summary>
         public bool GetIsPremiumDailyBonusActive(DateTime now)
         {
-            // The premium daily bonus comes with the daily rewards' rules.
-            return false;
+            return GetIsActive(now);
         }
     }
 }

@@ -8,6 +8,5 @@ namespace com.lanlerex.dailyrewards
     [Serializable]
     public class DailyRewardsReference
     {
-        public CurrencyCost Reward;
     }
 }
