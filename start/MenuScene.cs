@@ -62,6 +62,8 @@ public static partial class Scenes
         MessageBox(canvas);
         LoadingBox(canvas);
         RemoteAssetsScene(canvas);
+        var fade = Add("ScreenFade", canvas, typeof(RectTransform)).AddComponent<ScreenFade>();
+        fade._cover = Add("Cover", fade.transform, typeof(RectTransform)).AddComponent<Image>();
 
         var menu = Add("MenuUi", null, typeof(MainMenuUiState)).AddComponent<MainMenuUiBehaviour>();
         menu.PanelsList = panels;
@@ -220,6 +222,7 @@ public static partial class Scenes
         window.MessageWindowType = MainMenuUiMessageBoxType.Message;
         window.HeaderText = Label(window.transform, "Header", "");
         window.MessageText = Label(window.transform, "Text", "");
+        window.MessageText.gameObject.AddComponent<UiTypewriteEffect>().PlayOnStart = false;
         window._acceptSound = new AudioClip { name = "MessageBoxAccept", length = 0.5f };
         MenuButton(window.transform, "Ok", window.OnCallOkay);
         window._exitButton = MenuButton(window.transform, "Close", window.OnCallClose);

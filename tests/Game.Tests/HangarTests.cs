@@ -42,7 +42,7 @@ namespace Game.Tests
         {
             GiveCurrency(CurrencyType.Exp, 5000);
             GiveCurrency(CurrencyType.Soft, 20000);
-            Run("click " + Panel + "Slider/Content/su27", "click " + Panel + "NotHave/Buy", "frames 1");
+            Run("click " + Panel + "Slider/Content/su27", "click " + Panel + "NotHave/Buy", "frames 20");
             Assert.Equal("Not enough currency.", Shown("Canvas/MessageBox/Root/Message/Text"));
             Assert.Equal(20000, Balance(CurrencyType.Soft));
             Run("click Canvas/MessageBox/Root/Message/Ok");

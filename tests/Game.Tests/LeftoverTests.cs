@@ -32,7 +32,7 @@ namespace Game.Tests
             Run("key Escape", "click Hud/ExitBox/Box/Accept", "frames 120");
             Assert.Single(Object.FindObjectsOfType<LegionStateMachine>());
             Assert.Equal(LegionState.IN_LODOUT, StateMachine.GetCurrentState());
-            Run("click Canvas/MainPanel/Settings", "key Escape", "frames 2");
+            Run("click Canvas/MainPanel/Settings", "key Escape", "frames 90");
             Assert.True(MessageShown());
             Assert.Equal(Kicked, Shown(MessageText));
 

@@ -40,6 +40,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMessageBoxTypesItsTextALetterAFrame()
+        {
+            Run("frames 3", "click Canvas/PlayerBar/GetGold", "frames 2");
+            Assert.Equal("You", Shown("Canvas/MessageBox/Root/Message/Text"));
+            Run("frames 70");
+            Assert.EndsWith("gold coins. Thank you!", Shown("Canvas/MessageBox/Root/Message/Text"));
+        }
+
+        [Fact]
+        public void AnOpeningPanelComesOutFromUnderACoverThatFadesAwayInASecond()
+        {
+            Run("frames 3", "click Canvas/MainPanel/Settings");
+            var cover = Find<Image>("Canvas/ScreenFade/Cover");
+            Assert.InRange(cover.color.a, 0.9f, 0.99f);
+            Run("frames 30");
+            Assert.False(cover.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void BankTransferOpensThePremiumMenuOnTheCurrencysTab()
         {
             Run("frames 3", "click Canvas/PlayerBar/_playerMoney/Bank", "frames 3");
@@ -60,7 +79,7 @@ namespace Game.Tests
             Assert.Equal("0 / 500", Shown("Canvas/PlayerBar/_levelExpirienceText"));
             Assert.Equal("0", Shown("Canvas/PlayerBar/_playerGold"));
 
-            Run("click Canvas/PlayerBar/GetGold", "frames 2");
+            Run("click Canvas/PlayerBar/GetGold", "frames 70");
             Assert.Equal("REWARD", Shown("Canvas/MessageBox/Root/Message/Header"));
             Assert.Contains("gold coins", Shown("Canvas/MessageBox/Root/Message/Text"));
             Assert.Equal("2", Shown("Canvas/PlayerBar/_playerGold"));

@@ -81,7 +81,7 @@ namespace Game.Tests
             other.Run("type " + Find + "Search/Input " + _room.Substring(0, 8), "frames 2");
             Assert.Contains(_room, other.Run("show " + Find + "List"));
 
-            string refused = other.Run("click " + Find + "List/ServerItem(Clone)", "frames 5", "show Canvas/MessageBox");
+            string refused = other.Run("click " + Find + "List/ServerItem(Clone)", "frames 20", "show Canvas/MessageBox");
             Assert.Contains("Wrong password.", refused);
             Assert.Equal(1, PhotonNetwork.room.PlayerCount);
             other.Run("click Canvas/MessageBox/Root/Message/Ok", "type " + Find + "Password pw", "click " + Find + "List/ServerItem(Clone)");

@@ -66,7 +66,7 @@ namespace Game.Tests
             Assert.True(Find<Text>(Tile + "/TakeReward").gameObject.activeSelf);
             Assert.Equal("Tickets: 2/3", Shown(Tile + "/Tickets"));
 
-            Run("click " + Tile, "frames 2");
+            Run("click " + Tile, "frames 20");
             Assert.Equal("2000 Soft, 5 Hard", Shown("Canvas/MessageBox/Root/Message/Text"));
             Assert.Equal(5, Balance(CurrencyType.Hard));
             Assert.Equal(5, BackendProfile().Currencies[CurrencyType.Hard]);
