@@ -96,6 +96,7 @@ public static partial class Scenes
         MenuButton(main.transform, "Achievements", main.OpenAchievements);
         MenuButton(main.transform, "DailyTasks", main.OpenDialyTasks);
         MenuButton(main.transform, "DailyRewards", main.OpenDailyBonuses);
+        MenuButton(main.transform, "Share", main.OnButtonShare);
         var ingameEvent = MenuButton(main.transform, "Event", main.OpenEventScreen).gameObject;
         Add("Icon", ingameEvent.transform, typeof(RectTransform), typeof(Image));
         Set(main, "_ingameEventButton", ingameEvent);
@@ -148,6 +149,7 @@ public static partial class Scenes
         var googlePlay = MenuButton(settings.transform, "GooglePlay", settings.GooglePlayLoginNow);
         Set(settings, "_googlePlayLoginButtonText", Label(googlePlay.transform, "Label", ""));
         LanguagePage(settings.transform);
+        MenuButton(settings.transform, "Privacy", canvas.Find("MainPanel").GetComponent<MainMenuUiMainPanelBehaviour>().PrivacyPolice);
         MenuButton(settings.transform, "Back", settings.ReturnBack);
         return settings.gameObject;
     }

@@ -60,6 +60,7 @@ public static partial class Scenes
         Set(widget, "_progressTxt", Label(tile.transform, "Progress", ""));
         Set(widget, "_progressSlider", Add("Bar", tile.transform, typeof(RectTransform), typeof(Slider)).GetComponent<Slider>());
         Set(widget, "_lockIcon", Add("Lock", tile.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>());
+        tile.transform.Find("Lock").gameObject.SetActive(false);
         Set(widget, "_rewardIconContainer", Add("RewardIcon", tile.transform, typeof(RectTransform), typeof(Image)));
         Set(manager, "_ticketsText", Label(tile.transform, "Tickets", ""));
         Engine.KeepEmpty(widget, "_error", "_recordText");

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using CaltaTix.Legion.UI;
 using UnityEngine;
@@ -56,6 +57,24 @@ namespace Game.Tests
             Assert.InRange(cover.color.a, 0.9f, 0.99f);
             Run("frames 30");
             Assert.False(cover.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ShareAndPrivacyOpenTheirPages()
+        {
+            var log = new StringWriter();
+            var console = System.Console.Out;
+            System.Console.SetOut(log);
+            try
+            {
+                Run("frames 3", "click Canvas/MainPanel/Share", "click Canvas/MainPanel/Settings", "click Canvas/Settings/Privacy");
+            }
+            finally
+            {
+                System.Console.SetOut(console);
+            }
+            Assert.Contains("OpenURL: " + SocialNetworkShare.ShareUrl + "Title", log.ToString());
+            Assert.Contains("OpenURL: http://studio.example/privacy-policy", log.ToString());
         }
 
         [Fact]

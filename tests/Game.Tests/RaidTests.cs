@@ -46,8 +46,10 @@ namespace Game.Tests
             Run("frames 3", "click Canvas/PlayerBar/Play", "frames 2");
             Assert.Equal("Required level: 2", Shown(Tile + "/Progress"));
             Assert.False(Find<Button>(Tile).interactable);
+            Assert.Contains("Lock", Run("show " + Tile));
 
             OpenRaid();
+            Assert.DoesNotContain("Lock", Run("show " + Tile));
             Assert.Equal("Level 1", Shown(Tile + "/Progress"));
             Assert.Equal("Tickets: 3/3", Shown(Tile + "/Tickets"));
             PlayRaid();
