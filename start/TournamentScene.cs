@@ -1,5 +1,5 @@
 // The tournament's part of the scene table: the create-game page's tournament options (aircraft, gun and missile
-// arrows, shown while their toggle is on), the main panel's tournament badge, and the event shop's plane and gun.
+// arrows, shown while their toggle is on; the toggles show only in tournament builds), and the event shop's plane and gun.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,8 +22,7 @@ public static partial class Scenes
         options.MissilesImage = Add("Icon", options.MissilesArrowButton.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
         options.gameObject.SetActive(false);
         page._tournamentOptionToggle.onValueChanged.AddListener(options.gameObject.SetActive);
-
-        var badge = Add("TournamentBadge", canvas.Find("MainPanel"), typeof(RectTransform)).AddComponent<MainMenuUiStatusByTournament>();
-        Label(badge.transform, "Label", "TOURNAMENT");
+        page._tournamentEnabledToggle.gameObject.AddComponent<MainMenuUiStatusByTournament>();
+        page._tournamentOptionToggle.gameObject.AddComponent<MainMenuUiStatusByTournament>();
     }
 }

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Tournament options: the loadout arrows equip the choice; the badge and team scores follow the build and the room.</summary>
+    /// <summary>Tournament options: the loadout arrows equip the choice; the tournament controls and team scores follow the build and the room.</summary>
     public class TournamentTests : GameHost
     {
         private const string Create = "Canvas/CustomGames/Create/";
@@ -29,13 +29,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ArrowsStepThroughPlanesGunsAndMissilesAndTheTournamentFliesTheChoiceWithBadgeAndRoomScores()
+        public void ANormalBuildsCreatePageOffersNoTournament()
+        {
+            Until(() => PhotonNetwork.insideLobby);
+            string page = Run("click Canvas/PlayerBar/Play", "click Canvas/PlayGame/CustomGames", "show Canvas/CustomGames/Create");
+            Assert.Contains("ServerName", page);
+            Assert.DoesNotContain("Tournament", page);
+        }
+
+        [Fact]
+        public void ArrowsStepThroughPlanesGunsAndMissilesAndTheTournamentFliesTheChoiceWithRoomScores()
         {
             TournamentBuildType.Type = TournamentBuildTypeEnum.TOURNAMENT;
             try
             {
                 Restart();
-                Assert.Contains("TOURNAMENT", Run("frames 2", "show Canvas/MainPanel/TournamentBadge"));
                 Until(() => PhotonNetwork.insideLobby);
                 Run("click Canvas/PlayerBar/Play", "click Canvas/PlayGame/CustomGames", "click " + Create + "TournamentOptions",
                     "click " + Options + "Aircraft/Right", "click " + Options + "Aircraft/Right", "click " + Options + "Gun/Left",
