@@ -473,6 +473,13 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
             LerpToItem(minButtonNum * -buttonDistance);
         }
         UpdateExpiriences();
+
+        // The queued messages show one at a time: OnMessageEnd drops the one shown and lets the next one start.
+        if (!_isShowMessage && _messages.Count > 0)
+        {
+            _isShowMessage = true;
+            _itemReachWindow.StartMessage(_messages.First(), OnMessageEnd);
+        }
     }
 
     void UpdateExpiriences()

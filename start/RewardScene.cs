@@ -1,5 +1,5 @@
 // The main menu's round stats: the last battle's rewards (a strip of reward items, coins of the regular and the premium
-// tier, experience with the level widgets), the ad's double award, and the checker that opens them when the menu comes
+// tier, experience with the level widgets, the window that shows each new level and unlocked item in turn), the ad's double award, and the checker that opens them when the menu comes
 // back; and the battle's reward tracker, kept across loads on the loadout object.
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,7 +38,14 @@ public static partial class Scenes
         stats._earnedExpiriencesText = Label(root, "EarnedText", "");
         stats._LevelWidgets = new List<MainMenuUiRewardLevelWidget> { LevelWidget(root, "Level"), LevelWidget(root, "NextLevel") };
         stats._levelReacHSound = new AudioClip { name = "LevelReached", length = 1f };
-        Engine.KeepEmpty(stats, "_premiumIcon", "_itemReachWindow");
+        Engine.KeepEmpty(stats, "_premiumIcon");
+        stats._itemReachWindow = Add("ItemReach", root, typeof(RectTransform)).AddComponent<MainMenuUiRewardItemReachWindow>();
+        var reach = Add("Window", stats._itemReachWindow.transform, typeof(RectTransform));
+        stats._itemReachWindow._windowRectTransform = (RectTransform)reach.transform;
+        stats._itemReachWindow._titleText = Label(reach.transform, "Title", "");
+        stats._itemReachWindow._descriptionText = Label(reach.transform, "Description", "");
+        stats._itemReachWindow._icon = Add("Icon", reach.transform, typeof(RectTransform)).AddComponent<Image>();
+        reach.SetActive(false);
         MenuButton(root, "Close", stats.Close);
 
         var window = Add("DoubleAward", root, typeof(RectTransform)).AddComponent<MainMenuUiDoubleAwardWindow>();

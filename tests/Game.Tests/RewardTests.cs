@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityDI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,7 +8,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// A battle's rewards: a kill in the training level pays, leaving through the HUD's exit box returns to the menu, whose
-    /// round stats show the earnings with the level-up; an ad doubles the coins once.
+    /// round stats show the earnings with each new level and unlocked item in turn; an ad doubles the coins once.
     /// </summary>
     public class RewardTests : GameHost
     {
@@ -19,7 +20,7 @@ namespace Game.Tests
         public void AKillsRewardReachesTheRoundStatsAfterLeavingAndAnAdDoublesItOnce()
         {
             ContainerHolder.Container.Resolve<ModernWarplanes.WarplanesConfig>().ForceDisableIngameEvent = true;
-            GiveCurrency(CurrencyType.Exp, 400);
+            GiveCurrency(CurrencyType.Exp, 1400);
             Run("frames 3", "click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Training", "frames 60");
             GameObject.Find("Enemy").GetComponent<FireableObjects>().AddDamage(new FireableObjects.DamageOptions { dmg = 1e6f, weaponName = "M61" });
             Run("frames 2");
@@ -27,12 +28,23 @@ namespace Game.Tests
 
             Run("key Escape", "click Hud/ExitBox/Box/Accept", "frames 120");
             Assert.Equal("Loduot", SceneManager.GetActiveScene().name);
-            Run("frames 150");
+            var messages = new List<string>();
+            var window = GameObject.Find("Canvas").transform.Find("RoundStats/ItemReach/Window");
+            for (var i = 0; i < 250; i++)
+            {
+                Run("frames 1");
+                var message = window.gameObject.activeSelf ? Shown(Stats + "ItemReach/Window/Title") + " " + Shown(Stats + "ItemReach/Window/Description") : null;
+                if (message != null && !messages.Contains(message))
+                {
+                    messages.Add(message);
+                }
+            }
+            Assert.Equal(new[] { "New level 3", "Item unlocked Desert" }, messages);
             Assert.True(RoundStatsShown());
             Assert.Equal("150", Shown(Stats + "Regular/Coins/Value"));
-            Assert.Equal("2", Shown(Stats + "Level/_levelText"));
+            Assert.Equal("3", Shown(Stats + "Level/_levelText"));
             Assert.Equal(150, Balance(CurrencyType.Soft));
-            Assert.Equal(600, BackendProfile().Currencies[CurrencyType.Exp]);
+            Assert.Equal(1600, BackendProfile().Currencies[CurrencyType.Exp]);
 
             Run("click " + Stats + "DoubleAward/Double", "frames 3");
             Assert.Equal(300, Balance(CurrencyType.Soft));
