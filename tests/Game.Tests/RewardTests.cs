@@ -7,8 +7,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// A battle's rewards: a kill in the training level pays, leaving through the HUD's exit box returns to the menu, whose
-    /// round stats show the earnings with each new level and unlocked item in turn; an ad doubles the coins once.
+    /// A battle's rewards: a kill in the training level pays (coins, experience, event currency), leaving through the HUD's exit box returns to the menu, whose
+    /// round stats show the earnings with each new level and unlocked item in turn; an ad doubles the coins and event currency once.
     /// </summary>
     public class RewardTests : GameHost
     {
@@ -25,6 +25,7 @@ namespace Game.Tests
             GameObject.Find("Enemy").GetComponent<FireableObjects>().AddDamage(new FireableObjects.DamageOptions { dmg = 1e6f, weaponName = "M61" });
             Run("frames 2");
             Assert.Equal(150, Balance(CurrencyType.Soft));
+            Assert.Equal(20, Balance(CurrencyType.Event));
 
             Run("key Escape", "click Hud/ExitBox/Box/Accept", "frames 120");
             Assert.Equal("Loduot", SceneManager.GetActiveScene().name);
@@ -49,6 +50,7 @@ namespace Game.Tests
             Run("click " + Stats + "DoubleAward/Double", "frames 3");
             Assert.Equal(300, Balance(CurrencyType.Soft));
             Assert.Equal(300, BackendProfile().Currencies[CurrencyType.Soft]);
+            Assert.Equal(40, BackendProfile().Currencies[CurrencyType.Event]);
             DraviBex.SharedLogicClient.SharedLogicCommand.RewardModule.GiveAdDoubleReward();
             Assert.Equal(300, Balance(CurrencyType.Soft));
 
