@@ -1,7 +1,8 @@
-// The HQ raid and the skills: the raid tile on the play panel with the raid's manager, the raid level (the enemy HQ
+// The HQ raid and the skills: the raid tile on the play panel with the raid's manager and its store, the raid level (the enemy HQ
 // and its defenders' spawn points), and the skills page on the main panel with its get-points dialog, the skill
 // system and the ads' campaign.
 using System.Collections.Generic;
+using SpecialStore;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -63,6 +64,11 @@ public static partial class Scenes
         tile.transform.Find("Lock").gameObject.SetActive(false);
         Set(widget, "_rewardIconContainer", Add("RewardIcon", tile.transform, typeof(RectTransform), typeof(Image)));
         Set(manager, "_ticketsText", Label(tile.transform, "Tickets", ""));
+        Engine.RegisterPrefab("RaidStore", EventStorePrefab);
+        var store = Resources.Load<GameObject>("RaidStore");
+        store.name = "RaidStore";
+        Set(manager, "_storePrefab", store.GetComponent<EventSpecialStoreView>());
+        MenuButton(canvas.Find("MainPanel"), "RaidStore", canvas.Find("MainPanel").GetComponent<MainMenuUiMainPanelBehaviour>().OnRaidStorePressed);
         Engine.KeepEmpty(widget, "_error", "_recordText");
         tile.GetComponent<Button>().onClick.AddListener(widget.PlayGame);
 

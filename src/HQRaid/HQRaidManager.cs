@@ -34,6 +34,7 @@ namespace HQRaid
         [Dependency] private HQRaidModule _raidModule;
         [Dependency] private HQRaidTicketModule _ticketModule;
         [Dependency] private ITimeProvider _time;
+        [Dependency] private MoneyModule _money;
 
         private EventSpecialStoreView _store;
 
@@ -97,17 +98,29 @@ namespace HQRaid
         }
 
         /// <summary>
-        /// The store's window is made and filled on the first open and shown again on later ones.
+        /// The store's window is made and filled on the first open and shown again on later ones, with the player's
+        /// RaidEvent; a clicked item is bought through the raid's rules.
         /// </summary>
         public void ShowStore()
         {
             if (_store == null)
             {
                 _store = Instantiate(_storePrefab);
+                _store.onItemClicked = Buy;
                 _store.ShowItems(HQRaidData.instance.store.storeItems);
             }
 
+            _store.ShowBalance(_money.GetBalance(CurrencyType.RaidEvent));
             _store.gameObject.SetActive(true);
+        }
+
+        private void Buy(SpecialStoreItem item)
+        {
+            if (SharedLogicCommand.HQRaidModule.CanBuy(item.itemId))
+            {
+                SharedLogicCommand.HQRaidModule.BuyProduct(item.itemId);
+            }
+            _store.ShowBalance(_money.GetBalance(CurrencyType.RaidEvent));
         }
     }
 }

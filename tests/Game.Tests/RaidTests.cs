@@ -13,7 +13,7 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-    /// <summary>The HQ raid from the play panel's tile: tickets, the raid level's waves, the wave reached and its reward.</summary>
+    /// <summary>The HQ raid from the play panel's tile: tickets, the raid level's waves, the wave reached and its reward; RaidEvent and the raid store.</summary>
     public class RaidTests : GameHost
     {
         private const string Tile = "Canvas/PlayGame/Raid";
@@ -134,6 +134,36 @@ namespace Game.Tests
             Run("click Canvas/MessageBox/Root/Message/Ok");
             PlayRaid();
             Assert.Equal(2, BackendProfile().RaidTicketsSpent);
+        }
+
+        [Fact]
+        public void ARaidKillPaysRaidEvent()
+        {
+            OpenRaid();
+            PlayRaid();
+            Hit(Object.FindObjectsOfType<AircraftAritifitialInteligence>().First(a => a.name == "EnemyFighter(Clone)").GetComponent<FireableObjects>(), 1e6f);
+            Run("frames 2");
+            Assert.Equal(25, Balance(CurrencyType.RaidEvent));
+            Assert.Equal(25, BackendProfile().Currencies[CurrencyType.RaidEvent]);
+        }
+
+        [Fact]
+        public void TheRaidStoreSellsAnAffordableRaidItemOnceAndTheHangarThenListsIt()
+        {
+            const string Store = "RaidStore(Clone)/";
+            GiveCurrency(CurrencyType.RaidEvent, 125);
+            Run("frames 3", "click Canvas/MainPanel/RaidStore");
+            Assert.Equal("125", Shown(Store + "Balance"));
+            Run("click " + Store + "Content/camo_night", "click " + Store + "Content/camo_night", "click " + Store + "Content/camo_arctic");
+            Assert.Equal("25", Shown(Store + "Balance"));
+            Assert.Contains("camo_night", BackendProfile().Properties);
+            Assert.DoesNotContain("camo_arctic", BackendProfile().Properties);
+            Assert.Equal(25, BackendProfile().Currencies[CurrencyType.RaidEvent]);
+            Assert.False(SharedLogicCommand.HQRaidModule.CanBuy("camo_desert"));
+
+            Run("click " + Store + "Close", "click Canvas/MainPanel/Categories/Colors");
+            Assert.Contains("camo_night", Run("show Canvas/MainPanel/Slider/Content"));
+            Assert.DoesNotContain("camo_arctic", Run("show Canvas/MainPanel/Slider/Content"));
         }
     }
 }

@@ -83,15 +83,29 @@ namespace DraviBex.SharedLogic.Modules
             Profile.RaidHasVerifiedShortState = false;
         }
 
+        /// <summary>
+        /// Whether the raid store's product can be bought: an item priced in RaidEvent, not owned yet, whose whole price
+        /// the player holds.
+        /// </summary>
         public bool CanBuy(string id)
         {
-            // The raid store's prices come with the raid's rules; until then nothing can be bought.
-            return false;
+            var item = Definitions.itemsData.Find(x => x.Id == id);
+            return item != null && item.Costs.Exists(x => x.Type == CurrencyType.RaidEvent) && !Profile.Properties.Contains(id)
+                && item.Costs.TrueForAll(x => x.Type == CurrencyType.LEVEL || Logic.GetModule<MoneyModule>().GetBalance(x.Type) >= x.Cost);
         }
 
+        /// <summary>
+        /// Takes the product's price and gives the player the item, once; false when it can't be bought.
+        /// </summary>
         public bool BuyProduct(string id)
         {
-            return false;
+            if (!CanBuy(id))
+            {
+                return false;
+            }
+            Logic.GetModule<MoneyModule>().Pay(Definitions.itemsData.Find(x => x.Id == id).Costs);
+            Profile.Properties.Add(id);
+            return true;
         }
 
         public void FinishTutorial()
