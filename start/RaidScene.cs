@@ -1,6 +1,6 @@
-// The HQ raid and the skills: the raid tile on the play panel with the raid's manager and its store, the raid level (the enemy HQ
+// The HQ raid and the skills: the raid tile on the play panel with the raid's manager, the raid level (the enemy HQ
 // and its defenders' spawn points), and the skills page on the main panel with its get-points dialog, the skill
-// system and the ads' campaign.
+// system and the ads' campaign. The main panel's RaidStore button opens the raid's store.
 using System.Collections.Generic;
 using SpecialStore;
 using UnityEngine;

@@ -1,6 +1,7 @@
 // The main menu's round stats: the last battle's rewards (a strip of reward items, coins of the regular and the premium
-// tier, experience with the level widgets, the window that shows each new level and unlocked item in turn), the ad's double award, and the checker that opens them when the menu comes
-// back; and the battle's reward tracker, kept across loads on the loadout object.
+// tier, experience with the level widgets), the ad's double award, and the checker that opens them when the menu comes
+// back; and the battle's reward tracker, kept across loads on the loadout object. The round stats' ItemReach window
+// shows each new level and unlocked item in turn.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
