@@ -63,6 +63,8 @@ public static partial class Scenes
         MessageBox(canvas);
         LoadingBox(canvas);
         RemoteAssetsScene(canvas);
+        var fade = Add("ScreenFade", canvas, typeof(RectTransform)).AddComponent<ScreenFade>();
+        fade._cover = Add("Cover", fade.transform, typeof(RectTransform)).AddComponent<Image>();
 
         var menu = Add("MenuUi", null, typeof(MainMenuUiState)).AddComponent<MainMenuUiBehaviour>();
         menu.PanelsList = panels;
@@ -95,6 +97,7 @@ public static partial class Scenes
         MenuButton(main.transform, "Achievements", main.OpenAchievements);
         MenuButton(main.transform, "DailyTasks", main.OpenDialyTasks);
         MenuButton(main.transform, "DailyRewards", main.OpenDailyBonuses);
+        MenuButton(main.transform, "Share", main.OnButtonShare);
         var ingameEvent = MenuButton(main.transform, "Event", main.OpenEventScreen).gameObject;
         Add("Icon", ingameEvent.transform, typeof(RectTransform), typeof(Image));
         Set(main, "_ingameEventButton", ingameEvent);
@@ -147,6 +150,7 @@ public static partial class Scenes
         var googlePlay = MenuButton(settings.transform, "GooglePlay", settings.GooglePlayLoginNow);
         Set(settings, "_googlePlayLoginButtonText", Label(googlePlay.transform, "Label", ""));
         LanguagePage(settings.transform);
+        MenuButton(settings.transform, "Privacy", canvas.Find("MainPanel").GetComponent<MainMenuUiMainPanelBehaviour>().PrivacyPolice);
         MenuButton(settings.transform, "Back", settings.ReturnBack);
         return settings.gameObject;
     }
@@ -221,6 +225,7 @@ public static partial class Scenes
         window.MessageWindowType = MainMenuUiMessageBoxType.Message;
         window.HeaderText = Label(window.transform, "Header", "");
         window.MessageText = Label(window.transform, "Text", "");
+        window.MessageText.gameObject.AddComponent<UiTypewriteEffect>().PlayOnStart = false;
         window._acceptSound = new AudioClip { name = "MessageBoxAccept", length = 0.5f };
         MenuButton(window.transform, "Ok", window.OnCallOkay);
         window._exitButton = MenuButton(window.transform, "Close", window.OnCallClose);

@@ -1,7 +1,8 @@
 // The HQ raid and the skills: the raid tile on the play panel with the raid's manager, the raid level (the enemy HQ
 // and its defenders' spawn points), and the skills page on the main panel with its get-points dialog, the skill
-// system and the ads' campaign.
+// system and the ads' campaign. The main panel's RaidStore button opens the raid's store.
 using System.Collections.Generic;
+using SpecialStore;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -61,8 +62,14 @@ public static partial class Scenes
         Set(widget, "_progressTxt", Label(tile.transform, "Progress", ""));
         Set(widget, "_progressSlider", Add("Bar", tile.transform, typeof(RectTransform), typeof(Slider)).GetComponent<Slider>());
         Set(widget, "_lockIcon", Add("Lock", tile.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>());
+        tile.transform.Find("Lock").gameObject.SetActive(false);
         Set(widget, "_rewardIconContainer", Add("RewardIcon", tile.transform, typeof(RectTransform), typeof(Image)));
         Set(manager, "_ticketsText", Label(tile.transform, "Tickets", ""));
+        Engine.RegisterPrefab("RaidStore", EventStorePrefab);
+        var store = Resources.Load<GameObject>("RaidStore");
+        store.name = "RaidStore";
+        Set(manager, "_storePrefab", store.GetComponent<EventSpecialStoreView>());
+        MenuButton(canvas.Find("MainPanel"), "RaidStore", canvas.Find("MainPanel").GetComponent<MainMenuUiMainPanelBehaviour>().OnRaidStorePressed);
         Engine.KeepEmpty(widget, "_error", "_recordText");
         tile.GetComponent<Button>().onClick.AddListener(widget.PlayGame);
 

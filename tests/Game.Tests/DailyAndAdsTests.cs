@@ -48,7 +48,7 @@ namespace Game.Tests
         [Fact]
         public void AnAdGivesGoldOnceInAMessageBoxThenWaitsForItsCooldown()
         {
-            Run("click Canvas/PlayerBar/GetGold", "frames 2");
+            Run("click Canvas/PlayerBar/GetGold", "frames 70");
             Assert.Equal("REWARD", Shown("Canvas/MessageBox/Root/Message/Header"));
             Assert.Contains("gold coins", Shown("Canvas/MessageBox/Root/Message/Text"));
             Assert.Equal("2", Shown("Canvas/PlayerBar/_playerGold"));

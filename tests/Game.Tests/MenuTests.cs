@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using CaltaTix.Legion.UI;
 using UnityEngine;
@@ -37,6 +38,43 @@ namespace Game.Tests
             }
             Run("click Canvas/MainPanel/DailyRewards", "frames 1");
             Assert.Equal(new[] { "DailyRewards" }, Open());
+        }
+
+        [Fact]
+        public void TheMessageBoxTypesItsTextALetterAFrame()
+        {
+            Run("frames 3", "click Canvas/PlayerBar/GetGold", "frames 2");
+            Assert.Equal("You", Shown("Canvas/MessageBox/Root/Message/Text"));
+            Run("frames 70");
+            Assert.EndsWith("gold coins. Thank you!", Shown("Canvas/MessageBox/Root/Message/Text"));
+        }
+
+        [Fact]
+        public void AnOpeningPanelComesOutFromUnderACoverThatFadesAwayInASecond()
+        {
+            Run("frames 3", "click Canvas/MainPanel/Settings");
+            var cover = Find<Image>("Canvas/ScreenFade/Cover");
+            Assert.InRange(cover.color.a, 0.9f, 0.99f);
+            Run("frames 30");
+            Assert.False(cover.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ShareAndPrivacyOpenTheirPages()
+        {
+            var log = new StringWriter();
+            var console = System.Console.Out;
+            System.Console.SetOut(log);
+            try
+            {
+                Run("frames 3", "click Canvas/MainPanel/Share", "click Canvas/MainPanel/Settings", "click Canvas/Settings/Privacy");
+            }
+            finally
+            {
+                System.Console.SetOut(console);
+            }
+            Assert.Contains("OpenURL: " + SocialNetworkShare.ShareUrl + "Title", log.ToString());
+            Assert.Contains("OpenURL: http://studio.example/privacy-policy", log.ToString());
         }
 
         [Fact]

@@ -13,7 +13,7 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-    /// <summary>The HQ raid from the play panel's tile: tickets, the raid level's waves, the wave reached and its reward.</summary>
+    /// <summary>The HQ raid from the play panel's tile: tickets, the raid level's waves, the wave reached and its reward; RaidEvent and the raid store.</summary>
     public class RaidTests : GameHost
     {
         private const string Tile = "Canvas/PlayGame/Raid";
@@ -46,8 +46,10 @@ namespace Game.Tests
             Run("frames 3", "click Canvas/PlayerBar/Play", "frames 2");
             Assert.Equal("Required level: 2", Shown(Tile + "/Progress"));
             Assert.False(Find<Button>(Tile).interactable);
+            Assert.Contains("Lock", Run("show " + Tile));
 
             OpenRaid();
+            Assert.DoesNotContain("Lock", Run("show " + Tile));
             Assert.Equal("Level 1", Shown(Tile + "/Progress"));
             Assert.Equal("Tickets: 3/3", Shown(Tile + "/Tickets"));
             PlayRaid();
@@ -66,7 +68,7 @@ namespace Game.Tests
             Assert.True(Find<Text>(Tile + "/TakeReward").gameObject.activeSelf);
             Assert.Equal("Tickets: 2/3", Shown(Tile + "/Tickets"));
 
-            Run("click " + Tile, "frames 2");
+            Run("click " + Tile, "frames 20");
             Assert.Equal("2000 Soft, 5 Hard", Shown("Canvas/MessageBox/Root/Message/Text"));
             Assert.Equal(5, Balance(CurrencyType.Hard));
             Assert.Equal(5, BackendProfile().Currencies[CurrencyType.Hard]);
@@ -133,6 +135,36 @@ namespace Game.Tests
             Run("click Canvas/MessageBox/Root/Message/Ok");
             PlayRaid();
             Assert.Equal(2, BackendProfile().RaidTicketsSpent);
+        }
+
+        [Fact]
+        public void ARaidKillPaysRaidEvent()
+        {
+            OpenRaid();
+            PlayRaid();
+            Hit(Object.FindObjectsOfType<AircraftAritifitialInteligence>().First(a => a.name == "EnemyFighter(Clone)").GetComponent<FireableObjects>(), 1e6f);
+            Run("frames 2");
+            Assert.Equal(25, Balance(CurrencyType.RaidEvent));
+            Assert.Equal(25, BackendProfile().Currencies[CurrencyType.RaidEvent]);
+        }
+
+        [Fact]
+        public void TheRaidStoreSellsAnAffordableRaidItemOnceAndTheHangarThenListsIt()
+        {
+            const string Store = "RaidStore(Clone)/";
+            GiveCurrency(CurrencyType.RaidEvent, 125);
+            Run("frames 3", "click Canvas/MainPanel/RaidStore");
+            Assert.Equal("125", Shown(Store + "Balance"));
+            Run("click " + Store + "Content/camo_night", "click " + Store + "Content/camo_night", "click " + Store + "Content/camo_arctic");
+            Assert.Equal("25", Shown(Store + "Balance"));
+            Assert.Contains("camo_night", BackendProfile().Properties);
+            Assert.DoesNotContain("camo_arctic", BackendProfile().Properties);
+            Assert.Equal(25, BackendProfile().Currencies[CurrencyType.RaidEvent]);
+            Assert.False(SharedLogicCommand.HQRaidModule.CanBuy("camo_desert"));
+
+            Run("click " + Store + "Close", "click Canvas/MainPanel/Categories/Colors");
+            Assert.Contains("camo_night", Run("show Canvas/MainPanel/Slider/Content"));
+            Assert.DoesNotContain("camo_arctic", Run("show Canvas/MainPanel/Slider/Content"));
         }
     }
 }
