@@ -74,11 +74,11 @@ public class BB_PlayerInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// The player's level from the experience held.
+    /// The player's level from the experience held (Utilities.GetPlayerLevel).
     /// </summary>
     public int playerLevel
     {
-        get { return RecalculateLevel(CurrencyBehaviour.instance.GetCurency(CurrencyType.Exp).Value); }
+        get { return Utilities.GetPlayerLevel(); }
     }
 
     /// <summary>

@@ -14,3 +14,39 @@ namespace SharedLogic
 namespace DraviBex.SaveSystem.MaintenanceLib
 {
 }
+
+namespace Events
+{
+}
+
+namespace GameInput
+{
+}
+
+namespace Com.DraviBex
+{
+}
+
+namespace PlayerMissionLogic
+{
+}
+
+namespace ModernWarplanes.Server.DTO
+{
+}
+
+namespace ModernWarplanes.Utilities
+{
+}
+
+namespace DraviBex.ServerClientCommon
+{
+}
+
+namespace DraviBex.UTils
+{
+}
+
+namespace DraviBex.SceneUtils
+{
+}

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// One skill of the pilot (Resources/Skills/&lt;id&gt;): its name and description terms, its icon, the skill points that
-/// a level costs and its highest level. The level reached is kept in the player's prefs under the skill's id.
+/// a level costs and its highest level. The level reached is kept in the player's prefs under Skill_&lt;id&gt;.
 /// </summary>
 public class SkillBase : ScriptableObject
 {

@@ -1,8 +1,7 @@
 /// <summary>
-/// One statistic of the player, as a label shows it: its key and its count.
+/// One statistic of the player, as a label shows it: its count.
 /// </summary>
 public class StatisticLabel
 {
-    public string _key;
     public int _value;
 }

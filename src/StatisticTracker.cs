@@ -39,6 +39,6 @@ public class StatisticTracker : MonoBehaviour
     /// </summary>
     public StatisticLabel GetLabel(string key)
     {
-        return new StatisticLabel { _key = key, _value = PlayerPrefsExtended.GetInt(key) };
+        return new StatisticLabel { _value = PlayerPrefsExtended.GetInt(key) };
     }
 }

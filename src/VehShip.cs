@@ -825,10 +825,9 @@ public class VehShip : Photon.MonoBehaviour
         {
             return;
         }
-        var attacker = PhotonView.Find(attackerViewId);
-        if (attacker != null)
+        if (attackerView != null)
         {
-            attacker.RPC("NetworkKill", PhotonTargets.All, weaponName);
+            attackerView.RPC("NetworkKill", PhotonTargets.All, weaponName);
         }
     }
 

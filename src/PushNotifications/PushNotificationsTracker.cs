@@ -73,7 +73,7 @@ namespace PushNotifications
                 {
                     Title = data.Title,
                     Text = data.Description,
-                    FireTime = new DateTime(1970, 1, 1).AddSeconds(data.Timestamp)
+                    FireTime = ServerTiming.FromUnixTime(data.Timestamp)
                 }, Channel));
             }
         }

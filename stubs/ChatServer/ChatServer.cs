@@ -1,5 +1,5 @@
 // Stands in for the game's chat server (the host of DraviBex.ChatClient): TCP on 127.0.0.1, one tab-separated line a
-// message. A client names itself (HELLO user guid), joins and leaves channels (JOIN/LEAVE channel, answered JOINED/LEFT),
+// message. A client names itself (HELLO user guid), joins channels (JOIN channel, answered JOINED),
 // and each message (MSG channel text) goes to the channel's other members as MSG channel user text.
 using System;
 using System.Collections.Generic;
@@ -73,10 +73,6 @@ namespace Chat
                             case "JOIN":
                                 Members(f[1]).Add(member);
                                 member.Send("JOINED\t" + f[1]);
-                                break;
-                            case "LEAVE":
-                                Members(f[1]).Remove(member);
-                                member.Send("LEFT\t" + f[1]);
                                 break;
                             case "MSG":
                                 if (Members(f[1]).Contains(member))

@@ -15,15 +15,12 @@ public enum ConnectionState
 {
     Disconnected,
     Connecting,
-    Connected,
-    Disconnecting,
-    InitializingApplication
+    Connected
 }
 
 public enum DisconnectCause
 {
     ExceptionOnConnect,
-    Exception,
     DisconnectByServer
 }
 
@@ -50,11 +47,8 @@ public static class PhotonNetwork
     /// <summary>In offline mode rooms, Instantiate and RPCs run on this machine only; there is no server.</summary>
     public static bool offlineMode { get; set; }
 
-    /// <summary>Joins the lobby once connected (sends OnJoinedLobby, not OnConnectedToMaster), as PUN's default.</summary>
-    public static bool autoJoinLobby { get; set; } = true;
-
     /// <summary>How often a second the owned views' OnPhotonSerializeView is sent to the others.</summary>
-    public static int sendRateOnSerialize { get; set; } = 10;
+    private const int SendRateOnSerialize = 10;
 
     /// <summary>The local player; its ID is -1 until it enters a room.</summary>
     public static PhotonPlayer player { get; private set; } = new PhotonPlayer(-1, true);
@@ -183,11 +177,6 @@ public static class PhotonNetwork
         return Operation("JoinRoom", "join", roomName);
     }
 
-    public static bool JoinRandomRoom()
-    {
-        return JoinRandomRoom(null, 0);
-    }
-
     /// <summary>Joins a visible, open room that is not full and whose lobby properties hold the expected values (and whose
     /// size is expectedMaxPlayers unless 0); without one the server answers OnPhotonRandomJoinFailed.</summary>
     public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
@@ -307,8 +296,8 @@ public static class PhotonNetwork
         return id;
     }
 
-    /// <summary>Sends an event of the room: mode 0 to the others, 1 to all (this client too, through the server), 2 to
-    /// the actor; cached events also reach the players who join later.</summary>
+    /// <summary>Sends an event of the room: mode 0 to the others, 2 to the actor; cached events also reach the players who
+    /// join later.</summary>
     internal static void SendEvent(int mode, int actor, bool cache, params object[] payload)
     {
         _connection.Send("send", mode, actor, cache, payload);
@@ -331,7 +320,6 @@ public static class PhotonNetwork
         _state = ConnectionState.Disconnected;
         isMessageQueueRunning = true;
         offlineMode = false;
-        autoJoinLobby = true;
         insideLobby = false;
         countOfPlayers = countOfRooms = 0;
         _roomList = new RoomInfo[0];
@@ -358,7 +346,7 @@ public static class PhotonNetwork
                 Debug.LogException(e);
             }
         }
-        if (_onlineRoom && isMessageQueueRunning && Time.unscaledTime - _lastSerialize >= 1f / sendRateOnSerialize)
+        if (_onlineRoom && isMessageQueueRunning && Time.unscaledTime - _lastSerialize >= 1f / SendRateOnSerialize)
         {
             _lastSerialize = Time.unscaledTime;
             double timestamp = time;
@@ -384,7 +372,7 @@ public static class PhotonNetwork
                 _serverOffset = (long)m[1] + _ping / 2 - _clock.ElapsedMilliseconds;
                 _state = ConnectionState.Connected;
                 SendMonoMessage("OnConnectedToPhoton");
-                ToMaster();
+                _connection.Send("lobby");
                 break;
             case "lobby":
                 insideLobby = true;
@@ -444,7 +432,7 @@ public static class PhotonNetwork
             case "left":
                 LeftRoom();
                 SendMonoMessage("OnLeftRoom");
-                ToMaster();
+                _connection.Send("lobby");
                 break;
             case "roomprops":
                 Room.Merge(room.CustomProperties, (Hashtable)m[1]);
@@ -478,18 +466,6 @@ public static class PhotonNetwork
                     SendMonoMessage("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
                 }
                 break;
-        }
-    }
-
-    private static void ToMaster()
-    {
-        if (autoJoinLobby)
-        {
-            _connection.Send("lobby");
-        }
-        else
-        {
-            SendMonoMessage("OnConnectedToMaster");
         }
     }
 

@@ -10,13 +10,7 @@ using UnityEngine;
 
 public enum PhotonTargets
 {
-    All,
-    Others,
-    MasterClient,
-    AllBuffered,
-    OthersBuffered,
-    AllViaServer,
-    AllBufferedViaServer
+    All
 }
 
 /// <summary>Marks a method that PhotonView.RPC may call.</summary>
@@ -111,8 +105,7 @@ public class PhotonView : Photon.MonoBehaviour
         return _views.TryGetValue(viewID, out PhotonView view) && view ? view : null;
     }
 
-    /// <summary>Calls the [PunRPC] method on this view's object for the targets: All runs it here at once and sends it to
-    /// the others, the ViaServer targets get it back from the server, Buffered ones also reach later joiners.</summary>
+    /// <summary>Calls the [PunRPC] method on this view's object for all: here at once and, online, on the others.</summary>
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
         if (!CanSend(methodName))
@@ -120,28 +113,12 @@ public class PhotonView : Photon.MonoBehaviour
             return;
         }
         parameters = parameters ?? new object[0];
-        bool others = target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered;
-        if (!PhotonNetwork.OnlineRoom)
-        {
-            if (!others)
-            {
-                Execute(methodName, parameters, PhotonNetwork.player, PhotonNetwork.time);
-            }
-            return;
-        }
-        if (target == PhotonTargets.MasterClient)
-        {
-            RPC(methodName, PhotonNetwork.masterClient, parameters);
-            return;
-        }
-        bool viaServer = target == PhotonTargets.AllViaServer || target == PhotonTargets.AllBufferedViaServer;
-        bool buffered = target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered || target == PhotonTargets.AllBufferedViaServer;
         double timestamp = PhotonNetwork.time;
-        PhotonNetwork.SendEvent(viaServer ? 1 : 0, 0, buffered, "rpc", viewID, methodName, parameters, timestamp);
-        if (!others && !viaServer)
+        if (PhotonNetwork.OnlineRoom)
         {
-            Execute(methodName, parameters, PhotonNetwork.player, timestamp);
+            PhotonNetwork.SendEvent(0, 0, false, "rpc", viewID, methodName, parameters, timestamp);
         }
+        Execute(methodName, parameters, PhotonNetwork.player, timestamp);
     }
 
     public void RPC(string methodName, PhotonPlayer targetPlayer, params object[] parameters)

@@ -128,6 +128,5 @@ namespace UnityEngine
         {
             get { return isDone ? 1f : 0f; }
         }
-
     }
 }

@@ -33,6 +33,5 @@ namespace UnityEngine
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f)
         {
         }
-
     }
 }

@@ -58,9 +58,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MarkersShowEnemiesRedAndTheWingmanGreenWhileOnScreenAndLeaveWithTheirTarget()
+        public void MarkersShowEnemiesRedAndTheWingmanGreenWhileOnScreenAndLeaveWithTheirTargetWhoseKillShowsTheKillEffect()
         {
             Play("Survival");
+            var effect = Hud._hudAcircrafthud._killEffect;
+            Assert.False(effect.gameObject.activeSelf);
             var markers = Find<bl_HudManager>("Hud/Markers");
             var enemy = markers.GetWidgetByTarget(Enemy.gameObject).hud;
             Assert.Equal(Color.red, enemy.GetImage().color);
@@ -84,6 +86,10 @@ namespace Game.Tests
             Run("frames 2");
             Assert.Null(markers.GetWidgetByTarget(killed));
             Assert.False(enemy.gameObject.activeSelf);
+            Assert.True(effect.gameObject.activeSelf);
+            Assert.Equal(killed.name.Replace("(Clone)", ""), effect._itemName.text);
+            Run("frames 60");
+            Assert.False(effect.gameObject.activeSelf);
         }
 
         [Fact]
@@ -101,21 +107,6 @@ namespace Game.Tests
             Run("frames 30");
             Assert.True(FacesEnemy());
             Assert.Equal("Mission failed", Shown("Hud/WinStatus/_missioNStatusText"));
-        }
-
-        [Fact]
-        public void ThePlayersKillShowsTheKillEffectWithTheVictimsNameForTwoSeconds()
-        {
-            Play("Survival");
-            var effect = Hud._hudAcircrafthud._killEffect;
-            Assert.False(effect.gameObject.activeSelf);
-            var victim = Enemy.name.Replace("(Clone)", "");
-            Enemy.GetComponent<FireableObjects>().AddDamage(new FireableObjects.DamageOptions { dmg = 1e6f, weaponName = "M61" });
-            Run("frames 2");
-            Assert.True(effect.gameObject.activeSelf);
-            Assert.Equal(victim, effect._itemName.text);
-            Run("frames 60");
-            Assert.False(effect.gameObject.activeSelf);
         }
 
         [Fact]

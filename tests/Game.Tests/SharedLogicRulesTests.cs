@@ -80,18 +80,15 @@ namespace Game.Tests
         [Fact]
         public void APropertyIsBoughtOnceAndOnlyWhenAffordable()
         {
-            var cheap = _definitions.PropertyDefs.First(x => x.PriceCurrency == CurrencyType.Soft);
-            var dear = _definitions.PropertyDefs.First(x => x.PriceCurrency == CurrencyType.Hard);
-            _profile.Currencies[CurrencyType.Soft] = cheap.Price * 2 - 1;
-            _profile.Currencies[CurrencyType.Hard] = dear.Price - 1;
+            // gsh30 costs 150 event currency, mig29 300.
+            _profile.Currencies[CurrencyType.Event] = 299;
 
-            Execute(new PropertyModule_BuyProperty { propertyId = dear.Id });
-            Execute(new PropertyModule_BuyProperty { propertyId = cheap.Id });
-            Execute(new PropertyModule_BuyProperty { propertyId = cheap.Id });
+            Execute(new PropertyModule_BuyProperty { propertyId = "mig29" });
+            Execute(new PropertyModule_BuyProperty { propertyId = "gsh30" });
+            Execute(new PropertyModule_BuyProperty { propertyId = "gsh30" });
 
-            Assert.Equal(new List<string> { cheap.Id }, _profile.Properties);
-            Assert.Equal(cheap.Price - 1, Balance(CurrencyType.Soft));
-            Assert.Equal(dear.Price - 1, Balance(CurrencyType.Hard));
+            Assert.Equal(new List<string> { "gsh30" }, _profile.Properties);
+            Assert.Equal(149, Balance(CurrencyType.Event));
         }
 
         [Fact]

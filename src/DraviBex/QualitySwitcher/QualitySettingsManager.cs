@@ -3,7 +3,7 @@ using UnityEngine;
 namespace DraviBex.QualitySwitcher
 {
     /// <summary>
-    /// Scene service that manages the engine's graphics quality settings.
+    /// Scene service of the graphics quality; nothing asks it for a setting, so the container only holds the one instance.
     /// </summary>
     public class QualitySettingsManager : MonoBehaviour
     {

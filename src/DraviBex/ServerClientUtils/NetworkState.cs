@@ -1,7 +1,7 @@
 namespace DraviBex.ServerClientUtils
 {
     /// <summary>
-    /// The state of the client's connection to the server.
+    /// The client's connection state; nothing reads one, so the container only holds the one instance.
     /// </summary>
     public class NetworkState
     {

@@ -10,7 +10,6 @@ namespace DraviBex.SharedLogic
     public class Definitions : IGameDefinitions
     {
         public List<CurrencyTradeDef> CurrencyTradeDefs;
-        public List<PropertyDef> PropertyDefs;
         public Dictionary<string, WarplanesPremiumShopItemDef> WarplanesPremiumShopItemDefDict;
 
         /// <summary>

@@ -1,7 +1,7 @@
 namespace DraviBex.SharedLogicClient
 {
     /// <summary>
-    /// Handles the events that the CommandProcessor raises while it runs shared commands.
+    /// Handler of the CommandProcessor's events; the processor raises none, so the container only holds the one instance.
     /// </summary>
     public class CommandProcessorEventHandler
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace DraviBex.Utils
 {
     /// <summary>
-    /// Scene service that gives the engine's frame updates to code that is not a component.
+    /// Scene service of frame updates; nothing asks it for one, so the container only holds the one instance.
     /// </summary>
     public class UpdateProvider : MonoBehaviour
     {

@@ -242,7 +242,7 @@ namespace PhotonStandIn
                     peer.Send("left");
                     break;
                 case "roomprops":
-                    Merge(peer.Room.Props, (Hashtable)m[1]);
+                    global::Room.Merge(peer.Room.Props, (Hashtable)m[1]);
                     Others(peer, "roomprops", m[1]);
                     Changed();
                     break;
@@ -250,7 +250,7 @@ namespace PhotonStandIn
                     Peer target = peer.Room.Peers.FirstOrDefault(p => p.Actor == (int)m[1]);
                     if (target != null)
                     {
-                        Merge(target.Props, (Hashtable)m[2]);
+                        global::Room.Merge(target.Props, (Hashtable)m[2]);
                         Others(peer, "playerprops", m[1], m[2]);
                     }
                     break;
@@ -259,13 +259,13 @@ namespace PhotonStandIn
                     Others(peer, "nick", peer.Actor, peer.Nick);
                     break;
                 case "send":
-                    // An event of the room: 0 to the others, 1 to all, 2 to one actor; cached ones reach later joiners too.
+                    // An event of the room: 0 to the others, 2 to one actor; cached ones reach later joiners too.
                     int mode = (int)m[1];
                     if ((bool)m[3])
                     {
                         peer.Room.Cache.Add(new KeyValuePair<int, object[]>(peer.Actor, (object[])m[4]));
                     }
-                    foreach (Peer to in peer.Room.Peers.Where(p => mode == 1 || (mode == 0 ? p != peer : p.Actor == (int)m[2])))
+                    foreach (Peer to in peer.Room.Peers.Where(p => mode == 0 ? p != peer : p.Actor == (int)m[2]))
                     {
                         to.Send("ev", peer.Actor, m[4]);
                     }
@@ -341,21 +341,6 @@ namespace PhotonStandIn
         {
             return _rooms.Where(r => r.IsVisible)
                 .Select(r => (object)new object[] { r.Name, r.Peers.Count, r.MaxPlayers, r.IsOpen, r.LobbyProps() }).ToArray();
-        }
-
-        private static void Merge(Hashtable target, Hashtable changes)
-        {
-            foreach (DictionaryEntry entry in changes)
-            {
-                if (entry.Value == null)
-                {
-                    target.Remove(entry.Key);
-                }
-                else
-                {
-                    target[entry.Key] = entry.Value;
-                }
-            }
         }
     }
 }

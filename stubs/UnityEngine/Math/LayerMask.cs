@@ -47,8 +47,6 @@ namespace UnityEngine
             return -1;
         }
 
-        // "" for an unnamed layer.
-
         // Mask with the bits of the named layers; unknown names add nothing.
         public static int GetMask(params string[] layerNames)
         {

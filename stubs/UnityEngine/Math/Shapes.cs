@@ -118,6 +118,5 @@ namespace UnityEngine
             get => _direction;
             set => _direction = value.normalized;
         }
-
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.AI.NavMeshAgent: no navigation mesh; the agent moves its transform straight towards its
-// destination at its speed each frame, facing the way it goes, until it arrives or is stopped.
+// destination at its speed each frame, facing the way it goes, until it arrives.
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
@@ -8,7 +8,6 @@ namespace UnityEngine.AI
         private bool _hasPath;
 
         public float speed { get; set; } = 3.5f;
-        public bool isStopped { get; set; }
 
         public bool SetDestination(Vector3 target)
         {
@@ -19,7 +18,7 @@ namespace UnityEngine.AI
 
         private void Update()
         {
-            if (!_hasPath || isStopped)
+            if (!_hasPath)
             {
                 return;
             }

@@ -13,8 +13,7 @@ namespace DraviBex.SharedLogic.Modules
         /// </summary>
         public bool Pay(CurrencyType currency, int amount)
         {
-            int balance;
-            Profile.Currencies.TryGetValue(currency, out balance);
+            int balance = GetBalance(currency);
             if (balance < amount)
             {
                 return false;
@@ -50,9 +49,7 @@ namespace DraviBex.SharedLogic.Modules
 
         public void Give(CurrencyType currency, int amount)
         {
-            int balance;
-            Profile.Currencies.TryGetValue(currency, out balance);
-            Profile.Currencies[currency] = balance + amount;
+            Profile.Currencies[currency] = GetBalance(currency) + amount;
         }
 
         /// <summary>

@@ -4,13 +4,13 @@ using DraviBex.SharedLogicBase;
 namespace DraviBex.SharedLogic.Modules
 {
     /// <summary>
-    /// The properties the player owns: those of the definitions' property table and the items of the item table. Each
-    /// is bought once, at its price in the definitions; a real-money item only comes with its store purchase.
+    /// The properties the player owns: the items of the item table. Each is bought once, at its price in the definitions;
+    /// a real-money item only comes with its store purchase.
     /// </summary>
     public class PropertyModule : SharedLogicModule
     {
         /// <summary>
-        /// Buys the property or item if the player does not own it yet and can pay all of its price; otherwise nothing
+        /// Buys the item if the player does not own it yet and can pay all of its price; otherwise nothing
         /// happens.
         /// </summary>
         public void BuyProperty(string propertyId)
@@ -37,15 +37,10 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
-        /// The property's price, or the item's costs; null for an id that neither table holds and for a real-money item.
+        /// The item's costs; null for an id that the item table doesn't hold and for a real-money item.
         /// </summary>
         private List<CurrencyCost> GetPrice(string propertyId)
         {
-            var property = Definitions.PropertyDefs.Find(x => x.Id == propertyId);
-            if (property != null)
-            {
-                return new List<CurrencyCost> { new CurrencyCost { Type = property.PriceCurrency, Cost = property.Price } };
-            }
             var item = Definitions.itemsData.Find(x => x.Id == propertyId);
             return item != null && item.PackageId == null ? item.Costs : null;
         }

@@ -25,7 +25,7 @@ namespace DraviBex.SharedLogic.Modules
         }
 
         /// <summary>
-        /// Kept for the receipt of the next purchase to be checked against.
+        /// Kept in the profile with the next purchase; nothing compares it with the receipt's payload.
         /// </summary>
         public void SetDeveloperPayload(string developerPayload)
         {

@@ -1,4 +1,0 @@
-// The maker's namespace Com.DraviBex: the daily rewards name it in a using directive only.
-namespace Com.DraviBex
-{
-}

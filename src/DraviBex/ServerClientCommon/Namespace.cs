@@ -1,4 +1,0 @@
-// The maker's client-server namespace: the raid tile names it in a using directive only.
-namespace DraviBex.ServerClientCommon
-{
-}

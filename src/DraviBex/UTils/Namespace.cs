@@ -1,4 +1,0 @@
-// The maker's utility namespace: the files name it in a using directive only.
-namespace DraviBex.UTils
-{
-}
