@@ -14,7 +14,6 @@ public static partial class Scenes
     /// <summary>Registers the battle's prefabs.</summary>
     private static void RegisterBattle()
     {
-        Engine.RegisterPrefab(bBPhotonGame.PlayerPrefabName, PlayerPlanePrefab);
         Engine.RegisterPrefab("F16", () => PlaneModelPrefab("F16"));
         Engine.RegisterPrefab("Su27", () => PlaneModelPrefab("Su27"));
         Engine.RegisterPrefab("M61", () => WeaponPrefab("M61", "Bullet", new Vector3(0f, 0f, 6f), 10f, 12f, 0.1f, 0, 0.05f));
@@ -140,7 +139,7 @@ public static partial class Scenes
         return ability.gameObject;
     }
 
-    /// <summary>The training level's battle objects, beside its scene loader.</summary>
+    /// <summary>The objects that every battle level holds, beside its scene loader; the training adds its target.</summary>
     private static void TrainingBattle()
     {
         Add("Main Camera", null, typeof(Camera)).tag = "MainCamera";
@@ -158,9 +157,8 @@ public static partial class Scenes
         water.GetComponent<BoxCollider>().center = new Vector3(0f, -0.5f, 0f);
         water.GetComponent<BoxCollider>().size = new Vector3(20000f, 1f, 20000f);
 
-        TrainingTarget();
         BattleControls();
-        BattleHud();
+        LeadersBoard();
     }
 
     /// <summary>
@@ -202,12 +200,12 @@ public static partial class Scenes
         var fire = Add("Fire", controls.transform, typeof(RectTransform), typeof(Image), typeof(FireButton));
         ((RectTransform)fire.transform).anchorMin = new Vector2(0.75f, 0f);
         ((RectTransform)fire.transform).anchorMax = new Vector2(1f, 0.4f);
-        ControlButton(controls.transform, "Missiles", input.OnMissilesFire);
-        ControlButton(controls.transform, "Flares", input.OnFlaresFire);
-        ControlButton(controls.transform, "Backup", input.OnBackupFire);
-        input.ForsageStateButton1 = ControlButton(controls.transform, "Forsage1", () => input.OnChangeForsageSpeed(0));
-        input.ForsageStateButton2 = ControlButton(controls.transform, "Forsage2", () => input.OnChangeForsageSpeed(1));
-        input.PressTolandingButton = ControlButton(controls.transform, "Landing", input.OnLandingPressed);
+        MenuButton(controls.transform, "Missiles", input.OnMissilesFire);
+        MenuButton(controls.transform, "Flares", input.OnFlaresFire);
+        MenuButton(controls.transform, "Backup", input.OnBackupFire);
+        input.ForsageStateButton1 = MenuButton(controls.transform, "Forsage1", () => input.OnChangeForsageSpeed(0));
+        input.ForsageStateButton2 = MenuButton(controls.transform, "Forsage2", () => input.OnChangeForsageSpeed(1));
+        input.PressTolandingButton = MenuButton(controls.transform, "Landing", input.OnLandingPressed);
         Set(input, "_forsageLanding", Add("ForsageLanding", controls.transform, typeof(RectTransform), typeof(Text)));
     }
 
@@ -220,19 +218,6 @@ public static partial class Scenes
         stick._stick = Add("Stick", stick.transform, typeof(RectTransform), typeof(Image));
         stick._socle = Add("Socle", stick.transform, typeof(RectTransform), typeof(Image));
         return stick;
-    }
-
-    private static Button ControlButton(Transform parent, string name, UnityEngine.Events.UnityAction action)
-    {
-        var button = Add(name, parent, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
-        button.onClick.AddListener(action);
-        return button;
-    }
-
-    /// <summary>The level's part of the HUD (the rest is the gui scene's, start/HudScene.cs): the match leaders board.</summary>
-    private static void BattleHud()
-    {
-        LeadersBoard();
     }
 
     /// <summary>

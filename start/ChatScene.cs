@@ -15,8 +15,8 @@ public static partial class Scenes
         Set(example, "_host", "127.0.0.1");
         Set(example, "_port", ChatServer.Port);
         Set(chat, "_chatClient", client);
-        Set(chat, "_messages", HangarText(window.transform, "Messages"));
+        Set(chat, "_messages", Label(window.transform, "Messages", ""));
         Set(chat, "_input", Add("Input", window.transform, typeof(RectTransform), typeof(Image), typeof(InputField)).GetComponent<InputField>());
-        HangarButton(window.transform, "Send", chat.Send);
+        MenuButton(window.transform, "Send", chat.Send);
     }
 }

@@ -1,7 +1,6 @@
 // The hangar's part of the main menu: the main panel's item slider by category, the shop of the selected item, its
 // buy, equip and upgrade buttons, the buy effect and the chat window.
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -10,7 +9,7 @@ public static partial class Scenes
     /// The main panel carries the panel's behaviour with the item selector and the slider menu that it reads from its own
     /// object, the customizer with the turning place of the plane's model, and the nations' table.
     /// </summary>
-    static void MainPanelHangar(Transform mainPanel)
+    private static void MainPanelHangar(Transform mainPanel)
     {
         var go = mainPanel.gameObject;
         var panel = go.GetComponent<MainMenuUiMainPanelBehaviour>();
@@ -26,33 +25,33 @@ public static partial class Scenes
         go.AddComponent<BB_NationBehaviour>();
 
         var categories = Add("Categories", mainPanel, typeof(RectTransform)).transform;
-        HangarButton(categories, "Ships", slider.SortCategoryToShips);
-        HangarButton(categories, "Cannons", slider.SortCategoryToCannons);
-        HangarButton(categories, "Missiles", slider.SortCategoryToMissiles);
-        HangarButton(categories, "Colors", slider.SortCatogoryToColor);
-        HangarButton(categories, "Traps", slider.SortCategoryToTrap);
+        MenuButton(categories, "Ships", slider.SortCategoryToShips);
+        MenuButton(categories, "Cannons", slider.SortCategoryToCannons);
+        MenuButton(categories, "Missiles", slider.SortCategoryToMissiles);
+        MenuButton(categories, "Colors", slider.SortCatogoryToColor);
+        MenuButton(categories, "Traps", slider.SortCategoryToTrap);
         SliderView(slider, mainPanel);
 
         var shop = Add("Shop", mainPanel, typeof(RectTransform)).AddComponent<MainMenuUiShopBehaviour>();
-        Set(shop, "_statsText", HangarText(shop.transform, "Stats"));
-        Set(shop, "_offerText", HangarText(shop.transform, "Offer"));
-        var requiredLevel = HangarText(shop.transform, "RequiredLevel");
+        Set(shop, "_statsText", Label(shop.transform, "Stats", ""));
+        Set(shop, "_offerText", Label(shop.transform, "Offer", ""));
+        var requiredLevel = Label(shop.transform, "RequiredLevel", "");
         requiredLevel.gameObject.SetActive(false);
         Set(shop, "_requiredLevel", requiredLevel.gameObject);
         Set(shop, "_requiredLevelText", requiredLevel);
 
         panel.haveItemGroup = (RectTransform)Add("Have", mainPanel, typeof(RectTransform)).transform;
-        HangarButton(panel.haveItemGroup, "Equip", selector.OnItemSelected);
-        var upgrade = HangarButton(panel.haveItemGroup, "Upgrade", shop.UpgradeItem).gameObject.AddComponent<BuyUpgradeMenuButton>();
-        Set(upgrade, "_upgradeCaption", HangarText(upgrade.transform, "Caption"));
-        Set(upgrade, "_upgradeTime", HangarText(upgrade.transform, "Time"));
+        MenuButton(panel.haveItemGroup, "Equip", selector.OnItemSelected);
+        var upgrade = MenuButton(panel.haveItemGroup, "Upgrade", shop.UpgradeItem).gameObject.AddComponent<BuyUpgradeMenuButton>();
+        Set(upgrade, "_upgradeCaption", Label(upgrade.transform, "Caption", ""));
+        Set(upgrade, "_upgradeTime", Label(upgrade.transform, "Time", ""));
         Set(panel, "_upgradeBtn", upgrade);
         panel.notHaveItemGroup = (RectTransform)Add("NotHave", mainPanel, typeof(RectTransform)).transform;
-        HangarButton(panel.notHaveItemGroup, "Buy", shop.BuyItem);
+        MenuButton(panel.notHaveItemGroup, "Buy", shop.BuyItem);
         panel.buyRealButton = (RectTransform)Add("BuyReal", mainPanel, typeof(RectTransform)).transform;
         panel.buyRealButton.gameObject.SetActive(false);
 
-        var alert = Add("Alert", HangarButton(mainPanel, "Chat", panel.ToggleChat).transform, typeof(RectTransform), typeof(Image));
+        var alert = Add("Alert", MenuButton(mainPanel, "Chat", panel.ToggleChat).transform, typeof(RectTransform), typeof(Image));
         alert.SetActive(false);
         Set(panel, "ChatAlertIcon", alert);
         var chat = Add("ChatWindow", mainPanel, typeof(RectTransform)).AddComponent<MainMenuUIChatWindow>();
@@ -64,7 +63,7 @@ public static partial class Scenes
         // The buy effect waits hidden until a purchase shows it; the menu's MainMenuUiBehaviour.buyEffect finds it.
         var effect = Add("BuyEffect", mainPanel, typeof(RectTransform), typeof(Animator)).AddComponent<MainMenuUiBuyEffect>();
         effect._animator = effect.GetComponent<Animator>();
-        effect._itemName = HangarText(effect.transform, "ItemName");
+        effect._itemName = Label(effect.transform, "ItemName", "");
         effect._icon = Add("Icon", effect.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
         effect.gameObject.SetActive(false);
     }
@@ -79,29 +78,16 @@ public static partial class Scenes
         slider.scrollRect = view.GetComponent<ScrollRect>();
         slider._scrollView = (RectTransform)view.transform;
         slider._ContentTransform = (RectTransform)Add("Content", view.transform, typeof(RectTransform)).transform;
-        slider._countText = HangarText(mainPanel, "Count");
+        slider._countText = Label(mainPanel, "Count", "");
 
         var item = Add("Item", view.transform, typeof(RectTransform)).AddComponent<MainMenuUiAircraftSliderItem>();
         item._icon = Add("Icon", item.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-        item._name = HangarText(item.transform, "Name");
+        item._name = Label(item.transform, "Name", "");
         item._flag = Add("Flag", item.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
         item._lock = Add("Lock", item.transform, typeof(RectTransform), typeof(Image));
         item._selectedMark = Add("Selected", item.transform, typeof(RectTransform), typeof(Image));
         item._selectedMark.SetActive(false);
         item.Menu = slider;
         slider._scrollViewItem = item.gameObject;
-    }
-
-    /// <summary>The daily rewards' panel answers for the set "DailyRewards" (its interface's default).</summary>
-    private static Button HangarButton(Transform parent, string name, UnityAction action)
-    {
-        var button = Add(name, parent, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
-        button.onClick.AddListener(action);
-        return button;
-    }
-
-    private static Text HangarText(Transform parent, string name)
-    {
-        return Add(name, parent, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
     }
 }

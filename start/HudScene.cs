@@ -61,7 +61,7 @@ public static partial class Scenes
         exit._box = Add("Box", exit.transform, typeof(RectTransform), typeof(Image));
         exit._acceptButton = Add("Accept", exit._box.transform, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
         exit._cancelButton = Add("Cancel", exit._box.transform, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
-        ControlButton(hud.transform, "Exit", () => exit._box.SetActive(true));
+        MenuButton(hud.transform, "Exit", () => exit._box.SetActive(true));
         system._messageBoxExit = exit;
 
         system._missileHighlighter = Add("MissileHighlighter", hud.transform, typeof(RectTransform)).AddComponent<HighlighterUi>();

@@ -1,5 +1,5 @@
 // The main menu's part of the scene table (scene "Loduot"): the menu state, one panel per screen, the player bar, the
-// message and loading boxes, the play panel with its items, and the battle launcher; and the survival level.
+// message and loading boxes, the play panel with its items, and the battle launcher.
 using System.Collections.Generic;
 using CaltaTix.Legion.UI;
 using UnityEngine;
@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>The daily rewards panel's interface, from the hangar's owner (start/HangarScene.cs).</summary>
+    /// <summary>The daily rewards panel's interface, from the hangar's owner (start/DailyScene.cs).</summary>
     static partial void DailyRewardsPanel(Transform panel);
 
     /// <summary>The premium menu's packages, special offer and purchases; the daily rewards and ads; the round stats.</summary>

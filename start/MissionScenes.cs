@@ -56,7 +56,6 @@ public static partial class Scenes
             var loader = Add("SceneLoader", null).AddComponent<SceneLoader>();
             Set(loader, "_scenesNames", new List<string> { "BattleGui", "03_ArmyBattle_enviroment" });
             TrainingBattle();
-            Object.DestroyImmediate(Object.FindObjectOfType<AircraftAritifitialInteligence>().gameObject);
             var skat = MissionBasics();
             var battle = Add("Mission", null).AddComponent<MissionArmyBattle>();
             Engine.KeepEmpty(battle, "_uiTaskList");

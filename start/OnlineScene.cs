@@ -25,7 +25,6 @@ public static partial class Scenes
         var loader = Add("SceneLoader", null).AddComponent<SceneLoader>();
         Set(loader, "_scenesNames", new List<string> { "BattleGui" });
         TrainingBattle();
-        Object.DestroyImmediate(Object.FindObjectOfType<AircraftAritifitialInteligence>().gameObject);
         Object.FindObjectOfType<bBPhotonGame>().OfflineMode = false;
         var points = Add("SpawnPoints", null, typeof(SpawnPointSystem)).transform;
         for (var i = 0; i < 4; i++)
@@ -65,7 +64,7 @@ public static partial class Scenes
         MenuButton(custom.transform, "FindTab", custom.ShowFindGames);
         MenuButton(custom.transform, "Back", custom.ReturnBack);
         custom._createPage = CreateGamePage(custom.transform);
-        TournamentScreens(canvas, custom._createPage.GetComponent<MainMenuUiCreateGame>());
+        TournamentScreens(custom._createPage.GetComponent<MainMenuUiCreateGame>());
         custom._findPage = FindGamesPage(custom);
         custom._findPage.SetActive(false);
         panels.Add(Panel(custom.gameObject, MainMenuUiState.UserInterfaceState.CustomGames));

@@ -19,7 +19,6 @@ public static partial class Scenes
             var loader = Add("SceneLoader", null).AddComponent<SceneLoader>();
             Set(loader, "_scenesNames", new List<string> { "BattleGui", "04_Raid_enviroment" });
             TrainingBattle();
-            Object.DestroyImmediate(Object.FindObjectOfType<AircraftAritifitialInteligence>().gameObject);
             var gameMode = Object.FindObjectOfType<GameMode>();
             gameMode.DefaulMode = RoundType.HQ_RAID;
             var raid = gameMode.gameObject.AddComponent<GameModeRaid>();

@@ -69,6 +69,7 @@ public static partial class Scenes
         var loader = Add("SceneLoader", null).AddComponent<SceneLoader>();
         Set(loader, "_scenesNames", new List<string> { "BattleGui", "01_Training_enviroment" });
         TrainingBattle();
+        TrainingTarget();
         TrainingMission();
     }
 

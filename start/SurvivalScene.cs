@@ -31,7 +31,6 @@ public static partial class Scenes
             var loader = Add("SceneLoader", null).AddComponent<SceneLoader>();
             Set(loader, "_scenesNames", new List<string> { "BattleGui", "02_Survival_enviroment" });
             TrainingBattle();
-            Object.DestroyImmediate(Object.FindObjectOfType<AircraftAritifitialInteligence>().gameObject);
             var gameMode = Object.FindObjectOfType<GameMode>();
             gameMode.DefaulMode = RoundType.BB_SURVIVAL;
             var survival = gameMode.gameObject.AddComponent<GameModeSurvival>();

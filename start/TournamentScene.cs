@@ -11,7 +11,7 @@ public static partial class Scenes
         Engine.RegisterPrefab("GSh30", () => WeaponPrefab("GSh30", "Bullet", new Vector3(0f, 0f, 6f), 15f, 20f, 0.15f, 0, 0.07f));
     }
 
-    private static void TournamentScreens(Transform canvas, MainMenuUiCreateGame page)
+    private static void TournamentScreens(MainMenuUiCreateGame page)
     {
         var options = Add("TournamentOptionsPanel", page.transform, typeof(RectTransform)).AddComponent<MainMenuUiTournamentOptions>();
         options.AircraftArrowButton = Arrows(options.transform, "Aircraft");

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,7 +10,7 @@ namespace Game.Tests
     /// <summary>Remote assets: the menu's bundle index; icons and bundle elements from the asset host stand-in, cached in memory and on disk.</summary>
     public class AssetTests : GameHost, IDisposable
     {
-        private static readonly int Port = FreePort();
+        private static readonly int Port = SecondStart.FreePort();
         private readonly StringWriter _log = new StringWriter();
         private readonly TextWriter _console = Console.Out;
 
@@ -32,15 +30,6 @@ namespace Game.Tests
         {
             Console.SetOut(_console);
             Dispose();
-        }
-
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
 
         private int Requests(string path) => _log.ToString().Split('\n').Count(l => l.Contains("[AssetHost] GET /" + path + " "));
@@ -90,22 +79,5 @@ namespace Game.Tests
             Assert.Empty(AssetBundleManager.loaders);
         }
 
-        [Fact]
-        public void IconReplacerSwapsAStartingImagesSpriteForTheOneUnderItsPrefix()
-        {
-            IconReplacer.ReplacePathPrefix = "Event";
-            try
-            {
-                var image = new GameObject("Icon", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-                image.sprite = Resources.Load<Sprite>("Currencies/Soft");
-                image.gameObject.AddComponent<IconReplacer>();
-                Run("frames 1");
-                Assert.Same(Resources.Load<Sprite>("Event/Soft"), image.sprite);
-            }
-            finally
-            {
-                IconReplacer.ReplacePathPrefix = string.Empty;
-            }
-        }
     }
 }

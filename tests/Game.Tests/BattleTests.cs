@@ -41,6 +41,11 @@ namespace Game.Tests
 
             Run("frames 70");
             Assert.Empty(Flying("bullet"));
+            // A turret that takes a pooled bullet of the plane's fires it as its own.
+            var taken = ObjectsPoolsManager.instance.bullets.Get("bullet");
+            Assert.Same(Plane, taken.Vehicle);
+            taken.SetProjectileInfo(new GameObject("Turret").transform);
+            Assert.Null(taken.Vehicle);
             Run(HoldFire, "frames 2", "release");
             var secondBurst = Flying("bullet");
             Assert.NotEmpty(secondBurst);
@@ -66,19 +71,6 @@ namespace Game.Tests
             Assert.False(first.activeSelf);
             Assert.Same(first, WeapBullet.GetEffect(prefab, Vector3.one, Quaternion.identity, true));
             Assert.True(first.activeSelf);
-        }
-
-        [Fact]
-        public void PooledBulletThatATurretReusesNoLongerCountsAsThePlanes()
-        {
-            Run(HoldFire, "frames 2", "release");
-            var bullet = Flying("bullet").First();
-            Assert.Same(Plane, bullet.Vehicle);
-            Run("frames 70");
-
-            Assert.Same(bullet, ObjectsPoolsManager.instance.bullets.Get("bullet"));
-            bullet.SetProjectileInfo(new GameObject("Turret").transform);
-            Assert.Null(bullet.Vehicle);
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Chat;
 using DraviBex.ChatClient;
 using UnityEngine;
@@ -28,16 +27,6 @@ namespace Game.Tests
         {
             Console.SetOut(_console);
             Dispose();
-        }
-
-        private void Until(Func<bool> done)
-        {
-            for (var i = 0; i < 300 && !done(); i++)
-            {
-                Run("frames 1");
-                Thread.Sleep(5);
-            }
-            Assert.True(done());
         }
 
         /// <summary>Another chat client in channel "main", made and joined as ChatExample does.</summary>

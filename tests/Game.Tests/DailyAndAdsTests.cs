@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
-using DraviBex.ServerClientUtils;
-using UnityDI;
 using UnityEngine;
 using Xunit;
 
@@ -14,14 +11,6 @@ namespace Game.Tests
         public DailyAndAdsTests()
         {
             Run("frames 3");
-        }
-
-        /// <summary>Moves the shared clock, as the time passing on the device does.</summary>
-        private static void PassTime(TimeSpan time)
-        {
-            var clock = ContainerHolder.Container.Resolve<SharedTime>();
-            var startUp = typeof(SharedTime).GetField("_startUp", BindingFlags.Instance | BindingFlags.NonPublic);
-            startUp.SetValue(clock, ((DateTime)startUp.GetValue(clock)).Add(time));
         }
 
         [Fact]

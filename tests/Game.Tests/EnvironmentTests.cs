@@ -16,13 +16,6 @@ namespace Game.Tests
 
         private static ParticleSystem Vegetation => GameObject.Find("Vegetation").GetComponent<ParticleSystem>();
 
-        private void EnterBattle()
-        {
-            Run("frames 3", "click Canvas/PlayerBar/Play");
-            ClickTraining();
-            Run("frames 30");
-        }
-
         private void Level(int level)
         {
             GameSettings.Settings.GraphicsLevel.SetValue(level);

@@ -77,6 +77,37 @@ namespace Game.Tests
             Run("click Canvas/PlayGame/Training");
         }
 
+        /// <summary>From the menu into the training level (Play, Training), 30 frames on.</summary>
+        protected void EnterBattle()
+        {
+            Run("frames 3", "click Canvas/PlayerBar/Play");
+            ClickTraining();
+            Run("frames 30");
+        }
+
+        /// <summary>Moves the shared clock, as the time passing on the device does.</summary>
+        protected static void PassTime(TimeSpan time)
+        {
+            var clock = ContainerHolder.Container.Resolve<SharedTime>();
+            var startUp = typeof(SharedTime).GetField("_startUp", BindingFlags.Instance | BindingFlags.NonPublic);
+            startUp.SetValue(clock, ((DateTime)startUp.GetValue(clock)).Add(time));
+        }
+
+        /// <summary>Runs frames until done (at most 600), leaving the servers a moment between them unless Photon is offline.</summary>
+        protected void Until(Func<bool> done, Action each = null)
+        {
+            for (var i = 0; i < 600 && !done(); i++)
+            {
+                each?.Invoke();
+                Run("frames 1");
+                if (!PhotonNetwork.offlineMode)
+                {
+                    System.Threading.Thread.Sleep(5);
+                }
+            }
+            Assert.True(done());
+        }
+
         /// <summary>The backend's copy of the player's profile, or null while it knows no such player.</summary>
         protected static UserProfile BackendProfile()
         {

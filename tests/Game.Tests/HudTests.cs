@@ -16,8 +16,15 @@ namespace Game.Tests
         private void Play(string item)
         {
             Run("frames 3", "click Canvas/PlayerBar/Play");
-            Random.InitState(1); // Training picks 01_Training (GameHost.ClickTraining)
-            Run("click Canvas/PlayGame/" + item, "frames 300");
+            if (item == "Training")
+            {
+                ClickTraining();
+            }
+            else
+            {
+                Run("click Canvas/PlayGame/" + item);
+            }
+            Run("frames 300");
         }
 
         private static bool FacesEnemy() => Vector3.Angle(Camera.main.transform.forward, Enemy.transform.position - Camera.main.transform.position) < 1f;

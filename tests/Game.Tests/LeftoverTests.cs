@@ -17,13 +17,6 @@ namespace Game.Tests
 
         private static bool MessageShown() => GameObject.Find("Canvas").transform.Find("MessageBox/Root/Message").gameObject.activeInHierarchy;
 
-        private void EnterBattle()
-        {
-            Run("frames 3", "click Canvas/PlayerBar/Play");
-            ClickTraining();
-            Run("frames 30");
-        }
-
         [Fact]
         public void AKickNoticeLeftInABattleForTheMenuIsShownThereOnce()
         {
@@ -69,44 +62,5 @@ namespace Game.Tests
             Assert.True(Screen.lockCursor);
         }
 
-        [Fact]
-        public void TheDemoScriptsOrbitTheCameraBrowseTheExamplesAndDriveAButton()
-        {
-            var target = new GameObject("Target");
-            var orbit = new GameObject("Orbit").AddComponent<MoveCamera>();
-            orbit.camera = new GameObject("Camera", typeof(Camera));
-            orbit.camera.transform.position = new Vector3(0f, 0f, -10f);
-            orbit.target = target;
-            orbit.speed = 90f;
-            Run("frames 1", "key LeftArrow", "key UpArrow");
-            var position = orbit.camera.transform.position;
-            Assert.Equal(9.9f, position.magnitude, 3);
-            Assert.Equal(3f, Vector3.Angle(Vector3.back, position), 2);
-
-            var browser = new GameObject("Examples").AddComponent<bl_LEExampleManager>();
-            browser.Panel = new GameObject("Panel", typeof(RectTransform)).transform;
-            browser.AllPrefabs = new List<GameObject> { new GameObject("Spinner", typeof(RectTransform)), new GameObject("Bar", typeof(RectTransform)) };
-            browser.Change(false);
-            var last = browser.CurrentObj;
-            browser.Change(true);
-            Run("frames 1");
-            Assert.Equal("Bar(Clone)", last.name);
-            Assert.False(last);
-            Assert.Equal("Spinner(Clone)", browser.CurrentObj.name);
-            Assert.Same(browser.Panel, browser.CurrentObj.transform.parent);
-
-            var box = Object.FindObjectOfType<MainMenuUiLoadingBoxBehaviour>();
-            var driver = new GameObject("Tip").AddComponent<ButtonDriver>();
-            driver._sendTo = box.gameObject;
-            driver._message = "ShowMessage";
-            driver._parametr1 = "Fly low";
-            driver.autoActivate = true;
-            driver.autoActivateGO = box._loadingPanelRoot;
-            driver.SendMessage("OnClick");
-            Assert.Equal("Fly low", Shown("Canvas/LoadingBox/Panel/Tip"));
-            Assert.True(box.State);
-            driver.SendMessage("OnClick");
-            Assert.False(box.State);
-        }
     }
 }

@@ -36,15 +36,6 @@ namespace Game.Tests
 
         private static string Task() => Shown("Hud/AircraftHud/TaskList/Tasks/Task(Clone)/Name") + ": " + Shown("Hud/AircraftHud/TaskList/Tasks/Task(Clone)/Description");
 
-        private void Until(Func<bool> done)
-        {
-            for (var i = 0; i < 600 && !done(); i++)
-            {
-                Run("frames 1");
-            }
-            Assert.True(done());
-        }
-
         private void Reach(string point)
         {
             Plane.transform.position = GameObject.Find(point).transform.position;

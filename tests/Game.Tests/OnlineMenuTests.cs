@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -22,16 +21,6 @@ namespace Game.Tests
         private static bool Spawned => GameMode.instance != null && GameMode.instance.GlobalPlayer != null;
 
         /// <summary>Runs frames until the server's answers have come.</summary>
-        private void Until(Func<bool> done)
-        {
-            for (var i = 0; i < 400 && !done(); i++)
-            {
-                Run("frames 1");
-                Thread.Sleep(5);
-            }
-            Assert.True(done());
-        }
-
         /// <summary>Once connected (the menu's connection retries every second), the play panel's custom games.</summary>
         private void OpenCustomGames()
         {

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
-using DraviBex.ServerClientUtils;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicClient;
 using UnityDI;
@@ -127,9 +125,7 @@ namespace Game.Tests
             Assert.Equal("No tickets", Shown("Canvas/MessageBox/Root/Message/Header"));
             Assert.Equal("Tickets: 0/3", Shown(Tile + "/Tickets"));
 
-            var clock = ContainerHolder.Container.Resolve<SharedTime>();
-            var startUp = typeof(SharedTime).GetField("_startUp", BindingFlags.Instance | BindingFlags.NonPublic);
-            startUp.SetValue(clock, ((DateTime)startUp.GetValue(clock)).AddMinutes(61));
+            PassTime(TimeSpan.FromMinutes(61));
             Run("frames 1");
             Assert.Equal("Tickets: 2/3", Shown(Tile + "/Tickets"));
             Run("click Canvas/MessageBox/Root/Message/Ok");

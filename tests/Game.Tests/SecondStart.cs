@@ -42,7 +42,7 @@ namespace Game.Tests
             return port;
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

@@ -23,16 +23,6 @@ namespace Game.Tests
 
         private static void Kill(Component unit) => unit.GetComponent<FireableObjects>().AddDamage(new FireableObjects.DamageOptions { dmg = 1e6f });
 
-        private void Until(Func<bool> done, Action each = null)
-        {
-            for (var i = 0; i < 450 && !done(); i++)
-            {
-                each?.Invoke();
-                Run("frames 1");
-            }
-            Assert.True(done());
-        }
-
         // The AI tests: enemies alone with the player (no wingman to draw them off), who cannot be shot down.
         private void WaveWithoutWingman()
         {

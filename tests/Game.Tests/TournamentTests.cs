@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using System.Collections;
 using Xunit;
 
@@ -12,16 +11,6 @@ namespace Game.Tests
         private const string Options = Create + "TournamentOptionsPanel/";
 
         private readonly int _port = SecondStart.UseFreePorts();
-
-        private void Until(Func<bool> done)
-        {
-            for (var i = 0; i < 400 && !done(); i++)
-            {
-                Run("frames 1");
-                Thread.Sleep(5);
-            }
-            Assert.True(done());
-        }
 
         private static string Equipped(ItemClass itemClass)
         {
