@@ -163,7 +163,7 @@ public static partial class Scenes
 
     /// <summary>
     /// An enemy plane 300 m ahead of the spawn, flying slowly away; its AI neither steers nor fires by itself, and its
-    /// kill pays through its KillReward. It carries missiles for a test to launch.
+    /// kill pays through its KillReward and shows the Explosion. It carries missiles for a test to launch.
     /// </summary>
     private static void TrainingTarget()
     {
@@ -180,6 +180,7 @@ public static partial class Scenes
         ai._controlWeapon = false;
         ai._movementType = AritifitialInteligenceMovementType.VEHICLE;
         ai._rewardFromKill = enemy.GetComponent<KillReward>();
+        ai._deathEffect = Resources.Load<GameObject>("Explosion");
     }
 
     /// <summary>

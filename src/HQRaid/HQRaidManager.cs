@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using DraviBex.ServerClientUtils;
+using DraviBex.SharedLogic;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicClient;
 using I2.Loc;
@@ -35,6 +36,8 @@ namespace HQRaid
         [Dependency] private HQRaidTicketModule _ticketModule;
         [Dependency] private ITimeProvider _time;
         [Dependency] private MoneyModule _money;
+        [Dependency] private PropertyModule _properties;
+        [Dependency] private Definitions _definitions;
 
         private EventSpecialStoreView _store;
 
@@ -98,8 +101,8 @@ namespace HQRaid
         }
 
         /// <summary>
-        /// The store's window is made and filled on the first open and shown again on later ones, with the player's
-        /// RaidEvent; a clicked item is bought through the raid's rules.
+        /// The store's window is made on the first open and shown again on later ones, filled with the items (name and
+        /// RaidEvent price, or Purchased) and the player's RaidEvent; a clicked item is bought through the raid's rules.
         /// </summary>
         public void ShowStore()
         {
@@ -107,11 +110,18 @@ namespace HQRaid
             {
                 _store = Instantiate(_storePrefab);
                 _store.onItemClicked = Buy;
-                _store.ShowItems(HQRaidData.instance.store.storeItems);
             }
 
-            _store.ShowBalance(_money.GetBalance(CurrencyType.RaidEvent));
+            Refresh();
             _store.gameObject.SetActive(true);
+        }
+
+        private void Refresh()
+        {
+            _store.ShowItems(HQRaidData.instance.store.storeItems, x => BB_LodoutData.instance.GetItemById(x.itemId).GetComponent<BB_Item>().GetDisplayName() + " "
+                + (_properties.HaveProperty(x.itemId) ? ScriptLocalization.Get("Purchased")
+                    : _definitions.itemsData.Find(i => i.Id == x.itemId).Costs.Find(c => c.Type == CurrencyType.RaidEvent).Cost.ToString()));
+            _store.ShowBalance(_money.GetBalance(CurrencyType.RaidEvent));
         }
 
         private void Buy(SpecialStoreItem item)
@@ -120,7 +130,7 @@ namespace HQRaid
             {
                 SharedLogicCommand.HQRaidModule.BuyProduct(item.itemId);
             }
-            _store.ShowBalance(_money.GetBalance(CurrencyType.RaidEvent));
+            Refresh();
         }
     }
 }

@@ -1026,6 +1026,15 @@ namespace UnityEngine
                 }
                 return list;
             }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+            {
+                var dictionary = (IDictionary)Activator.CreateInstance(type);
+                foreach (DictionaryEntry entry in (IDictionary)value)
+                {
+                    dictionary[entry.Key] = Remap(entry.Value, map);
+                }
+                return dictionary;
+            }
             if (IsSerializableClass(type))
             {
                 var copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);

@@ -148,6 +148,7 @@ namespace Game.Tests
             }
             Assert.Equal(1, deaths);
             Assert.Equal(1, Plane.KillsCount);
+            Assert.NotNull(GameObject.Find("Explosion(Clone)/Fireball"));
         }
 
         [Fact]
@@ -237,10 +238,12 @@ namespace Game.Tests
         [Fact]
         public void WingsFoldInTheMenuOnly()
         {
-            Assert.Equal(0, WingsWeight(Plane.GetComponentInChildren<AircraftFoldingWings>()));
             Engine.LoadScene("Loduot");
             Run("frames 2");
             Assert.Equal(1, WingsWeight(GameObject.Find("ModelPlace").GetComponentInChildren<AircraftFoldingWings>()));
+            Engine.LoadScene("01_Training");
+            Run("frames 3");
+            Assert.Equal(0, WingsWeight(Plane.GetComponentInChildren<AircraftFoldingWings>()));
         }
 
         private static float WingsWeight(AircraftFoldingWings wings)

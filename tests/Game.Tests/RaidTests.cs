@@ -151,8 +151,11 @@ namespace Game.Tests
             GiveCurrency(CurrencyType.RaidEvent, 125);
             Run("frames 3", "click Canvas/MainPanel/RaidStore");
             Assert.Equal("125", Shown(Store + "Balance"));
+            Assert.Equal("Night 100", Shown(Store + "Content/camo_night/Label"));
             Run("click " + Store + "Content/camo_night", "click " + Store + "Content/camo_night", "click " + Store + "Content/camo_arctic");
             Assert.Equal("25", Shown(Store + "Balance"));
+            Assert.Equal("Night Purchased", Shown(Store + "Content/camo_night/Label"));
+            Assert.Equal("Arctic 50", Shown(Store + "Content/camo_arctic/Label"));
             Assert.Contains("camo_night", BackendProfile().Properties);
             Assert.DoesNotContain("camo_arctic", BackendProfile().Properties);
             Assert.Equal(25, BackendProfile().Currencies[CurrencyType.RaidEvent]);
