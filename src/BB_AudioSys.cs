@@ -32,6 +32,7 @@ public class BB_AudioSys : MonoBehaviour {
 	}
 	
 	private List<AudioSource> _pool = new List<AudioSource>();
+	private Dictionary<AudioSource, Coroutine> _pooling = new Dictionary<AudioSource, Coroutine>();
 	
 	void Update() {
 		if (!_soundTrackEnable) return;
@@ -84,7 +85,7 @@ public class BB_AudioSys : MonoBehaviour {
 		// Non-looping sources return to the pool after clip.length seconds; looping ones stay out
 		// until pooled by hand.
 		if (!loop)
-			StartCoroutine(PoolAudio(source, clip.length));
+			_pooling[source] = StartCoroutine(PoolAudio(source, clip.length));
 
 		return source;
 	}
@@ -116,6 +117,11 @@ public class BB_AudioSys : MonoBehaviour {
 	void PoolAudioNow(AudioSource source) {
 		// A finished or stopped soundtrack frees the field, so Update can start the next track.
 		if (source == _soundTrackCurrent) _soundTrackCurrent = null;
+		// A source pooled before its clip ends drops its pending PoolAudio, which would pool it again
+		// or stop it once reused.
+		Coroutine pending;
+		if (_pooling.TryGetValue(source, out pending)) StopCoroutine(pending);
+		_pooling.Remove(source);
 		source.gameObject.SetActive(false);
 		_pool.Add(source);
 	}

@@ -53,5 +53,27 @@ namespace Game.Tests
             Run("frames 40");
             Assert.True(BB_AudioSys.instance._soundTrackCurrent.isPlaying);
         }
+
+        [Fact]
+        public void SoundtrackSwitchedOffMidClipLeavesItsReusedSourcePlayingAndStartsAgainWhenSwitchedOn()
+        {
+            Run("frames 1");
+            var audio = BB_AudioSys.instance;
+            var track = audio._soundTrackCurrent;
+            Run("frames 15");
+            audio.EnableSoundTrack(false);
+            Assert.Null(audio._soundTrackCurrent);
+
+            var effect = audio.Play(new AudioClip { name = "Hit" }, new GameObject("Emitter").transform);
+            Assert.Same(track, effect);
+            Run("frames 20");
+            Assert.True(effect.gameObject.activeSelf);
+            Assert.True(effect.isPlaying);
+
+            audio.EnableSoundTrack(true);
+            Run("frames 1");
+            Assert.True(audio._soundTrackCurrent.isPlaying);
+            Assert.NotSame(effect, audio._soundTrackCurrent);
+        }
     }
 }
