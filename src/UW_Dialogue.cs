@@ -45,8 +45,6 @@ public class UW_Dialogue : MonoBehaviour
                 transform.localRotation = Quaternion.identity;
             }
         }
-
-        InvokeRepeating("Update1Time", 0.1f, 0.1f);
     }
 
     protected void Update1Time()
@@ -254,16 +252,23 @@ public class UW_Dialogue : MonoBehaviour
     }
 
     /// <summary>
-    /// Drops any half-played item. Polling is only started from Start.
+    /// Drops any half-played item and starts polling, which OnDisable stops.
     /// </summary>
     protected void OnEnable()
     {
         ResetCurrentVoice();
         CancelInvoke("Update1Time");
+        InvokeRepeating("Update1Time", 0.1f, 0.1f);
     }
 
     protected void OnDisable()
     {
+        // A line cut off here would leave its panel up, as PlayStackItem hides it only at its end.
+        if (CurrentSpeech.IsProcessed && UiDialogueBehaiour.instance != null)
+        {
+            UiDialogueBehaiour.instance.StopDialog();
+        }
+
         StopAllCoroutines();
         CancelInvoke("Update1Time");
     }

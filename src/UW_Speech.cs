@@ -53,8 +53,6 @@ public class UW_Speech : MonoBehaviour
                 transform.localRotation = Quaternion.identity;
             }
         }
-
-        InvokeRepeating("Update1Time", 0.1f, 0.1f);
     }
 
     protected void Update1Time()
@@ -186,6 +184,7 @@ public class UW_Speech : MonoBehaviour
     {
         ResetCurrentVoice();
         CancelInvoke("Update1Time");
+        InvokeRepeating("Update1Time", 0.1f, 0.1f);
     }
 
     protected void OnDisable()

@@ -168,6 +168,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void UnitVoicesGoOnAfterTheSpeechPlayerIsSwitchedOffAndOn()
+        {
+            Run("click Canvas/PlayerBar/Play");
+            ClickTraining();
+            var speech = UnityEngine.Object.FindObjectOfType<UW_Speech>();
+            Until(() => speech.SpeechStack.Count == 2);
+            speech.gameObject.SetActive(false);
+            Run("frames 1");
+            speech.gameObject.SetActive(true);
+            Until(() => speech.SpeechStack.Count == 1);
+        }
+
+        [Fact]
         public void AClickOnTheDialoguePanelSkipsToTheNextLine()
         {
             Run("click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Survival", "frames 105");
@@ -200,6 +213,19 @@ namespace Game.Tests
                 Until(() => voice.isPlaying && voice.clip.name == clip);
                 Assert.Equal(line, Line());
             }
+        }
+
+        [Fact]
+        public void DialogueGoesOnAfterTheDialoguePlayerIsSwitchedOffAndOn()
+        {
+            Run("click Canvas/PlayerBar/Play", "click Canvas/PlayGame/Survival", "frames 105");
+            var player = GameObject.Find("Main Camera/Dialogue");
+            player.SetActive(false);
+            Run("frames 1");
+            player.SetActive(true);
+            UW_Dialogue.Dialogue("MissileLaunch1");
+            Until(() => player.GetComponent<AudioSource>().isPlaying);
+            Assert.Equal("Wingman: Fox two! Missile away!", Shown("DialogueUi/Panel/Author") + ": " + Shown("DialogueUi/Panel/Text"));
         }
     }
 }
