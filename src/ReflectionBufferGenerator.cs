@@ -180,6 +180,9 @@ public class ReflectionBufferGenerator : BufferGenerator<ReflectionBufferGenerat
     protected override void OnPreRender()
     {
         base.OnPreRender();
+        // With no light found in Start, the shaders keep the light they last had.
+        if (Light == null)
+            return;
         // Colour is premultiplied by intensity. White at intensity 1.5 gives (1.5, 1.5, 1.5).
         Shader.SetGlobalVector("_LightDir", Light.transform.forward);
         Shader.SetGlobalVector("_LightCol", Light.color * Light.intensity);

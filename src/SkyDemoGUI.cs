@@ -50,13 +50,12 @@ public class SkyDemoGUI : MonoBehaviour
         if (!hidden && GUILayout.Button("Disable Sky"))
         {
             // Disable all renderers in the children objects...
-            for (int i = 0; i < t.childCount; i++)
+            for (int i = 0; i < skyPrefab.childCount; i++)
             {
-                // This walks this object's children, not skyPrefab's. Children carrying a Light
-                // stay active so the scene keeps its lighting.
-                Light l = SafeGetComponent.GetComponentSafe<Light>(t.GetChild(i));
+                // Children carrying a Light stay active so the scene keeps its lighting.
+                Light l = SafeGetComponent.GetComponentSafe<Light>(skyPrefab.GetChild(i));
                 if (l == null)
-                    t.GetChild(i).gameObject.SetActiveRecursively(false);
+                    skyPrefab.GetChild(i).gameObject.SetActiveRecursively(false);
             }
 
             // Disable all sprite billboards
@@ -71,11 +70,11 @@ public class SkyDemoGUI : MonoBehaviour
         if (hidden && GUILayout.Button("Enable Sky"))
         {
             // Enable all renderers in the children objects...
-            for (int i = 0; i < t.childCount; i++)
+            for (int i = 0; i < skyPrefab.childCount; i++)
             {
-                Light l = SafeGetComponent.GetComponentSafe<Light>(t.GetChild(i));
+                Light l = SafeGetComponent.GetComponentSafe<Light>(skyPrefab.GetChild(i));
                 if (l == null)
-                    t.GetChild(i).gameObject.SetActiveRecursively(true);
+                    skyPrefab.GetChild(i).gameObject.SetActiveRecursively(true);
             }
 
             // Enable all sprite billboards

@@ -71,7 +71,7 @@ public class WaterController : MonoBehaviour
             case 2: // MED
                 return "Environment/Water/WaterTesselated";
             default: // HIGH
-                return null;
+                return "Environment/Water/WaterTesselated";
         }
     }
 

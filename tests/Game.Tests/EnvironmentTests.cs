@@ -53,6 +53,9 @@ namespace Game.Tests
             Assert.True(foam.enabled);
             Assert.True(Vegetation.GetComponent<ParticleSystemRenderer>().enabled);
             Assert.Equal(3, Vegetation.particleCount);
+
+            Level(3);
+            Assert.Equal("Environment/Water/WaterTesselated", Sea.shader.name);
         }
 
         [Fact]
