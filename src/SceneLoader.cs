@@ -27,8 +27,8 @@ public class SceneLoader : MonoBehaviour
 
     private void Awake()
     {
-        // Photon messages are held while the additive scenes load, so none reach objects that do
-        // not exist yet.
+        // Photon messages are held while the additive scenes load (on the next frame), so none reach
+        // objects that do not exist yet.
         PhotonNetwork.isMessageQueueRunning = false;
 
         foreach (string sceneName in _scenesNames)
@@ -36,7 +36,18 @@ public class SceneLoader : MonoBehaviour
             SceneManager.LoadScene(sceneName, LoadSceneMode.Additive);
         }
 
-        PhotonNetwork.isMessageQueueRunning = true;
+        SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+
+    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        // The scenes load in the order asked, so the last one loaded means all are there (with
+        // none listed, the first scene loaded).
+        if (_scenesNames.IndexOf(scene.name) == _scenesNames.Count - 1)
+        {
+            SceneManager.sceneLoaded -= OnSceneLoaded;
+            PhotonNetwork.isMessageQueueRunning = true;
+        }
     }
 
     private void Start()

@@ -16,7 +16,9 @@ namespace Game.Tests
         public void LoaderAddsItsScenesUnderALoadingScreenAndTakesThemAwayWithIt()
         {
             SceneManager.LoadScene("01_Training");
-            Run("frames 2");
+            Run("frames 1");
+            Assert.False(PhotonNetwork.isMessageQueueRunning);
+            Run("frames 1");
 
             Assert.Equal("Hud", Assert.Single(SceneManager.GetSceneByName("BattleGui").GetRootGameObjects()).name);
             Assert.Contains(SceneManager.GetSceneByName("01_Training_enviroment").GetRootGameObjects(), r => r.name == "Environment");
