@@ -239,7 +239,7 @@ public class Utilities : MonoBehaviour
     {
         string timeStr = string.Empty;
         timeStr = string.Empty;
-        if (time.Hours > 0)
+        if (time.TotalHours >= 1)
         {
             timeStr = string.Format("{0:###}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds);
         }
@@ -261,7 +261,7 @@ public class Utilities : MonoBehaviour
     public static string TimeStampToTime(TimeSpan time)
     {
         string timeStr = string.Empty;
-        if (time.Hours > 0)
+        if (time.TotalHours >= 1)
         {
             timeStr = string.Format(ScriptLocalization.Get("hm_short"), (int)time.TotalHours, time.Minutes);
         }

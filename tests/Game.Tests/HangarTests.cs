@@ -86,6 +86,7 @@ namespace Game.Tests
             Assert.Equal(1000, Balance(CurrencyType.Soft));
             Assert.Equal("Speed up", Shown(Panel + "Have/Upgrade/Caption"));
             Assert.Equal("0m 30s", Shown(Panel + "Have/Upgrade/Time"));
+            Assert.Equal("48h 07m", Utilities.TimeStampToTime(new System.TimeSpan(48, 7, 0)));
             Assert.Equal("Level 1  HP 350  Speed 2120 km/h", Shown(Panel + "Shop/Stats"));
 
             Run("frames 920");

@@ -30,6 +30,7 @@ namespace Game.Tests
             Assert.Equal("23:59:59", Shown("Canvas/SpecialOffer/Timer"));
             Run("frames 60");
             Assert.Equal("23:59:57", Shown("Canvas/SpecialOffer/Timer"));
+            Assert.Equal("24:05:03", Utilities.TimeStampToTimeString(new System.TimeSpan(24, 5, 3)));
         }
 
         [Fact]
