@@ -72,6 +72,12 @@ public class AssetLoader : MonoBehaviour
 			yield return www;
 			if (www == null)
 				yield return false;
+			if (www.error != null)
+			{
+				onLoadComplete.TryCall(null);
+				Kill();
+				yield break;
+			}
 			AssetBundleManager.loadedObjects[texture.name] = www.assetBundle;
 		}
 

@@ -76,6 +76,10 @@ namespace Game.Tests
             Assert.Null(Icon("missing"));
             Assert.Equal(2, Requests("icons/missing.png"));
             Assert.Null(Element("missing.unity3d"));
+            var texture = new UnityEngine.Object();
+            AssetBundleManager.instance.LoadTexture(new TextureToLoad("missing", loaded => texture = loaded));
+            Run("frames 2");
+            Assert.Null(texture);
             Assert.Empty(AssetBundleManager.loaders);
         }
 
