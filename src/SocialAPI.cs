@@ -31,7 +31,7 @@ public class SocialAPI : MonoBehaviour
 
 	void Awake()
 	{
-		// Asked before SocialNetwork.Start, which takes the parameters as set from then on.
+		// The page answers through SocialNetwork.SetUrl, which parses the parameters once.
 		SocialNetwork.GetUrlParams(GetComponentInParent<SocialNetwork>().name, "SetUrl");
 	}
 

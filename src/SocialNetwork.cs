@@ -288,10 +288,6 @@ public class SocialNetwork : MonoBehaviour
 			DontDestroyOnLoad(action);
 		}
 
-		// From here on SetUrl returns without parsing, and IsHttps reports the stored _isHttps
-		// value.
-		IsUrlParamsIsSet = true;
-
 		#region Wait
 		// Waits 10 seconds of frame time, about 300 frames at 30 fps, before marking
 		// initialization as failed.
