@@ -177,7 +177,7 @@ public class GooglePlayLogin : MonoBehaviour
 
     /// <summary>
     /// When the cloud holds two versions, the one with more experience is kept; on a tie the
-    /// original wins. If parsing fails, only a log is written and no version is chosen.
+    /// original wins. If parsing fails, it is logged and the original is kept.
     /// </summary>
     public void ConflictCallback(GooglePlayGames.BasicApi.SavedGame.IConflictResolver resolver, GooglePlayGames.BasicApi.SavedGame.ISavedGameMetadata original,
         byte[] originalData, GooglePlayGames.BasicApi.SavedGame.ISavedGameMetadata unmerged, byte[] unmergedData)
@@ -204,6 +204,7 @@ public class GooglePlayLogin : MonoBehaviour
         catch (Exception e)
         {
             ServerLog.LogInfo("SaveSystem", "GooglePlayLogin: something went wrong in ConflictCallback " + e.Message + " " + e.StackTrace);
+            resolver.ChooseMetadata(original);
         }
     }
 

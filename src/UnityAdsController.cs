@@ -184,6 +184,7 @@ public class UnityAdsController : MonoBehaviour
 
     public bool ShowForceAds(Placements placement, Action onCompleted = null, Action onFailed = null, Action onSkipped = null)
     {
+        CheckAdsCounter();
         if (haveForceAds)
         {
             // Only completion is counted toward the daily cap; skipped or failed ads pass no
@@ -275,8 +276,8 @@ public class UnityAdsController : MonoBehaviour
         {
             TimeSpan timeSpent = TimeSpan.FromTicks(_sharedTime.Now.Ticks - PlayerPrefsExtended.GetLong(_firstAdsShowedTimeKey));
 
-            // The reset happens only here, once per Awake, so the count does not roll over while
-            // the app stays running.
+            // The reset happens here, at Awake and before each force ad, so the count rolls over
+            // while the app stays running.
             if (timeSpent.TotalDays > 1)
             {
                 PlayerPrefsExtended.DeleteKey(_firstAdsShowedTimeKey);
