@@ -61,12 +61,12 @@ public class RaidPlayWidget : MainMenuUiPlayGameItem
     /// </summary>
     void ShowState()
     {
+        // The timer of an earlier battle look stops here; showing the battle state starts a new one.
+        StopAllCoroutines();
         switch (_modeManager.raidState)
         {
             case HQRaidManager.RaidState.lowLevel:      ShowLockedState();         break;
             case HQRaidManager.RaidState.newBattle:     ShowDefaultState();        break;
-            // Each time the battle state is shown a new timer coroutine starts, and none is ever
-            // stopped here. Unity stops them only when the object is disabled.
             case HQRaidManager.RaidState.progressBattle:    StartCoroutine(UpdateTimer());  ShowBattleState();         break;
             case HQRaidManager.RaidState.reward:        ShowRewardState();         break;
             case HQRaidManager.RaidState.tutorial:      ShowDefaultState();        break;
@@ -91,6 +91,8 @@ public class RaidPlayWidget : MainMenuUiPlayGameItem
 
     void ShowDefaultState()
     {
+        _playBtn.interactable = true;
+        _lockIcon.gameObject.SetActive(false);
         _takeRewardTxt.gameObject.SetActive(false);
         _rewardIconContainer.gameObject.SetActive(false);
         _timerText.gameObject.SetActive(false);

@@ -76,6 +76,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALevelUpOnThePlayPanelUnlocksTheTileAndAWaitingRewardHidesTheTicketsTimer()
+        {
+            Run("frames 3", "click Canvas/PlayerBar/Play", "frames 2");
+            GiveCurrency(CurrencyType.Exp, 500);
+            Run("frames 2");
+            Assert.True(Find<Button>(Tile).interactable);
+            Assert.DoesNotContain("Lock", Run("show " + Tile));
+
+            SharedLogicCommand.HQRaidTicketModule.UseTicket();
+            SharedLogicCommand.HQRaidModule.SaveShortState(600f);
+            Run("frames 2");
+            Assert.Contains("Timer", Run("show " + Tile));
+            SharedLogicCommand.HQRaidModule.OnStabDestroyed();
+            Run("frames 40");
+            Assert.DoesNotContain("Timer", Run("show " + Tile));
+        }
+
+        [Fact]
         public void ThePlayersDeathKeepsTheHqsHealthForTheNextRaidAndTheTileShowsItWithTheTicketsTimer()
         {
             OpenRaid();
