@@ -149,12 +149,7 @@ public class SkillUIBehaviour : MonoBehaviour
 
     public void OnIncreseCompleted()
     {
-        // The refresh happens only when an upgrade clip is assigned; without it the panel keeps
-        // showing the old level.
-        if (IncreseSkillAudio != null)
-        {
-            UpdateSelectedSkillIntefrace();
-        }
+        UpdateSelectedSkillIntefrace();
     }
 
     public void OnIncreseFailed()

@@ -56,6 +56,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WithNoRaiseSoundARaiseStillShowsTheNewRank()
+        {
+            OpenPage();
+            Object.FindObjectOfType<SkillUIBehaviour>().IncreseSkillAudio = null;
+            Object.FindObjectOfType<SkillSystemPointsCollector>().SkillPoints = 1;
+            Run("click " + Page + "armor", "click " + Page + "Raise");
+            Assert.Equal("Rank 1", Shown(Page + "Rank"));
+        }
+
+        [Fact]
         public void EachPlayerLevelReachedGivesOnePointOnce()
         {
             GiveCurrency(CurrencyType.Exp, 1500);
