@@ -157,15 +157,15 @@ using UnityEngine;
 		}
 
 		/// <summary>
-		/// Marks the equipped item of the current category as selected. It throws when nothing of
-		/// that class is equipped, so callers need an equipped item first.
+		/// Marks the equipped item of the current category as selected; with nothing of that class
+		/// equipped it marks nothing.
 		/// </summary>
 		public void SelectFromUsingCategory()
 		{
 			GameObject gameObject = BB_LodoutData.instance.GetEquippedItemByClass(SortCategory);
 
 			if (gameObject == null)
-				throw new NullReferenceException("Cant selection null object");
+				return;
 
 			foreach (MainMenuUiScrollViewItem scrollviewItem in _scrollViewItems)
 			{
@@ -374,7 +374,8 @@ using UnityEngine;
 				float target = 0;
 
 				// The first two items scroll to the start, the last two to the end, and the rest
-				// scale linearly. For example, with 10 items and index 4, (4-2)/(10-5) gives 0.4.
+				// scale linearly. For example, with 10 items and index 4, (4-2)/(10-5) gives 0.4;
+				// with 5 items the middle one scrolls to the start.
 				if (targetId < overflow)
 				{
 					target = 0;
@@ -386,7 +387,7 @@ using UnityEngine;
 				}
 				else
 				{
-					target = (float)(targetId - overflow) / (float)(_itemsByCategoriy.Count - 5);
+					target = (float)(targetId - overflow) / (float)Mathf.Max(1, _itemsByCategoriy.Count - 5);
 				}
 
 				scrollRect.horizontalNormalizedPosition = target;

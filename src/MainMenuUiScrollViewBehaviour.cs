@@ -82,6 +82,9 @@ public class MainMenuUiScrollViewBehaviour : MonoBehaviour
 
     public void SelectScrollViewitem(MainMenuUiScrollViewItem item)
     {
+        // The current item chosen again keeps its mark when duplicates are skipped.
+        if (SkipDublicatedSelections && _selectedWeaponShopScrollItem == item)
+            return;
         // Clears every IsSelected flag first so only the newly chosen item stays marked.
         DeselectScrollViewItems();
         SelectedWeaponShopScrollItem = item;

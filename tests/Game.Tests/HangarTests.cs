@@ -38,6 +38,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ClickingTheSelectedPlaneKeepsItsMarkAndAnEquippedMiddleColourScrollsToAPosition()
+        {
+            Run("click " + Panel + "Slider/Content/f16");
+            Assert.Contains("Selected", Run("show " + Panel + "Slider/Content/f16"));
+
+            GiveCurrency(CurrencyType.RaidEvent, 100);
+            Run("click " + Panel + "RaidStore", "click RaidStore(Clone)/Content/camo_night", "click RaidStore(Clone)/Close",
+                "click " + Panel + "Categories/Colors", "click " + Panel + "Slider/Content/camo_night", "click " + Panel + "Have/Equip",
+                "click " + Panel + "Categories/Colors", "frames 1");
+            Assert.Equal(0f, Find<ScrollRect>(Panel + "Slider").horizontalNormalizedPosition);
+        }
+
+        [Fact]
         public void TheEquippedPlaneStandsOnATurningPlaceAndTheOneTriedOnReplacesItUntilPlay()
         {
             var place = GameObject.Find("ModelPlace").transform;
