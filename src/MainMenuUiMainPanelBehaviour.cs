@@ -58,7 +58,8 @@ public class MainMenuUiMainPanelBehaviour : MainMenuUiPanelBase
 
     private void OnEnable()
     {
-        CheckStateMessages();
+        // Checked after this frame's Start calls, so the message box has set itself up first.
+        Invoke(nameof(CheckStateMessages), 0f);
 
         // These are subscribed on enable and removed on disable, so a hidden panel does not react
         // to offer or upgrade changes.

@@ -36,6 +36,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AKickNoticeLeftForTheMenuIsShownWhenTheMenuLoadsAgain()
+        {
+            Run("frames 3");
+            StateMachine.AddStateMessage(LegionStateMessageType.KICKED_BY_ACTION_TIME_OUT);
+            Engine.LoadScene("Loduot");
+            Run("frames 2");
+            Assert.True(MessageShown());
+            Assert.Equal("Превышен лимит ожидания действий", Shown("Canvas/MessageBox/Root/Message/Header"));
+        }
+
+        [Fact]
         public void AMessageIsShownOnlyInTheStateItIsTaggedWithTheCurrentOneByDefault()
         {
             Run("frames 3");
