@@ -64,9 +64,7 @@ public class MainMenuUiRewardItem : MonoBehaviour
     {
         if (_animation != null)
         {
-            // Selection latches on. Passing false never clears an Animator that is already
-            // selected.
-            _animation.SetBool("Selected", newState || _animation.GetBool("Selected"));
+            _animation.SetBool("Selected", newState);
         }
     }
     

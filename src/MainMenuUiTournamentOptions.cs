@@ -69,8 +69,8 @@ public class MainMenuUiTournamentOptions : MonoBehaviour
         foreach (GameObject item in BB_LodoutData.instance.Items)
         {
             BB_Item itemComp = item.GetComponentSafe<BB_Item>();
-            // Assumes every loadout item has a BB_Item.
-            if (itemComp.itemId == content.Name)
+            // Items without a BB_Item are skipped, as the loaders skip them.
+            if (itemComp != null && itemComp.itemId == content.Name)
             {
                 sprite = itemComp.GetIcon();
                 //Save Default Item
@@ -124,7 +124,7 @@ public class MainMenuUiTournamentOptions : MonoBehaviour
         foreach (GameObject item in BB_LodoutData.instance.Items)
         {
             BB_Item itemComp = item.GetComponentSafe<BB_Item>();
-            if (itemComp.itemId == content.Name)
+            if (itemComp != null && itemComp.itemId == content.Name)
             {
                 sprite = itemComp.GetIcon();
                 //Save Default Item
@@ -177,7 +177,7 @@ public class MainMenuUiTournamentOptions : MonoBehaviour
         foreach (GameObject item in BB_LodoutData.instance.Items)
         {
             BB_Item itemComp = item.GetComponentSafe<BB_Item>();
-            if (itemComp.itemId == content.Name)
+            if (itemComp != null && itemComp.itemId == content.Name)
             {
                 sprite = itemComp.GetIcon();
                 //Save Default Item

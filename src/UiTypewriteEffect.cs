@@ -48,6 +48,8 @@ public class UiTypewriteEffect : MonoBehaviour
     private void OnDisable()
     {
         StopAllCoroutines();
+        // A reveal cut short leaves the whole text, so the next start types all of it again.
+        if (message != null) this.TextField.text = message;
     }
 
      public void StartEffect() {
@@ -68,5 +70,6 @@ public class UiTypewriteEffect : MonoBehaviour
                     Audio.PlayOneShot(sound);
                yield return new WaitForSeconds (letterPause);
           }
+          message = null;
      }
 }
