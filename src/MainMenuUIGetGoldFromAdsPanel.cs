@@ -39,9 +39,7 @@ public class MainMenuUIGetGoldFromAdsPanel : MonoBehaviour
         {
             return;
         }
-        StandartAds();
-
-        if (_useTimer)
+        if (StandartAds() && _useTimer)
         {
             StartTimer();
         }
@@ -57,9 +55,7 @@ public class MainMenuUIGetGoldFromAdsPanel : MonoBehaviour
         {
             return;
         }
-        StandartAds(onCompleted);
-
-        if (_useTimer)
+        if (StandartAds(onCompleted) && _useTimer)
         {
             StartTimer();
         }
@@ -73,10 +69,10 @@ public class MainMenuUIGetGoldFromAdsPanel : MonoBehaviour
         _currencyBehaviour.AddCurrency(CurrencyType.Gold, _goldFromAds, "Ads");
     }
 
-    private void StandartAds(System.Action onCompleted = null)
+    private bool StandartAds(System.Action onCompleted = null)
     {
-		// A false result means the ad did not start. The warning shown depends on whether the
-		// device has internet.
+		// A false result means the ad did not start, and no cooldown follows. The warning shown
+		// depends on whether the device has internet.
 		if (!UnityAdsController.Instance.ShowAd (UnityAdsController.Placements.RewardedVideo, onCompleted ?? OnAdsCompleted)) {
 			if(!Utilities.IsinternetEnabled())
 			{ 
@@ -86,7 +82,9 @@ public class MainMenuUIGetGoldFromAdsPanel : MonoBehaviour
 			{ 
 				_messageBox.ShowMessageBox(ScriptLocalization.Get("WARNING"), ScriptLocalization.Get("Please try this feature later"), MainMenuUiMessageBoxType.Message);
 			}
+			return false;
 		}	
+		return true;
     }
 
     private void SendAnalytics()

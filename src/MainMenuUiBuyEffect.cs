@@ -15,6 +15,7 @@ public class MainMenuUiBuyEffect : MonoBehaviour
     public void StartEffect(BB_Item item)
     {
         _itemName.text = item.GetDisplayName();
+        _icon.gameObject.SetActive(true);
         _icon.sprite = item.GetIcon();
 
         _animator.SetTrigger("BuyEffect");

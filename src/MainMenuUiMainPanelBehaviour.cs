@@ -76,6 +76,11 @@ public class MainMenuUiMainPanelBehaviour : MainMenuUiPanelBase
         ModernWarplanes.Upgrades.UpgradesController.instance.onStateChanged -= OnOfferChanged;
     }
 
+    private void OnDestroy()
+    {
+        LocalizationManager.OnLanguageChanged -= UpdateEventWidgetName;
+    }
+
     private void CheckStateMessages()
     {
         if(_stateMachine == null)

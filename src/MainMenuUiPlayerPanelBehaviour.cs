@@ -28,6 +28,7 @@ public class MainMenuUiPlayerPanelBehaviour : MainMenuUiPanelBase
     private MainMenuUiMainPanelBehaviour _mainMenuUiMainPanelBehaviour;
     private MainMenuUIGetGoldFromAdsPanel _mainMenuUiGetGoldFromAdsPanel;
     private Sprite _rankSprite;
+    private int _rankSpriteLevel;
     private MainMenuUiState _uiStateBehaviour;
     private BB_Customizer _customizer;
 
@@ -35,11 +36,12 @@ public class MainMenuUiPlayerPanelBehaviour : MainMenuUiPanelBase
     {
         get
         {
-            if (_rankSprite == null)
+            if (_rankSprite == null || _rankSpriteLevel != GetLevel())
             {
                 var Pinfo = BB_PlayerInfo.instance;
-                // Level is clamped to at least 1 before the icon lookup. The sprite is cached once
-                // and is not refreshed after a level change.
+                // Level is clamped to at least 1 before the icon lookup. The sprite is cached for
+                // its level and looked up again after a level change.
+                _rankSpriteLevel = GetLevel();
                 _rankSprite = Pinfo.GetRankIconSprite(Mathf.Clamp(GetLevel(), 1, int.MaxValue));
             }
             return _rankSprite;
@@ -84,8 +86,8 @@ public class MainMenuUiPlayerPanelBehaviour : MainMenuUiPanelBase
 
          // Slider fills with the fraction of the current level done: (exp - start) / (next -
          // start), e.g. exp 150, start 100, next 200 gives 0.5. The next level index is clamped to
-         // the max rank; if that clamp makes next equal start, the divisor is zero.
-         _playerExpirienceSlider.value = 1f / (player.GetRankExpiriences(Mathf.Clamp(level + 1, level, player.GetRankExpiriencesMax())) - player.GetRankExpiriences(level)) * ((int)currency - (float)player.GetRankExpiriences(level)); //exrpiriences in one level
+         // the max rank, where next equals start; there the divisor is kept at 1 and the bar is full.
+         _playerExpirienceSlider.value = 1f / Mathf.Max(1, player.GetRankExpiriences(Mathf.Clamp(level + 1, level, player.GetRankExpiriencesMax())) - player.GetRankExpiriences(level)) * ((int)currency - (float)player.GetRankExpiriences(level)); //exrpiriences in one level
 
     }
     
