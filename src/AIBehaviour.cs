@@ -727,13 +727,14 @@ public abstract class AritifitialInteligence : MonoBehaviour
 
         if (_rewardFromKill != null)
         {
-            // Assumes a GameMode with a GlobalPlayer exists whenever a reward is linked. The
-            // distance is passed on as text.
-            Player findedPlayer = FindObjectOfType<GameMode>().GlobalPlayer;
+            // The distance to the GlobalPlayer is passed on as text, empty while there is no
+            // GameMode or no GlobalPlayer.
+            GameMode gameMode = FindObjectOfType<GameMode>();
+            Player findedPlayer = gameMode != null ? gameMode.GlobalPlayer : null;
             _rewardFromKill.AddReward(
                 weaponName,
                 gameObject,
-                Vector3.Distance(transform.position, findedPlayer.transform.position).ToString()
+                findedPlayer != null ? Vector3.Distance(transform.position, findedPlayer.transform.position).ToString() : string.Empty
                 );
         }
 

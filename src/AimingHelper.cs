@@ -84,11 +84,11 @@ public class AimingHelper
         else
         {
             // Above or below: X aims at the box centre, Y is the gap to the nearest horizontal
-            // edge, with the sign as aim minus edge.
+            // edge, with the sign as edge minus aim.
             if (aimPoint.y > projection.yMax)
-                return new Vector2(projection.center.x - aimPoint.x, aimPoint.y - projection.yMax);
+                return new Vector2(projection.center.x - aimPoint.x, projection.yMax - aimPoint.y);
             else if (aimPoint.y < projection.yMin)
-                return new Vector2(projection.center.x - aimPoint.x, aimPoint.y - projection.yMin);
+                return new Vector2(projection.center.x - aimPoint.x, projection.yMin - aimPoint.y);
         }
 
         return projection.center - aimPoint;

@@ -81,7 +81,7 @@ public class HeatTrap : MonoBehaviour
         _chargesCount = maxCharges;
         isActive = true;
 
-        if (_sound != null && _vehicle._isGlobalPlayer)
+        if (_sound != null && _vehicle != null && _vehicle._isGlobalPlayer)
             BB_AudioSys.instance.Play(_sound, Camera.main.transform, .3f);
                 
         // Only the local player's trap, or one with no vehicle, starts the expiry timer.

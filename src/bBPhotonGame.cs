@@ -122,10 +122,9 @@ public class bBPhotonGame : Photon.MonoBehaviour
             // Items absent from the player's inventory are sent at level 1.
             planeLevel = playerItem != null ? playerItem.level : 1;
         }
-        // If the ship has no BB_Item, plane is null here and reading its itemId throws.
         var planeInfo = new VehShip.ItemInfo(
         objectName: Ship.name,
-        databaseIdentifier: plane.itemId,
+        databaseIdentifier: plane != null ? (plane.itemId) : (null),
         level: planeLevel
         );
 
@@ -180,7 +179,6 @@ public class bBPhotonGame : Photon.MonoBehaviour
         level: skinLevel
         );
 
-        // Unlike the other slots, Ability is not null-checked before its name is read below.
         var trap = SafeGetComponent.GetComponentSafe<BB_Item>(Ability);
         int trapLevel = 1;
         // A missing ability item sends an empty id rather than null, unlike the weapon and skin
@@ -193,7 +191,7 @@ public class bBPhotonGame : Photon.MonoBehaviour
 
         }
         var trapInfo = new VehShip.ItemInfo(
-        objectName: Ability.name,
+        objectName: Ability != null ? (Ability.name) : (null),
         databaseIdentifier: trapItemId,
         level: trapLevel
         );

@@ -99,6 +99,47 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AUnitWithAKillRewardDyingWithoutAGlobalPlayerIsStillRemoved()
+        {
+            var enemy = Enemy;
+            GameMode.instance.GlobalPlayer = null;
+            enemy.GetComponent<FireableObjects>().AddDamage(new FireableObjects.DamageOptions { dmg = 1e6f });
+            Run("frames 2");
+            Assert.False(enemy);
+        }
+
+        [Fact]
+        public void AutoAimPullsTowardsATargetAboveOrBelowTheAimPoint()
+        {
+            var aim = new AimingHelper(Screen.width);
+            Plane.GetComponent<Targetable>().enabled = false;
+            var view = Camera.main.transform;
+            Enemy.transform.position = view.position + view.forward * 300f + view.up * 60f;
+            Assert.True(aim.CalculateAutoaim().y > 0.5f);
+            Enemy.transform.position -= view.up * 120f;
+            Assert.True(aim.CalculateAutoaim().y < -0.5f);
+        }
+
+        [Fact]
+        public void ATrapWithoutAVehicleRunsOutAfterItsLifetime()
+        {
+            var trap = new GameObject("Decoy").AddComponent<HeatTrap>();
+            trap.UseTrap();
+            Run("frames 160");
+            Assert.False(trap.isActive);
+        }
+
+        [Fact]
+        public void APlaneSpawnsWithoutAnAbilityAndFromAShipWithoutItsItem()
+        {
+            var lodout = BB_LodoutData.instance;
+            var planes = Object.FindObjectsOfType<Player>().Length;
+            bBPhotonGame.InstantiatePlayerWithParams(lodout.ship, lodout.primaryWeapon, lodout.secondaryWeapon, lodout.shipMaterial, null);
+            bBPhotonGame.InstantiatePlayerWithParams(new GameObject("Ship"), lodout.primaryWeapon, lodout.secondaryWeapon, lodout.shipMaterial, lodout.ability);
+            Assert.Equal(planes + 2, Object.FindObjectsOfType<Player>().Length);
+        }
+
+        [Fact]
         public void StickTurnsThePlaneAndTheGunFiresUntilItOverheats()
         {
             Assert.True(Plane.transform.forward.z > 0.99f);
@@ -127,6 +168,8 @@ namespace Game.Tests
             Run("click Controls/Missiles");
             var missile = Assert.Single(Flying("missile"));
             Assert.Same(Enemy.transform, missile.target);
+            missile.SetProjectileInfo(new GameObject("Turret").transform);
+            Assert.Null(missile.targetingVehicle);
         }
 
         [Fact]
