@@ -17,6 +17,11 @@ public class ArtifitialIntelegenceTeam : MonoBehaviour
 
     private IEnumerator WaitingPlayer()
     {
+        // Polls once per frame until the GameMode exists.
+        while (GameMode.instance == null)
+        {
+            yield return null;
+        }
         GameMode gmode = GameMode.instance;
         if (gmode != null)
         {

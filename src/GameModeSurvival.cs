@@ -226,6 +226,7 @@ public class GameModeSurvival : GameModeBase
 		if (_waveStarted)
 			yield break;
 		
+		_waveStarted = true;
 		_wave++;
 
 		// Example: with a top power of 5, wave 3 caps at 3 and wave 7 caps at 5.
@@ -288,8 +289,8 @@ public class GameModeSurvival : GameModeBase
 				}
 				else
 				{
-					// Throwing ends the coroutine, so the rest of this wave isn't spawned and this
-					// enemy isn't added to _targets.
+					// Throwing ends the coroutine, so the rest of this wave isn't spawned, this
+					// enemy isn't added to _targets and _waveStarted stays set: no later wave starts.
 					throw new System.NullReferenceException($"Spawn point is not founded for! {responsedEnemyAI.name}");
 				}
 

@@ -128,10 +128,10 @@ public class TurretAritifitialInteligence : MonoBehaviour
         // The step is capped at turretRotationSpeed degrees per second; 25 at 60 fps is about 0.42
         // degrees per frame.
         transform.rotation = Quaternion.RotateTowards(transform.rotation, qTurret, turretRotationSpeed * Time.deltaTime);
-        _directionToTarget = (_target.target.transform.position - _turretGun.transform.position).normalized;
-        qGun = Quaternion.LookRotation(_directionToTarget);
         if (_turretGun != null)
         {
+            _directionToTarget = (_target.target.transform.position - _turretGun.transform.position).normalized;
+            qGun = Quaternion.LookRotation(_directionToTarget);
             _turretGun.rotation = Quaternion.RotateTowards(_turretGun.rotation, qGun, turretRotationSpeed * Time.deltaTime);
 
 
@@ -140,8 +140,9 @@ public class TurretAritifitialInteligence : MonoBehaviour
             Vector3 relativToSelf = transform.InverseTransformDirection((_target.target.transform.position - transform.position).normalized);
             Quaternion qStarboardAngle = Quaternion.LookRotation(relativToSelf, Vector3.up);
 
-            // eulerAngles.y lies in 0..360; the flag is set only when it is at most 10.
-            _turretOnTarget = (Mathf.Abs(qStarboardAngle.eulerAngles.y) <= 10) ? true : false;
+            // eulerAngles.y lies in 0..360; the flag is set only when it is within 10 of 0 on
+            // either side.
+            _turretOnTarget = (Mathf.Abs(Mathf.DeltaAngle(0f, qStarboardAngle.eulerAngles.y)) <= 10) ? true : false;
         }
     }
 

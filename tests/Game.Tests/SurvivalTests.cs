@@ -105,6 +105,50 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABoatTurretFiresAtThePlayerJustLeftOfItsAim()
+        {
+            WaveWithoutWingman();
+            var turret = Enemy<BoatAritifitialInteligence>().GetComponentInChildren<TurretAritifitialInteligence>();
+            Until(() => turret._weapon._openFire, () => Plane.transform.position = turret.transform.TransformPoint(Quaternion.Euler(0f, -5f, 0f) * new Vector3(0f, 100f, 300f)));
+        }
+
+        [Fact]
+        public void ABoatTurretWithoutAGunTurnsOnThePlayerWithoutAnError()
+        {
+            WaveWithoutWingman();
+            var boat = Enemy<BoatAritifitialInteligence>();
+            var turret = boat.GetComponentInChildren<TurretAritifitialInteligence>();
+            turret._turretGun = null;
+            var console = Console.Out;
+            var log = new System.IO.StringWriter();
+            Console.SetOut(log);
+            Until(() => Vector3.Angle(turret.transform.forward, Plane.transform.position - turret.transform.position) < 20f, () => Plane.transform.position = boat.transform.position + new Vector3(200f, 100f, -200f));
+            Console.SetOut(console);
+            Assert.DoesNotContain("Exception", log.ToString());
+        }
+
+        [Fact]
+        public void AWaveWhoseFirstEnemyHasNoSpawnPointStartsNoOtherWave()
+        {
+            Object.FindObjectsOfType<SpawnPoint>().Where(p => p.Type == SpawnPointType.WATER).ToList().ForEach(p => p.gameObject.SetActive(false));
+            Until(() => GameObject.Find("EnemyBoat(Clone)") != null);
+            Run("frames 30");
+            Assert.Equal("1", Shown("SurvivalUi/Wave"));
+        }
+
+        [Fact]
+        public void AnAllyStartedBeforeTheGameModeJoinsThePlayersSideOnceItIsThere()
+        {
+            var gameMode = GameMode.instance;
+            GameMode.instance = null;
+            var ally = Object.Instantiate(Resources.Load<GameObject>("AllyFighter"));
+            Run("frames 1");
+            GameMode.instance = gameMode;
+            Run("frames 1");
+            Assert.True(ally.GetComponent<Targetable>()._isAllyForLocalPlayer);
+        }
+
+        [Fact]
         public void TheWingmanIsAnAllyMarkedGreenThatHuntsTheEnemyNeverThePlayer()
         {
             Until(() => Survival._targets.Count > 0);
