@@ -25,7 +25,7 @@ public class UiTurotial : MonoBehaviour, IPointerClickHandler
 
     private void Update()
     {
-        // Any left click or touch anywhere dismisses the tutorial, not only clicks on the panel.
+        // Any left click or touch anywhere dismisses the shown tutorial, not only clicks on the panel.
         if (Input.GetMouseButtonDown(0))
         {
             Skip();
@@ -64,6 +64,9 @@ public class UiTurotial : MonoBehaviour, IPointerClickHandler
 
     public void Skip()
     {
+        // Only a shown panel is skipped, once.
+        if (!_tutorialPanel.Exists(panel => panel.gameObject.activeSelf))
+            return;
         OnSkipTutorial();
         DisableAllTurials();
         Pause(false);

@@ -96,6 +96,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATouchOrClickSkipsOnlyAShownHint()
+        {
+            Run("click Canvas/PlayerBar/Play");
+            ClickTraining();
+            Run("frames 150");
+            var skips = 0;
+            UnityEngine.Object.FindObjectOfType<UiTurotial>().OnSkipTutorial += () => skips++;
+            Run(TakeOff.Split('|'));
+            Run("touch 300 300", "release", "click Tutorial");
+            Assert.Equal(1, skips);
+        }
+
+        [Fact]
         public void NavigationPointsAreMarkedButNeitherTheLockNorTheAiTakesThem()
         {
             Run("click Canvas/PlayerBar/Play");
