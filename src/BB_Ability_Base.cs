@@ -14,7 +14,7 @@ public abstract class BB_Ability_Base : MonoBehaviour
 	public AudioClip _abSound;
 	
 	public const int AB_ANTIMISSILE = 0;
-	public const int AB_ATTACK = 0;
+	public const int AB_ATTACK = 1;
 	public int _abType;
 	public int _abUseMaxCount = 10;
 

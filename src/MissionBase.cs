@@ -48,6 +48,11 @@ public class MissionBase : MonoBehaviour
 
     private IEnumerator SearchPlayer()
     {
+        // Polls once per frame until the GameMode exists.
+        while (GameMode.instance == null)
+        {
+            yield return null;
+        }
         GameMode gmode = GameMode.instance;
         if (gmode != null)
         {
@@ -58,7 +63,6 @@ public class MissionBase : MonoBehaviour
             }
         }
 
-        // If GameMode.instance is null, gmode is dereferenced here anyway.
         _playerVehShip = SafeGetComponent.GetComponentSafe<VehShip>(gmode.GlobalPlayer);
 
         OnPlayerStarted(_playerVehShip);

@@ -182,10 +182,11 @@ public class MissionTraining : MissionBase
 
     protected override void MissionCompleted()
     {
+        // Reports once: repeats (for example pause after completion) return here.
+        if (_missionCompleted) { return; }
+
         base.MissionCompleted();
 
-        // Runs on every call, including repeats (for example pause after completion), because the
-        // base guard only covers leaving.
         GameStatistics.OnTutorialStep(8);
 
         GameStatistics.OnStopTutorial();

@@ -149,7 +149,11 @@ public class UiPlayerAcircrafthud : MonoBehaviour
 	
 	IEnumerator SearchPlayer()
 	{
-		// Without a GameMode instance the loop is skipped and the next line dereferences null.
+		// Polls once per frame until the GameMode exists.
+		while (GameMode.instance == null)
+		{
+			yield return null;
+		}
 		GameMode gmode = GameMode.instance;
 		if(gmode != null)
 		{
@@ -163,6 +167,12 @@ public class UiPlayerAcircrafthud : MonoBehaviour
 		{
 			_vehicle.AircraftHud = this;
 		}
+	}
+
+	void OnDestroy ()
+	{
+		// The setter unsubscribes from the vehicle's events, which may outlive the HUD.
+		vehicle = null;
 	}
 
 	void Update ()

@@ -405,9 +405,9 @@ public class WeapBullet : MonoBehaviour
     {
         var direction = (to - from).normalized;
         var distance = Vector3.Distance(from, to);
-        // RaycastAll is unordered, so the first non-owner entry is not necessarily the nearest
-        // hit.
+        // RaycastAll is unordered, so the hits are sorted nearest first.
         var raycastAll = Physics.RaycastAll(from, direction, distance);
+        System.Array.Sort(raycastAll, (a, b) => Vector3.Distance(from, a.point).CompareTo(Vector3.Distance(from, b.point)));
         for (int i = 0; i < raycastAll.Length; i++)
         {
             // Skips every collider under the shooter's own root so bullets never hit their
@@ -547,7 +547,7 @@ public class WeapBullet : MonoBehaviour
 
         foreach (var player in hittablePlayers)
         {
-            if (player == null || player.gameObject == this.gameObject)
+            if (player == null || player.gameObject == this.Vehicle.gameObject)
                 continue;
             
             var vehicle = player.Vehicle;
