@@ -135,6 +135,7 @@ public class WeapBullet : MonoBehaviour
         _lastPosition = Vector3.zero;
         target = null;
         targetingVehicle = null;
+        targetible = null;
         _trapOffset = Vector3.zero;
     }
 
