@@ -1049,7 +1049,7 @@ namespace UnityEngine
 
         // ---- serialized fields ----
 
-        /// <summary>Gives each null serialized field what a freshly set-up scene would: see DESIGN.md.</summary>
+        /// <summary>Gives each null serialized field what a freshly set-up scene would.</summary>
         private static void Fill(Component c)
         {
             if (!IsStub(c.GetType()) && !c._destroyed)
@@ -1063,7 +1063,7 @@ namespace UnityEngine
             foreach (var f in Fields(target.GetType(), true))
             {
                 var value = f.GetValue(target);
-                if (target is Component && _keptEmpty.Contains(((Component)target).GetInstanceID() + ":" + f.Name))
+                if (target is Component component && _keptEmpty.Contains(component.GetInstanceID() + ":" + f.Name))
                 {
                     continue;
                 }

@@ -70,15 +70,14 @@ namespace UnityEngine
             float x = omega * deltaTime;
             float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
             float change = current - target;
-            float originalTarget = target;
             float temp = (currentVelocity + omega * change) * deltaTime;
             currentVelocity = (currentVelocity - omega * temp) * exp;
             float output = target + (change + temp) * exp;
             // No overshoot past the target.
-            if (originalTarget - current > 0f == output > originalTarget)
+            if (target - current > 0f == output > target)
             {
-                output = originalTarget;
-                currentVelocity = deltaTime > 0f ? (output - originalTarget) / deltaTime : 0f;
+                output = target;
+                currentVelocity = deltaTime > 0f ? (output - target) / deltaTime : 0f;
             }
             return output;
         }
