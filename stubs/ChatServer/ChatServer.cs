@@ -62,22 +62,22 @@ namespace Chat
                 string line;
                 while ((line = reader.ReadLine()) != null)
                 {
-                    var f = line.Split(new[] { '\t' }, 3);
+                    var fields = line.Split(new[] { '\t' }, 3);
                     lock (_channels)
                     {
-                        switch (f[0])
+                        switch (fields[0])
                         {
                             case "HELLO":
-                                member.User = f[1];
+                                member.User = fields[1];
                                 break;
                             case "JOIN":
-                                Members(f[1]).Add(member);
-                                member.Send("JOINED\t" + f[1]);
+                                Members(fields[1]).Add(member);
+                                member.Send("JOINED\t" + fields[1]);
                                 break;
                             case "MSG":
-                                if (Members(f[1]).Contains(member))
+                                if (Members(fields[1]).Contains(member))
                                 {
-                                    Members(f[1]).FindAll(m => m != member).ForEach(m => m.Send("MSG\t" + f[1] + "\t" + member.User + "\t" + f[2]));
+                                    Members(fields[1]).FindAll(m => m != member).ForEach(m => m.Send("MSG\t" + fields[1] + "\t" + member.User + "\t" + fields[2]));
                                 }
                                 break;
                         }

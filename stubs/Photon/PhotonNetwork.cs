@@ -359,9 +359,9 @@ public static class PhotonNetwork
         }
     }
 
-    private static void Handle(object[] m)
+    private static void Handle(object[] message)
     {
-        switch ((string)m[0])
+        switch ((string)message[0])
         {
             case "_open":
                 _helloAt = _clock.ElapsedMilliseconds;
@@ -369,7 +369,7 @@ public static class PhotonNetwork
                 break;
             case "welcome":
                 _ping = (int)(_clock.ElapsedMilliseconds - _helloAt);
-                _serverOffset = (long)m[1] + _ping / 2 - _clock.ElapsedMilliseconds;
+                _serverOffset = (long)message[1] + _ping / 2 - _clock.ElapsedMilliseconds;
                 _state = ConnectionState.Connected;
                 SendMonoMessage("OnConnectedToPhoton");
                 _connection.Send("lobby");
@@ -379,48 +379,48 @@ public static class PhotonNetwork
                 SendMonoMessage("OnJoinedLobby");
                 break;
             case "rooms":
-                _roomList = ((object[])m[1]).Cast<object[]>().Select(r => new RoomInfo((string)r[0], (Hashtable)r[4])
+                _roomList = ((object[])message[1]).Cast<object[]>().Select(r => new RoomInfo((string)r[0], (Hashtable)r[4])
                     { PlayerCount = (int)r[1], MaxPlayers = (byte)r[2], IsOpen = (bool)r[3], IsVisible = true }).ToArray();
                 SendMonoMessage("OnReceivedRoomListUpdate");
                 break;
             case "stats":
-                countOfPlayers = (int)m[1];
-                countOfRooms = (int)m[2];
+                countOfPlayers = (int)message[1];
+                countOfRooms = (int)message[2];
                 break;
             case "fail":
-                string kind = (string)m[1];
-                Debug.LogWarning(kind + " room failed: " + m[3]);
-                object[] codeAndMsg = { (short)(int)m[2], m[3] };
+                string kind = (string)message[1];
+                Debug.LogWarning(kind + " room failed: " + message[3]);
+                object[] codeAndMsg = { (short)(int)message[2], message[3] };
                 SendMonoMessage(kind == "create" ? "OnPhotonCreateRoomFailed" : kind == "join" ? "OnPhotonJoinRoomFailed" : "OnPhotonRandomJoinFailed", codeAndMsg);
                 break;
             case "joined":
                 insideLobby = false;
-                room = new Room((string)m[2], new RoomOptions
+                room = new Room((string)message[2], new RoomOptions
                 {
-                    MaxPlayers = (byte)m[3], IsOpen = (bool)m[4], IsVisible = (bool)m[5], CustomRoomProperties = (Hashtable)m[6],
-                    CustomRoomPropertiesForLobby = (string[])m[7]
+                    MaxPlayers = (byte)message[3], IsOpen = (bool)message[4], IsVisible = (bool)message[5], CustomRoomProperties = (Hashtable)message[6],
+                    CustomRoomPropertiesForLobby = (string[])message[7]
                 });
-                player.ID = (int)m[8];
-                foreach (object[] other in ((object[])m[9]).Cast<object[]>())
+                player.ID = (int)message[8];
+                foreach (object[] other in ((object[])message[9]).Cast<object[]>())
                 {
                     room.Players.Add(Remote(other));
                 }
                 room.Players.Add(player);
                 _onlineRoom = true;
-                if ((bool)m[1])
+                if ((bool)message[1])
                 {
                     SendMonoMessage("OnCreatedRoom");
                 }
                 SendMonoMessage("OnJoinedRoom");
                 break;
             case "came":
-                PhotonPlayer newPlayer = Remote(new[] { m[1], m[2], m[3] });
+                PhotonPlayer newPlayer = Remote(new[] { message[1], message[2], message[3] });
                 room.Players.Add(newPlayer);
                 SendMonoMessage("OnPhotonPlayerConnected", newPlayer);
                 break;
             case "gone":
                 PhotonPlayer master = masterClient;
-                PhotonPlayer gone = PhotonPlayer.Find((int)m[1]);
+                PhotonPlayer gone = PhotonPlayer.Find((int)message[1]);
                 room.Players.Remove(gone);
                 DestroyInstantiated(gone.ID);
                 SendMonoMessage("OnPhotonPlayerDisconnected", gone);
@@ -435,19 +435,19 @@ public static class PhotonNetwork
                 _connection.Send("lobby");
                 break;
             case "roomprops":
-                Room.Merge(room.CustomProperties, (Hashtable)m[1]);
-                SendMonoMessage("OnPhotonCustomRoomPropertiesChanged", m[1]);
+                Room.Merge(room.CustomProperties, (Hashtable)message[1]);
+                SendMonoMessage("OnPhotonCustomRoomPropertiesChanged", message[1]);
                 break;
             case "playerprops":
-                PhotonPlayer changed = PhotonPlayer.Find((int)m[1]);
-                Room.Merge(changed.CustomProperties, (Hashtable)m[2]);
-                SendMonoMessage("OnPhotonPlayerPropertiesChanged", new object[] { changed, m[2] });
+                PhotonPlayer changed = PhotonPlayer.Find((int)message[1]);
+                Room.Merge(changed.CustomProperties, (Hashtable)message[2]);
+                SendMonoMessage("OnPhotonPlayerPropertiesChanged", new object[] { changed, message[2] });
                 break;
             case "nick":
-                PhotonPlayer.Find((int)m[1]).NickName = (string)m[2];
+                PhotonPlayer.Find((int)message[1]).NickName = (string)message[2];
                 break;
             case "ev":
-                OnEvent(PhotonPlayer.Find((int)m[1]) ?? new PhotonPlayer((int)m[1], false), (object[])m[2]);
+                OnEvent(PhotonPlayer.Find((int)message[1]) ?? new PhotonPlayer((int)message[1], false), (object[])message[2]);
                 break;
             case "_closed":
                 bool wasConnected = _state == ConnectionState.Connected;
@@ -501,26 +501,26 @@ public static class PhotonNetwork
         }
     }
 
-    private static void OnEvent(PhotonPlayer sender, object[] e)
+    private static void OnEvent(PhotonPlayer sender, object[] payload)
     {
-        switch ((string)e[0])
+        switch ((string)payload[0])
         {
             case "inst":
-                Spawn(sender, (string)e[1], (Vector3)e[2], (Quaternion)e[3], (byte)e[4], (object[])e[5], (int[])e[6], (double)e[7]);
+                Spawn(sender, (string)payload[1], (Vector3)payload[2], (Quaternion)payload[3], (byte)payload[4], (object[])payload[5], (int[])payload[6], (double)payload[7]);
                 break;
             case "rpc":
-                PhotonView target = PhotonView.Find((int)e[1]);
+                PhotonView target = PhotonView.Find((int)payload[1]);
                 if (target == null)
                 {
-                    Debug.LogWarning("Received RPC \"" + e[2] + "\" for viewID " + e[1] + " but this PhotonView does not exist!");
+                    Debug.LogWarning("Received RPC \"" + payload[2] + "\" for viewID " + payload[1] + " but this PhotonView does not exist!");
                     break;
                 }
-                target.Execute((string)e[2], (object[])e[3], sender, (double)e[4]);
+                target.Execute((string)payload[2], (object[])payload[3], sender, (double)payload[4]);
                 break;
             case "ser":
-                foreach (object[] stream in ((object[])e[2]).Cast<object[]>())
+                foreach (object[] stream in ((object[])payload[2]).Cast<object[]>())
                 {
-                    PhotonView.Find((int)stream[0])?.Deserialize((object[])stream[1], sender, (double)e[1]);
+                    PhotonView.Find((int)stream[0])?.Deserialize((object[])stream[1], sender, (double)payload[1]);
                 }
                 break;
         }

@@ -179,17 +179,17 @@ namespace PhotonStandIn
             }
         }
 
-        private void Handle(Peer peer, object[] m)
+        private void Handle(Peer peer, object[] message)
         {
-            if (peer.Room == null && (string)m[0] is "roomprops" or "playerprops" or "nick" or "send")
+            if (peer.Room == null && (string)message[0] is "roomprops" or "playerprops" or "nick" or "send")
             {
                 // Sent for a room that the peer has left (before the client saw its leave confirmed): dropped.
                 return;
             }
-            switch ((string)m[0])
+            switch ((string)message[0])
             {
                 case "hello":
-                    peer.Nick = (string)m[1];
+                    peer.Nick = (string)message[1];
                     _peers.Add(peer);
                     peer.Send("welcome", _clock.ElapsedMilliseconds);
                     Changed();
@@ -200,7 +200,7 @@ namespace PhotonStandIn
                     peer.Send("rooms", RoomList());
                     break;
                 case "create":
-                    string name = (string)m[1] ?? Guid.NewGuid().ToString();
+                    string name = (string)message[1] ?? Guid.NewGuid().ToString();
                     if (_rooms.Any(r => r.Name == name))
                     {
                         peer.Send("fail", "create", 32766, "A game with the specified id already exist.");
@@ -208,25 +208,25 @@ namespace PhotonStandIn
                     }
                     var room = new GameRoom
                     {
-                        Name = name, MaxPlayers = (byte)m[2], IsOpen = (bool)m[3], IsVisible = (bool)m[4], Props = (Hashtable)m[5] ?? new Hashtable(),
-                        LobbyKeys = (string[])m[6] ?? new string[0], PlayerTtl = (int)m[7]
+                        Name = name, MaxPlayers = (byte)message[2], IsOpen = (bool)message[3], IsVisible = (bool)message[4], Props = (Hashtable)message[5] ?? new Hashtable(),
+                        LobbyKeys = (string[])message[6] ?? new string[0], PlayerTtl = (int)message[7]
                     };
                     _rooms.Add(room);
-                    Enter(peer, room, true, (Hashtable)m[8], (string)m[9]);
+                    Enter(peer, room, true, (Hashtable)message[8], (string)message[9]);
                     break;
                 case "join":
-                    GameRoom wanted = _rooms.FirstOrDefault(r => r.Name == (string)m[1]);
+                    GameRoom wanted = _rooms.FirstOrDefault(r => r.Name == (string)message[1]);
                     if (wanted == null || !wanted.IsOpen || wanted.Full)
                     {
                         peer.Send("fail", "join", wanted == null ? 32758 : wanted.IsOpen ? 32765 : 32764,
                             wanted == null ? "Game does not exist" : wanted.IsOpen ? "Game full" : "Game closed");
                         break;
                     }
-                    Enter(peer, wanted, false, (Hashtable)m[2], (string)m[3]);
+                    Enter(peer, wanted, false, (Hashtable)message[2], (string)message[3]);
                     break;
                 case "random":
-                    var expected = (Hashtable)m[1] ?? new Hashtable();
-                    byte max = (byte)m[2];
+                    var expected = (Hashtable)message[1] ?? new Hashtable();
+                    byte max = (byte)message[2];
                     // As on Photon, the expected properties match the rooms' lobby properties.
                     GameRoom match = _rooms.FirstOrDefault(r => r.IsVisible && r.IsOpen && !r.Full && (max == 0 || r.MaxPlayers == max)
                         && expected.Keys.Cast<object>().All(k => Equals(r.LobbyProps()[k], expected[k])));
@@ -235,39 +235,39 @@ namespace PhotonStandIn
                         peer.Send("fail", "random", 32760, "No match found");
                         break;
                     }
-                    Enter(peer, match, false, (Hashtable)m[3], (string)m[4]);
+                    Enter(peer, match, false, (Hashtable)message[3], (string)message[4]);
                     break;
                 case "leave":
                     Leave(peer);
                     peer.Send("left");
                     break;
                 case "roomprops":
-                    global::Room.Merge(peer.Room.Props, (Hashtable)m[1]);
-                    Others(peer, "roomprops", m[1]);
+                    global::Room.Merge(peer.Room.Props, (Hashtable)message[1]);
+                    Others(peer, "roomprops", message[1]);
                     Changed();
                     break;
                 case "playerprops":
-                    Peer target = peer.Room.Peers.FirstOrDefault(p => p.Actor == (int)m[1]);
+                    Peer target = peer.Room.Peers.FirstOrDefault(p => p.Actor == (int)message[1]);
                     if (target != null)
                     {
-                        global::Room.Merge(target.Props, (Hashtable)m[2]);
-                        Others(peer, "playerprops", m[1], m[2]);
+                        global::Room.Merge(target.Props, (Hashtable)message[2]);
+                        Others(peer, "playerprops", message[1], message[2]);
                     }
                     break;
                 case "nick":
-                    peer.Nick = (string)m[1];
+                    peer.Nick = (string)message[1];
                     Others(peer, "nick", peer.Actor, peer.Nick);
                     break;
                 case "send":
                     // An event of the room: 0 to the others, 2 to one actor; cached ones reach later joiners too.
-                    int mode = (int)m[1];
-                    if ((bool)m[3])
+                    int mode = (int)message[1];
+                    if ((bool)message[3])
                     {
-                        peer.Room.Cache.Add(new KeyValuePair<int, object[]>(peer.Actor, (object[])m[4]));
+                        peer.Room.Cache.Add(new KeyValuePair<int, object[]>(peer.Actor, (object[])message[4]));
                     }
-                    foreach (Peer to in peer.Room.Peers.Where(p => mode == 0 ? p != peer : p.Actor == (int)m[2]))
+                    foreach (Peer to in peer.Room.Peers.Where(p => mode == 0 ? p != peer : p.Actor == (int)message[2]))
                     {
-                        to.Send("ev", peer.Actor, m[4]);
+                        to.Send("ev", peer.Actor, message[4]);
                     }
                     break;
             }
