@@ -66,7 +66,7 @@ public class BB_AudioSys : MonoBehaviour {
 			GameObject container = new GameObject("Audio");
 			container.transform.position = emitter.position;
 			container.transform.parent = emitter;
-			source = container.AddComponent<AudioSource>() as AudioSource;
+			source = container.AddComponent<AudioSource>();
 		} else {
 			source = _pool[0];
 			source.transform.position = emitter.position;

@@ -9,7 +9,7 @@ public class FoamBufferGenerator : BufferGenerator<FoamBufferGenerator>
     {
         // Foam is on only at graphics level 2 and above. Levels 0 and 1 get a black texture
         // instead.
-        get { return (int)GameSettings.Settings.GraphicsLevel.AppliedValue > 1; }
+        get { return GameSettings.Settings.GraphicsLevel.AppliedValue > 1; }
     }
 
     public override string ShaderMapName

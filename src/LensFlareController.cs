@@ -7,7 +7,7 @@ public class LensFlareController : MonoBehaviour
     public static bool LensFlaresEnabled
     {
         // Flares show at every graphics level above 0.
-        get { return (int)GameSettings.Settings.GraphicsLevel.AppliedValue > 0; }
+        get { return GameSettings.Settings.GraphicsLevel.AppliedValue > 0; }
     }
 
 	void Start()

@@ -238,15 +238,15 @@ public class MobileSkySystem : MonoBehaviour
 		Color sunColor = sunColorGradient.GetPixelBilinear(time, 0.5f);
 		
         // ambientCorrect = 0 ~ 03f
-        Color ambientLightColor = useSkyForEffects ? aLerpedColor : (Color)customAmbientLight.GetPixelBilinear(time, 0.5f);
+        Color ambientLightColor = useSkyForEffects ? aLerpedColor : customAmbientLight.GetPixelBilinear(time, 0.5f);
 
         // Relighting the environment by sampling sky gradient
         RenderSettings.ambientLight = ambientLightColor;
 		
-        RenderSettings.fogColor = useSkyForEffects ? lerpedColor : (Color)customFogColor.GetPixelBilinear(time, 0.5f);
+        RenderSettings.fogColor = useSkyForEffects ? lerpedColor : customFogColor.GetPixelBilinear(time, 0.5f);
 
         // If we dont want to overide clouds, then correct their light & fog by lerped colors
-        Color cloudsTint = useSkyForEffects ? sunColor : (Color)customCloudsTint.GetPixelBilinear(time, 0.5f);
+        Color cloudsTint = useSkyForEffects ? sunColor : customCloudsTint.GetPixelBilinear(time, 0.5f);
 		cr.material.SetColor("_TintColor", cloudsTint);
 		
 		// Change clouds daily

@@ -7,7 +7,7 @@ public class VegetationRenderer : MonoBehaviour
     public static bool VegetationEnabled
     {
         // Vegetation shows only at graphics level 2 and above.
-        get { return ((int)GameSettings.Settings.GraphicsLevel.AppliedValue > 1); }
+        get { return GameSettings.Settings.GraphicsLevel.AppliedValue > 1; }
     }
 
 	void Start()

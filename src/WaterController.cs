@@ -57,7 +57,7 @@ public class WaterController : MonoBehaviour
     {
         // Graphics level as an int: 0 MOBILE, 1 LOW, 2 MED, 3 and up HIGH, as the switches read
         // it.
-        return (int)GameSettings.Settings.GraphicsLevel.AppliedValue;
+        return GameSettings.Settings.GraphicsLevel.AppliedValue;
     }
     //--------------------------------------------------------------------------------
     private string GetWaterShaderName()

@@ -8,7 +8,7 @@ public class WeatherEffectController : MonoBehaviour
 	{
         // Read once at Start. At level 0 the object is deactivated, and later setting changes do
         // not reactivate it.
-        bool settingEnabled = (int)GameSettings.Settings.GraphicsLevel.AppliedValue > 0;
+        bool settingEnabled = GameSettings.Settings.GraphicsLevel.AppliedValue > 0;
 		gameObject.SetActive(settingEnabled);
 	}
 }
