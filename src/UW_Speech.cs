@@ -195,9 +195,9 @@ public class UW_Speech : MonoBehaviour
 
     public static void PlaySimpleSound(AudioClip clip, float volume = 1)
     {
-        if (SafeGetComponent.GetComponentSafe<AudioSource>((instance)) != null)
+        if (SafeGetComponent.GetComponentSafe<AudioSource>(instance) != null)
         {
-            SafeGetComponent.GetComponentSafe<AudioSource>((instance)).PlayOneShot(clip, volume);
+            SafeGetComponent.GetComponentSafe<AudioSource>(instance).PlayOneShot(clip, volume);
         }
     }
 }

@@ -46,11 +46,11 @@ public class UiDialogueBehaiour : MonoBehaviour
 
     void ClosePanel()
     {
-        DialogRootPanel.gameObject.SetActive(false);
+        DialogRootPanel.SetActive(false);
     }
 
     void OpenPanel()
     {
-        DialogRootPanel.gameObject.SetActive(true);
+        DialogRootPanel.SetActive(true);
     }
 }
