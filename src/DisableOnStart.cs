@@ -11,9 +11,9 @@ public class DisableOnStart : MonoBehaviour
 
     private void Start()
     {
-        foreach (GameObject gameObject in _objectsToDisable)
+        foreach (GameObject objectToDisable in _objectsToDisable)
         {
-            gameObject.SetActive(false);
+            objectToDisable.SetActive(false);
         }
     }
 }

@@ -47,7 +47,7 @@ public class UW_Dialogue : MonoBehaviour
         }
     }
 
-    protected void Update1Time()
+    protected void PollSpeechStack()
     {
         if (SpeechStack.Count == 0)
         {
@@ -257,8 +257,8 @@ public class UW_Dialogue : MonoBehaviour
     protected void OnEnable()
     {
         ResetCurrentVoice();
-        CancelInvoke("Update1Time");
-        InvokeRepeating("Update1Time", 0.1f, 0.1f);
+        CancelInvoke("PollSpeechStack");
+        InvokeRepeating("PollSpeechStack", 0.1f, 0.1f);
     }
 
     protected void OnDisable()
@@ -270,7 +270,7 @@ public class UW_Dialogue : MonoBehaviour
         }
 
         StopAllCoroutines();
-        CancelInvoke("Update1Time");
+        CancelInvoke("PollSpeechStack");
     }
 
     /// <summary>

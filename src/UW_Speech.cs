@@ -55,7 +55,7 @@ public class UW_Speech : MonoBehaviour
         }
     }
 
-    protected void Update1Time()
+    protected void PollSpeechStack()
     {
         if (SpeechStack.Count == 0)
         {
@@ -183,14 +183,14 @@ public class UW_Speech : MonoBehaviour
     protected void OnEnable()
     {
         ResetCurrentVoice();
-        CancelInvoke("Update1Time");
-        InvokeRepeating("Update1Time", 0.1f, 0.1f);
+        CancelInvoke("PollSpeechStack");
+        InvokeRepeating("PollSpeechStack", 0.1f, 0.1f);
     }
 
     protected void OnDisable()
     {
         StopAllCoroutines();
-        CancelInvoke("Update1Time");
+        CancelInvoke("PollSpeechStack");
     }
 
     public static void PlaySimpleSound(AudioClip clip, float volume = 1)
