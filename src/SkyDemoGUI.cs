@@ -8,13 +8,11 @@ public class SkyDemoGUI : MonoBehaviour
 
     private bool hidden;
     private MobileSkySystem skyScript;
-    private Transform t;
 
     void Start()
     {
-        t = transform;
         if (skyPrefab == null)
-            skyPrefab = t;
+            skyPrefab = transform;
 
         // This searches skyPrefab and its children. If nothing is found, OnGUI draws nothing.
         skyScript = skyPrefab.GetComponentInChildren(typeof(MobileSkySystem)) as MobileSkySystem;
