@@ -55,7 +55,7 @@ public class UW_Speech : MonoBehaviour
         }
     }
 
-    protected void Update1Time()
+    protected void PollSpeechStack()
     {
         if (SpeechStack.Count == 0)
         {
@@ -183,21 +183,21 @@ public class UW_Speech : MonoBehaviour
     protected void OnEnable()
     {
         ResetCurrentVoice();
-        CancelInvoke("Update1Time");
-        InvokeRepeating("Update1Time", 0.1f, 0.1f);
+        CancelInvoke("PollSpeechStack");
+        InvokeRepeating("PollSpeechStack", 0.1f, 0.1f);
     }
 
     protected void OnDisable()
     {
         StopAllCoroutines();
-        CancelInvoke("Update1Time");
+        CancelInvoke("PollSpeechStack");
     }
 
     public static void PlaySimpleSound(AudioClip clip, float volume = 1)
     {
-        if (SafeGetComponent.GetComponentSafe<AudioSource>((instance)) != null)
+        if (SafeGetComponent.GetComponentSafe<AudioSource>(instance) != null)
         {
-            SafeGetComponent.GetComponentSafe<AudioSource>((instance)).PlayOneShot(clip, volume);
+            SafeGetComponent.GetComponentSafe<AudioSource>(instance).PlayOneShot(clip, volume);
         }
     }
 }
