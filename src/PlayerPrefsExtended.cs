@@ -145,8 +145,7 @@ public static class PlayerPrefsExtended
 
             case StatisticTackType.PREFS:
                 // Any stored value other than 1, including a missing key read as 0, gives false.
-                bool result = PlayerPrefsProxy.GetInt(key) == 1 ? true : false;
-                return result;
+                return PlayerPrefsProxy.GetInt(key) == 1;
 
             default:
                 return false;

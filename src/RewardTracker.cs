@@ -132,7 +132,7 @@ using TDTK;
             else
                 throw new NullReferenceException("Cant start currency tracking");
 
-            _lastExpiriences = (int)(currency.Value);
+            _lastExpiriences = currency.Value;
         }
 
         public int GetLastExpiriences()
@@ -252,7 +252,7 @@ using TDTK;
                 var earningMoney = earnedCurrency.Find(x => x.Type == rewardItem.Type);
 
                 if (earningMoney != null)
-                    earningMoney.Cost = (int)earningMoney.Cost + Mathf.RoundToInt((int)rewardItem.Cost * reward.GetRewardMultiplayer());
+                    earningMoney.Cost = earningMoney.Cost + Mathf.RoundToInt(rewardItem.Cost * reward.GetRewardMultiplayer());
             }
         }
 

@@ -40,8 +40,7 @@ public class Utilities : MonoBehaviour
     /// </summary>
     public static string ColorToHex(Color32 color)
     {
-        string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-        return hex;
+        return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
     }
 
     /// <summary>
@@ -53,8 +52,7 @@ public class Utilities : MonoBehaviour
         byte r = byte.Parse(hex.Substring(0, 2), NumberStyles.HexNumber);
         byte g = byte.Parse(hex.Substring(2, 2), NumberStyles.HexNumber);
         byte b = byte.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
-        Color32 col = new Color32(r, g, b, 255);
-        return col;
+        return new Color32(r, g, b, 255);
     }
 
     /// <summary>
@@ -238,7 +236,6 @@ public class Utilities : MonoBehaviour
     public static string TimeStampToTimeString(TimeSpan time)
     {
         string timeStr = string.Empty;
-        timeStr = string.Empty;
         if (time.TotalHours >= 1)
         {
             timeStr = string.Format("{0:###}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds);

@@ -22,7 +22,6 @@ namespace UnityEngine
             {
                 if (_playerPrefsModule == null)
                 {
-                    ISharedLogic sharedLogic = ContainerHolder.Container.Resolve<ISharedLogic>();
                     _playerPrefsModule = ContainerHolder.Container.Resolve<PlayerPrefsModule>();
                 }
 

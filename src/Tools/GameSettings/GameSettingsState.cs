@@ -32,7 +32,6 @@ namespace Tools.GameSettings
 
         public void OnBeforeSerialize()
         {
-			var fType = typeof(GameSetting);
 			var fAttr = typeof(SettingsKeyAttribute);
 			// Array index follows SettingsKey order, so renumbering keys shifts which field old
 			// saved values land in. Fields without SettingsKey are not saved.
@@ -44,7 +43,6 @@ namespace Tools.GameSettings
 
 		public void OnAfterDeserialize()
 		{
-			var fType = typeof(GameSetting);
 			var fAttr = typeof(SettingsKeyAttribute);
 			var fields = GetType().GetFields()
 				.Where(a => Attribute.IsDefined(a, fAttr))
