@@ -61,14 +61,14 @@ public class Utilities : MonoBehaviour
     /// </summary>
     public static RoundType GetRounType()
     {
-        var survivalMode = UnityEngine.Object.FindObjectOfType<GameModeBase>();
+        var gameMode = UnityEngine.Object.FindObjectOfType<GameModeBase>();
 
-        if (survivalMode != null && survivalMode.GetType() == typeof(GameModeSurvival))
+        if (gameMode != null && gameMode.GetType() == typeof(GameModeSurvival))
         {
             return RoundType.BB_SURVIVAL;
         }
         
-        if (survivalMode != null && survivalMode.GetType() == typeof(GameModeMission))
+        if (gameMode != null && gameMode.GetType() == typeof(GameModeMission))
         {
             return RoundType.BB_MISSION;
         }
@@ -288,7 +288,7 @@ public class Utilities : MonoBehaviour
             return 0;
         }
 
-        var currencyCollider = FindObjectOfType<CurrencyBehaviour>().GetCurency(CurrencyType.BB);
-        return infoBeh.RecalculateLevel((int)currencyCollider.Value);
+        var currency = currencyBeh.GetCurency(CurrencyType.BB);
+        return infoBeh.RecalculateLevel(currency.Value);
     }
 }
