@@ -49,10 +49,10 @@ namespace DraviBex.SharedLogicClient {
 				};
 	
 				// Only these bytes reach the processor, never the objects themselves.
-				byte[] resultData = Serializer.Serialize(commandContainer);
+				byte[] commandData = Serializer.Serialize(commandContainer);
 				// Commands with no result still go through ExecuteCommand. They ask for object and
 				// discard whatever comes back.
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 		}
 		/// <summary>
@@ -71,10 +71,10 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
+				byte[] commandData = Serializer.Serialize(commandContainer);
 				// The type argument must match what the handler for this id returns, since the
 				// result is read back as that type.
-				return CommandProcessor.ExecuteCommand<List<ChestsRewardDef>>(resultData);
+				return CommandProcessor.ExecuteCommand<List<ChestsRewardDef>>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -89,8 +89,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<List<ChestsRewardDef>>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<List<ChestsRewardDef>>(commandData);
 			}
 		}
 		public class DailyRewardModule {
@@ -105,8 +105,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new DailyRewardModule_ResetRewards {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -121,8 +121,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<ChestsRewardDef>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<ChestsRewardDef>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -133,9 +133,9 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new DailyRewardModule_Refresh {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
+				byte[] commandData = Serializer.Serialize(commandContainer);
 				// The int comes straight from the handler, and its meaning is set there.
-				return CommandProcessor.ExecuteCommand<int>(resultData);
+				return CommandProcessor.ExecuteCommand<int>(commandData);
 			}
 		}
 		public class HQRaidModule {
@@ -148,8 +148,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new HQRaidModule_GiveReward {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<RaidReward>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<RaidReward>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -160,8 +160,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new HQRaidModule_OnStabDestroyed {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			/// <summary>
@@ -177,8 +177,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -191,8 +191,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -203,8 +203,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new HQRaidModule_ResetShortState {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -217,8 +217,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<bool>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<bool>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -231,8 +231,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<bool>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<bool>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -243,8 +243,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new HQRaidModule_FinishTutorial {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 		}
 		/// <summary>
@@ -261,8 +261,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new HQRaidTicketModule_BuyTicket {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<bool>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<bool>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -273,8 +273,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new HQRaidTicketModule_UseTicket {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<bool>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<bool>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -285,8 +285,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new HQRaidTicketModule_ForceTicketTimeByAds {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -297,8 +297,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new HQRaidTicketModule_ResetRaid {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 		}
 		public class MoneyModule {
@@ -311,8 +311,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new MoneyModule_ResetEventCurrency {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -325,8 +325,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<bool>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<bool>(commandData);
 			}
 		}
 		/// <summary>
@@ -345,8 +345,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<bool>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<bool>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -359,8 +359,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 		}
 		/// <summary>
@@ -379,8 +379,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			/// <summary>
@@ -399,8 +399,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -414,8 +414,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -429,8 +429,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 		}
 		public class PremiumShopModule {
@@ -445,8 +445,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			/// <summary>
@@ -465,8 +465,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 		}
 		public class PropertyModule {
@@ -481,8 +481,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 		}
 		public class RewardModule {
@@ -497,8 +497,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<RewardItemInfo>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<RewardItemInfo>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -511,8 +511,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -523,8 +523,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new RewardModule_GiveAdDoubleReward {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -535,8 +535,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new RewardModule_ResetAdReward {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 		}
 		public class UpgradesModule {
@@ -552,8 +552,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<bool>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<bool>(commandData);
 			}
 			
 			/// <summary>
@@ -570,8 +570,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<bool>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<bool>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -582,8 +582,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new UpgradesModule_Force {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<bool>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<bool>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -594,8 +594,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new UpgradesModule_ForceByAds {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -606,8 +606,8 @@ namespace DraviBex.SharedLogicClient {
 					CommandData = Serializer.Serialize(new UpgradesModule_CleanCurrentUpgrade {})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 		}
 		/// <summary>
@@ -627,8 +627,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				CommandProcessor.ExecuteCommand<object>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				CommandProcessor.ExecuteCommand<object>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -642,8 +642,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<ChestsRewardDef>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<ChestsRewardDef>(commandData);
 			}
 			
 			[SharedCommand("")]
@@ -656,8 +656,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<int>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<int>(commandData);
 			}
 		}
 		public class WarplanesPremiumShop {
@@ -672,8 +672,8 @@ namespace DraviBex.SharedLogicClient {
 					})
 				};
 	
-				byte[] resultData = Serializer.Serialize(commandContainer);
-				return CommandProcessor.ExecuteCommand<bool>(resultData);
+				byte[] commandData = Serializer.Serialize(commandContainer);
+				return CommandProcessor.ExecuteCommand<bool>(commandData);
 			}
 		}
 	}
