@@ -126,8 +126,6 @@ public class PremiumShopData : ScriptableObject
 	[ContextMenu("Print shop data")]
     void PrintShopData()
     {
-        List<PremiumShopItem> allItems = this.allItems;
-
         string shopStr = string.Empty;
         foreach (var item in allItems)
         {

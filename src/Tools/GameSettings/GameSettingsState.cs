@@ -61,9 +61,9 @@ namespace Tools.GameSettings
         {
             public int IntKey { get; private set; }
 
-            public SettingsKeyAttribute(int x)
+            public SettingsKeyAttribute(int intKey)
             {
-                IntKey = x;
+                IntKey = intKey;
             }
         }
     }
