@@ -24,7 +24,7 @@ public class AnalyticsBehaviour : MonoBehaviour
 	public static AnalyticsBehaviour Instance;
 
 	[Header("Enter analytics id here")]
-	public ObscuredString _analyticsId = (ObscuredString)"YOUR_ANALYTICS_PROJECT_ID";
+	public ObscuredString _analyticsId = "YOUR_ANALYTICS_PROJECT_ID";
 
 	void Awake ()
 	{

@@ -108,7 +108,7 @@ public class AssetLoader : MonoBehaviour
 			{
 				// The version comes from the BundleData entries; names not listed use 0.
 				if (isEnableAssetCaching)
-					www = WWW.LoadFromCacheOrDownload(AssetBundleManager.url + elName, bundleElem == null ? 0 : bundleElem.GetVersion());
+					www = WWW.LoadFromCacheOrDownload(AssetBundleManager.url + elName, assetVersion);
 				else
 					www = new WWW(AssetBundleManager.url + elName);
 			}

@@ -19,9 +19,8 @@ public class UnityAdsPartnership : MonoBehaviour {
 
 
 	protected void Initialization() {
-		string gameId = null;
 		// The Android id is always chosen, whatever the platform.
-		gameId = _androidGameId;
+		string gameId = _androidGameId;
 
 		Debug.LogWarning ("[" + GetType() + "] Reached unchecked code in '" + name + "' object", this);
 	}
