@@ -276,8 +276,7 @@ public class GooglePlayLogin : MonoBehaviour
                         // legacy prefs, so the rebuilt profile still starts from the current
                         // state.
                         var sharedLogicLocal = UnityDI.ContainerHolder.Container.Resolve<ISharedLogic>();
-                        var au = sharedLogicLocal.SerializedState;
-                        var userProfileLocal = Serializer.Deserialize<UserProfile>(au);
+                        var userProfileLocal = Serializer.Deserialize<UserProfile>(sharedLogicLocal.SerializedState);
 
                         // Не менять Id пользователя
                         var originalRequestId = _requestQueue.PlayerId;
@@ -463,7 +462,7 @@ public class GooglePlayLogin : MonoBehaviour
                     FacebookId = FacebookId,
                     Forced = true
                 }
-            }, (response1, collection) => { });
+            }, (response, collection) => { });
         LoadCloudData();
     }
 

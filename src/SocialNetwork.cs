@@ -152,11 +152,6 @@ public class SocialNetwork : MonoBehaviour
 	internal string url;
 
 	/// <summary>
-	///     The BN.  
-	/// </summary>    
-	private static Func<KeyValuePair<string, string>, string> bne;
-
-	/// <summary>
 	/// Indicates whether this instance is https.
 	/// </summary>
 	public static bool IsHttps
@@ -283,9 +278,9 @@ public class SocialNetwork : MonoBehaviour
 			yield break;
 		}
 
-		foreach (SocialAPI action in _apis)
+		foreach (SocialAPI api in _apis)
 		{
-			DontDestroyOnLoad(action);
+			DontDestroyOnLoad(api);
 		}
 
 		#region Wait
