@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>The daily rewards panel's interface, from the hangar's owner (start/DailyScene.cs).</summary>
+    /// <summary>The daily rewards panel's interface (start/DailyScene.cs).</summary>
     static partial void DailyRewardsPanel(Transform panel);
 
     /// <summary>The premium menu's packages, special offer and purchases; the daily rewards and ads; the round stats.</summary>

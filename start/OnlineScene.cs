@@ -14,7 +14,7 @@ public static partial class Scenes
     {
         foreach (var level in OnlineLevels)
         {
-            Engine.RegisterScene(level, () => OnlineBattle());
+            Engine.RegisterScene(level, OnlineBattle);
         }
         Engine.RegisterPrefab("ServerItem", ServerItemPrefab);
     }

@@ -19,9 +19,9 @@ namespace Game.Tests
         public AnalyticsTests()
         {
             // A new process starts with the metrics' static state blank: no battle, screen or load time tracked.
-            foreach (var f in typeof(AnalyticsHelpers).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+            foreach (var field in typeof(AnalyticsHelpers).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
             {
-                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
             }
             Console.SetOut(_log);
             Run("frames 3");

@@ -5,8 +5,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The small leftovers: the state machine's messages between a battle and the menu, the battle environment's frame
-    /// counter and cursor lock, and the vendors' demo scripts (orbit camera, example browser, NGUI button driver).
+    /// The state machine's messages between a battle and the menu, and the battle environment's frame counter and
+    /// cursor lock.
     /// </summary>
     public class LeftoverTests : GameHost
     {

@@ -20,7 +20,6 @@ namespace Game.Tests
 
         private static bool Spawned => GameMode.instance != null && GameMode.instance.GlobalPlayer != null;
 
-        /// <summary>Runs frames until the server's answers have come.</summary>
         /// <summary>Once connected (the menu's connection retries every second), the play panel's custom games.</summary>
         private void OpenCustomGames()
         {
