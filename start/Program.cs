@@ -53,7 +53,7 @@ public static class Program
             log4net.Config.BasicConfigurator.Configure(log4netRepository);
         }
         // The Photon server stand-in (port: PHOTON_PORT): this start hosts it unless one already answers there.
-        PhotonStandIn.Server.StartIfNone();
+        PhotonStandIn.Server.StartUnlessAnswering();
         // The asset host stand-in (port: ASSET_HOST_PORT): this start hosts it unless one already answers there.
         AssetHost.AssetHostServer.StartUnlessAnswering();
         AssetBundleManager.baseUrl = "127.0.0.1:" + AssetHost.AssetHostServer.Port + "/";

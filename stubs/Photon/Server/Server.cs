@@ -87,7 +87,7 @@ namespace PhotonStandIn
         }
 
         /// <summary>Starts a server at the setting's port unless one answers there; true when this process hosts it.</summary>
-        public static bool StartIfNone()
+        public static bool StartUnlessAnswering()
         {
             int port = Port;
             if (_running != null && _running._port == port)
