@@ -299,7 +299,7 @@ public class IngameEventItemDetailsScreen : MonoBehaviour
         var inventory = BB_LodoutData.instance.inventory;
 
         var inventoryItem = inventory.GetPlayerItem(id);
-        if(inventoryItem != null) lvl = (int)inventoryItem.level;
+        if(inventoryItem != null) lvl = inventoryItem.level;
 
         return lvl;
     }

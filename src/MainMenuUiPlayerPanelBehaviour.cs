@@ -87,7 +87,7 @@ public class MainMenuUiPlayerPanelBehaviour : MainMenuUiPanelBase
          // Slider fills with the fraction of the current level done: (exp - start) / (next -
          // start), e.g. exp 150, start 100, next 200 gives 0.5. The next level index is clamped to
          // the max rank, where next equals start; there the divisor is kept at 1 and the bar is full.
-         _playerExpirienceSlider.value = 1f / Mathf.Max(1, player.GetRankExpiriences(Mathf.Clamp(level + 1, level, player.GetRankExpiriencesMax())) - player.GetRankExpiriences(level)) * ((int)currency - (float)player.GetRankExpiriences(level)); //exrpiriences in one level
+         _playerExpirienceSlider.value = 1f / Mathf.Max(1, player.GetRankExpiriences(Mathf.Clamp(level + 1, level, player.GetRankExpiriencesMax())) - player.GetRankExpiriences(level)) * (currency - (float)player.GetRankExpiriences(level)); //exrpiriences in one level
 
     }
     

@@ -274,7 +274,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
 				CurrencyCost earnedCostForCurrency = RewardTracker.instance.earnedCurrency.Find(x => x.Type == currency.Type);
 				if (earnedCostForCurrency != null) 
 				{
-					currency.RealValue = (int)earnedCostForCurrency.Cost;
+					currency.RealValue = earnedCostForCurrency.Cost;
 				}
 			}
 		}
@@ -291,7 +291,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
                 CurrencyCost earnedCostForCurrency = RewardTracker.instance.earnedCurrency.Find(x => x.Type == currency.Type);
                 if (earnedCostForCurrency != null)
                 {
-                    currency.RealValue = (int)earnedCostForCurrency.Cost * 2;
+                    currency.RealValue = earnedCostForCurrency.Cost * 2;
                 }
             }
         }
@@ -299,7 +299,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
 		CurrencyCost expirienceCurrency = RewardTracker.instance.earnedCurrency.Find(x => x.Type == CurrencyType.EXPIRIENSE);
 		if (expirienceCurrency != null)
 		{
-			_earnedExpiriences = (int)expirienceCurrency.Cost;
+			_earnedExpiriences = expirienceCurrency.Cost;
 		}
 		
 
@@ -410,11 +410,11 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
 					if (_cost.Type == CurrencyType.LEVEL)
 					{
                         CurrencyCost softCost = currencyOffer.GetCostByType(CurrencyType.COIN);
-                        if (softCost != null && (int)softCost.Cost > 0)
+                        if (softCost != null && softCost.Cost > 0)
                         {
                             break;
                         }
-                        else if ((int)_cost.Cost == level)
+                        else if (_cost.Cost == level)
 						{
 							itemsInLastCategory.Add(_item.GetComponentSafe<BB_Item>());
 						}
@@ -563,7 +563,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
         CurrencyCost coinCurrency = RewardTracker.instance.earnedCurrency.Find(x => x.Type == CurrencyType.RC);
         // Premium doubles coin reward (RC type). Nothing tracked gives 0.
         int bonus = premiumSubscription.IsActive ? 2 : 1;
-        return coinCurrency != null ? (int)coinCurrency.Cost * bonus : 0;
+        return coinCurrency != null ? coinCurrency.Cost * bonus : 0;
     }
 
     private void UpdateEventRewardItems(List<CurrencyUiView> items, bool isAnyEventActive)
@@ -584,7 +584,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
     private void UpdateRadeRewardWidget()
     {
         // RAD widgets appear only when a positive RAD amount was earned.
-        var rad = RewardTracker.instance?.earnedCurrency?.Find(x => x.Type == CurrencyType.RAD && (int)x.Cost > 0);
+        var rad = RewardTracker.instance?.earnedCurrency?.Find(x => x.Type == CurrencyType.RAD && x.Cost > 0);
         var isActive = rad != null;
 
         var view = _currencyViews.Find(x => x.Type == CurrencyType.RAD);

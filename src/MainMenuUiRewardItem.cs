@@ -52,7 +52,7 @@ public class MainMenuUiRewardItem : MonoBehaviour
         }
         if (_name != null)
         {
-            _name.text = ScriptLocalization.Get(item.GetName()) + (item.DisplayMultiplayer() && (int)item.GetRewardLevel() > 0 ? " (" + item.GetRewardLevel() + " lvl)" : string.Empty);
+            _name.text = ScriptLocalization.Get(item.GetName()) + (item.DisplayMultiplayer() && item.GetRewardLevel() > 0 ? " (" + item.GetRewardLevel() + " lvl)" : string.Empty);
         }
         if (_count != null)
         {

@@ -87,7 +87,7 @@ public class SkillItemUI : MonoBehaviour
     void UpdateLevel()
     {
         if (SkillLevelConroller != null)
-            SkillLevelConroller.Level = (int)SkillReference.Level;
+            SkillLevelConroller.Level = SkillReference.Level;
     }
 
     public void Select()

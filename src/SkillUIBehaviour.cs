@@ -125,7 +125,7 @@ public class SkillUIBehaviour : MonoBehaviour
         SkillBase skillReference = SelectedSkill.GetSkillReference();
         if (!skillReference.CanIncreseNextLevel())
             return false;
-        if (((int)skillReference._cost > (int)_skillCollector.SkillPoints))
+        if (skillReference._cost > _skillCollector.SkillPoints)
             return false;
         
         return true;
@@ -138,7 +138,7 @@ public class SkillUIBehaviour : MonoBehaviour
         SkillBase skillReference = SelectedSkill.GetSkillReference();
         // Points are taken before the level is raised, and the UI is refreshed only through
         // OnIncreseCompleted or OnIncreseFailed.
-        _skillCollector.SellPonts((int)skillReference._cost);
+        _skillCollector.SellPonts(skillReference._cost);
         
         if (SelectedSkill != null)
         {
