@@ -38,7 +38,6 @@ public class IconReplacer : MonoBehaviour {
 
 	private Sprite LoadSprite(string path)
 	{
-		var sprite = Resources.Load<Sprite>(path);
-		return sprite;
+		return Resources.Load<Sprite>(path);
 	}
 }

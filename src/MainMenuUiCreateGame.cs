@@ -28,10 +28,6 @@ public class MainMenuUiCreateGame : MainMenuUiPanelBase {
     public Toggle _tournamentOptionToggle;
     public Image MapIcon;
 
-    public MainMenuUiCreateGame()
-    {
-    }
-
     void Awake()
     {
         _uiStateBehaviour = FindObjectOfType<MainMenuUiState>();

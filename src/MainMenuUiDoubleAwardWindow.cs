@@ -16,7 +16,6 @@ public class MainMenuUiDoubleAwardWindow : MonoBehaviour
     /// </summary>
     public void OnCallDoubleAward()
     {
-        var adsMediation = FindObjectOfType<AdsMediationBehaviour>();
         UnityAdsController.Instance.ShowAd(UnityAdsController.Placements.RewardedVideo, DoubleAward);
         _doubleButton.interactable = false;
     }

@@ -136,7 +136,6 @@ public class MainMenuUiSpecialOfferBehaviour : MonoBehaviour
         foreach (var ammo in _package.Items)
         {
             var element = CreateElement();
-            var ammunition = ammo.GetComponentSafe<VehWeapon>();
             element._nameText.text = ammo.GetDisplayName();
             element._nameText.color = ammo._unique == ItemUniqueType.UNIQUE ? Color.magenta : Color.white;
             element._icon.sprite = ammo.GetIcon();
