@@ -85,7 +85,7 @@ using UnityEngine;
 		{
 			base.GenerateScrollView();
 
-			int blockedCount = 0;
+			int unlockedCount = 0;
 
 			foreach (var shipItem in _itemsByCategoriy)
 			{
@@ -126,7 +126,7 @@ using UnityEngine;
 					scrollViewItem._icon.color = Color.black;
 
 				if (isUnlocked)
-					blockedCount++;
+					unlockedCount++;
 
 
 				go.transform.SetParent(_ContentTransform, false);
@@ -135,7 +135,7 @@ using UnityEngine;
 			}
 
 			// Count label in the form "- counted / shown".
-			_countText.text = "- " + blockedCount.ToString() + " / " + _scrollViewItems.Count.ToString();
+			_countText.text = "- " + unlockedCount.ToString() + " / " + _scrollViewItems.Count.ToString();
 
 			// Marking the equipped item runs after all entries exist, because it searches
 			// _scrollViewItems.
@@ -162,9 +162,9 @@ using UnityEngine;
 		/// </summary>
 		public void SelectFromUsingCategory()
 		{
-			GameObject gameObject = BB_LodoutData.instance.GetEquippedItemByClass(SortCategory);
+			GameObject equippedItem = BB_LodoutData.instance.GetEquippedItemByClass(SortCategory);
 
-			if (gameObject == null)
+			if (equippedItem == null)
 				return;
 
 			foreach (MainMenuUiScrollViewItem scrollviewItem in _scrollViewItems)
@@ -173,7 +173,7 @@ using UnityEngine;
 
 				if (item != null)
 				{
-					if (item.Ship.itemId == gameObject.GetComponentSafe<BB_Item>().itemId)
+					if (item.Ship.itemId == equippedItem.GetComponentSafe<BB_Item>().itemId)
 					{
 						_selectedWeaponShopScrollItem = item;
 

@@ -52,9 +52,9 @@ public class MainMenuUiPackagesBanner : MonoBehaviour
 		    return;
 
 	    // GetTimer is treated as seconds; e.g. 3725 gives 1 h 2 min 5 s.
-	    var days = new TimeSpan(0, 0, 0 , _dayTimer.GetTimer());
+	    var timeStamp = new TimeSpan(0, 0, 0 , _dayTimer.GetTimer());
         // Unlimited packages show a fixed placeholder instead of a countdown.
-        _packageTimerText.text = _package.IsUnlimited ? "--:--:--" : Utilities.TimeStampToTimeString(days);
+        _packageTimerText.text = _package.IsUnlimited ? "--:--:--" : Utilities.TimeStampToTimeString(timeStamp);
 	}
 
     public void OnPackageClick()

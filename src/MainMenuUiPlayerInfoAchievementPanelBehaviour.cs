@@ -77,8 +77,8 @@ public class MainMenuUiPlayerInfoAchievementPanelBehaviour : MainMenuUiScrollVie
             // Each clone comes from the inactive template that base.Awake hid, so it has to be
             // activated explicitly.
             var go = Instantiate(_scrollViewItem.gameObject, transform.position, transform.rotation);
-            var weaponShopItem = go.GetComponentSafe<AchievementUiItem>();
-            weaponShopItem.Referense = item;
+            var achievementItem = go.GetComponentSafe<AchievementUiItem>();
+            achievementItem.Referense = item;
             // worldPositionStays is false so the item takes the content's layout rather than
             // keeping the template's world position.
             go.transform.SetParent(_ContentTransform, false);
