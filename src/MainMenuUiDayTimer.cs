@@ -29,10 +29,10 @@ public class MainMenuUiDayTimer : MonoBehaviour
 
         if ( ObscuredPrefs.HasKey(PLAYER_TIMER_TIMESTAMP_DESC) )
         {
-            string _finishedTimestamp = ObscuredPrefs.GetString(PLAYER_TIMER_TIMESTAMP_DESC);
+            string savedTimestamp = ObscuredPrefs.GetString(PLAYER_TIMER_TIMESTAMP_DESC);
             // This must use the same invariant culture as the saved string, or parsing breaks
             // under other locales.
-            FirstDayBeginTimestamp = DateTime.Parse(_finishedTimestamp, CultureInfo.InvariantCulture);
+            FirstDayBeginTimestamp = DateTime.Parse(savedTimestamp, CultureInfo.InvariantCulture);
         }
         else
         {

@@ -247,9 +247,9 @@ public class MainMenuUiMainPanelBehaviour : MainMenuUiPanelBase
         Application.OpenURL(URL);
     }
 
-    public void SetChatAlertVisible(bool b)
+    public void SetChatAlertVisible(bool visible)
     {
-        ChatAlertIcon.SetActive(b);
+        ChatAlertIcon.SetActive(visible);
     }
 
     public void OnRaidStorePressed()

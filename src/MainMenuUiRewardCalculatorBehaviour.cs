@@ -489,8 +489,8 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
         // two seconds regardless of its size.
         _earnedExpiriencesSmoothValue = (int)Mathf.MoveTowards(_earnedExpiriencesSmoothValue, TotalRewardedExpiriences, Time.deltaTime * TotalRewardedExpiriences * 0.5f);
 
-        float _getSliderValueFromExpiriences = GetSliderValueFromExpiriences(TotalRewardedExpiriences, Level);
-        _expirincesEarnedSlider.value = Mathf.MoveTowards(_expirincesEarnedSlider.value, _getSliderValueFromExpiriences, Time.deltaTime * _getSliderValueFromExpiriences * 0.5f);
+        float earnedSliderValue = GetSliderValueFromExpiriences(TotalRewardedExpiriences, Level);
+        _expirincesEarnedSlider.value = Mathf.MoveTowards(_expirincesEarnedSlider.value, earnedSliderValue, Time.deltaTime * earnedSliderValue * 0.5f);
 
         // Levels up once per frame while the bar is full and the total still exceeds this level's
         // cap. Because Level changes, the next frame recomputes the bar fraction for the new

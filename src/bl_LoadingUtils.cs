@@ -7,11 +7,11 @@ public static class bl_LoadingUtils
     /// </summary>
     public static bl_LoadingEffect GetLoading(int id)
     {
-        bl_LoadingEffect[] l = Object.FindObjectsOfType<bl_LoadingEffect>();
-        foreach(bl_LoadingEffect i in l)
+        bl_LoadingEffect[] loadings = Object.FindObjectsOfType<bl_LoadingEffect>();
+        foreach(bl_LoadingEffect loading in loadings)
         {
             // The first match wins. Inactive objects are not searched.
-            if (i.ID == id) return i;
+            if (loading.ID == id) return loading;
         }
         // If nothing matches, this warns and returns null.
         Debug.LogWarning(string.Format("Loading with ID: {0} doesn't exist in this scene.", id));
