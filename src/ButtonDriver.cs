@@ -26,7 +26,7 @@ public class ButtonDriver : MonoBehaviour
 	
 	void OnClick () 
 	{
-		if((_sendTo != null))
+		if(_sendTo != null)
 		{
 			// An empty message skips SendMessage; a null one does not match string.Empty and still
 			// reaches the call.

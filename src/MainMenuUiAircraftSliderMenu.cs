@@ -90,7 +90,7 @@ using UnityEngine;
 			foreach (var shipItem in _itemsByCategoriy)
 			{
 				bool allow = (
-					(shipItem) != null &&
+					shipItem != null &&
 					!shipItem.gameObject.activeInHierarchy &&
 					ItemAllowed(shipItem) &&
 					shipItem._itemClass == SortCategory);

@@ -66,7 +66,7 @@ public class MainMenuUiCreateGame : MainMenuUiPanelBase {
                 GameMapButton.Content.Add(new ArrowButtonContent()
                 {
                     Name = levelItem._levelName,
-                    DisplayName = (levelItem.LocalizedName)
+                    DisplayName = levelItem.LocalizedName
                 });
             }
         }

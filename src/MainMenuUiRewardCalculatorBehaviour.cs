@@ -504,7 +504,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
 
         // After any level-up the old-experience bar stays at zero, since the previous experience
         // belongs to a lower level.
-        _expiriencesSlider.value = (_levelEarned) ? 0f : Mathf.MoveTowards(_expiriencesSlider.value, GetSliderValueFromExpiriences(_lastExpiriences, Level), Time.deltaTime);
+        _expiriencesSlider.value = _levelEarned ? 0f : Mathf.MoveTowards(_expiriencesSlider.value, GetSliderValueFromExpiriences(_lastExpiriences, Level), Time.deltaTime);
 
         if (_earnedExpiriencesText.gameObject.activeInHierarchy)
         {

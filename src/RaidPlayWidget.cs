@@ -122,7 +122,7 @@ public class RaidPlayWidget : MainMenuUiPlayGameItem
 
             // Bar = 1 - remaining HP / full HP for this level. For example, with a stabHp of 1000,
             // a multiplier of 2 and 500 HP left, the bar is at 0.75.
-            _progressSlider.value = (1f - (_raidModule.raidStabHp.Value / (HQRaidData.instance.GetWaveData(raidLvl).stabHp * HQRaidData.instance.GetHpMult(raidLvl))));
+            _progressSlider.value = 1f - (_raidModule.raidStabHp.Value / (HQRaidData.instance.GetWaveData(raidLvl).stabHp * HQRaidData.instance.GetHpMult(raidLvl)));
             return;
         }
 

@@ -54,7 +54,7 @@ public class bl_LEExampleManager : MonoBehaviour
 
 
         //Instantiate the next prefab in the list.
-        CurrentObj = Instantiate(AllPrefabs[current]) as GameObject;
+        CurrentObj = Instantiate(AllPrefabs[current]);
         // false keeps the prefab's local layout instead of its world position.
         CurrentObj.transform.SetParent(Panel, false);//Set the instanced prefab in to the panel
         // Every prefab needs a RectTransform for this reset.
