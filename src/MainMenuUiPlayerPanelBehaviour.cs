@@ -38,11 +38,11 @@ public class MainMenuUiPlayerPanelBehaviour : MainMenuUiPanelBase
         {
             if (_rankSprite == null || _rankSpriteLevel != GetLevel())
             {
-                var Pinfo = BB_PlayerInfo.instance;
+                var playerInfo = BB_PlayerInfo.instance;
                 // Level is clamped to at least 1 before the icon lookup. The sprite is cached for
                 // its level and looked up again after a level change.
                 _rankSpriteLevel = GetLevel();
-                _rankSprite = Pinfo.GetRankIconSprite(Mathf.Clamp(GetLevel(), 1, int.MaxValue));
+                _rankSprite = playerInfo.GetRankIconSprite(Mathf.Clamp(GetLevel(), 1, int.MaxValue));
             }
             return _rankSprite;
         }

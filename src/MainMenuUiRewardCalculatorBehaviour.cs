@@ -398,7 +398,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
 	/// </summary>
 	void WhatIsNewsOnThisLevel(int level)
 	{
-		List<BB_Item> itemsInLastCategory = new List<BB_Item>();
+		List<BB_Item> unlockedItems = new List<BB_Item>();
 		foreach (var _item in BB_LodoutData.instance.Items)
 		{
             CurrencyOffer currencyOffer = _item.GetComponentSafe<CurrencyOffer>();
@@ -416,7 +416,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
                         }
                         else if (_cost.Cost == level)
 						{
-							itemsInLastCategory.Add(_item.GetComponentSafe<BB_Item>());
+							unlockedItems.Add(_item.GetComponentSafe<BB_Item>());
 						}
 					}
 
@@ -424,7 +424,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
 			}
 		}
 		
-		foreach (var item in itemsInLastCategory)
+		foreach (var item in unlockedItems)
 		{
 			_messages.Add(new RewardMessage(ScriptLocalization.Get("Unlocked Item"), item.GetDisplayName(), item.GetIcon()));
 		}
