@@ -28,10 +28,6 @@ public class MainMenuUiCreateGame : MainMenuUiPanelBase {
     public Toggle _tournamentOptionToggle;
     public Image MapIcon;
 
-    public MainMenuUiCreateGame()
-    {
-    }
-
     void Awake()
     {
         _uiStateBehaviour = FindObjectOfType<MainMenuUiState>();
@@ -70,7 +66,7 @@ public class MainMenuUiCreateGame : MainMenuUiPanelBase {
                 GameMapButton.Content.Add(new ArrowButtonContent()
                 {
                     Name = levelItem._levelName,
-                    DisplayName = (levelItem.LocalizedName)
+                    DisplayName = levelItem.LocalizedName
                 });
             }
         }

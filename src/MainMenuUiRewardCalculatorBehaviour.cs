@@ -274,7 +274,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
 				CurrencyCost earnedCostForCurrency = RewardTracker.instance.earnedCurrency.Find(x => x.Type == currency.Type);
 				if (earnedCostForCurrency != null) 
 				{
-					currency.RealValue = (int)earnedCostForCurrency.Cost;
+					currency.RealValue = earnedCostForCurrency.Cost;
 				}
 			}
 		}
@@ -291,7 +291,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
                 CurrencyCost earnedCostForCurrency = RewardTracker.instance.earnedCurrency.Find(x => x.Type == currency.Type);
                 if (earnedCostForCurrency != null)
                 {
-                    currency.RealValue = (int)earnedCostForCurrency.Cost * 2;
+                    currency.RealValue = earnedCostForCurrency.Cost * 2;
                 }
             }
         }
@@ -299,7 +299,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
 		CurrencyCost expirienceCurrency = RewardTracker.instance.earnedCurrency.Find(x => x.Type == CurrencyType.EXPIRIENSE);
 		if (expirienceCurrency != null)
 		{
-			_earnedExpiriences = (int)expirienceCurrency.Cost;
+			_earnedExpiriences = expirienceCurrency.Cost;
 		}
 		
 
@@ -398,7 +398,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
 	/// </summary>
 	void WhatIsNewsOnThisLevel(int level)
 	{
-		List<BB_Item> itemsInLastCategory = new List<BB_Item>();
+		List<BB_Item> unlockedItems = new List<BB_Item>();
 		foreach (var _item in BB_LodoutData.instance.Items)
 		{
             CurrencyOffer currencyOffer = _item.GetComponentSafe<CurrencyOffer>();
@@ -410,13 +410,13 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
 					if (_cost.Type == CurrencyType.LEVEL)
 					{
                         CurrencyCost softCost = currencyOffer.GetCostByType(CurrencyType.COIN);
-                        if (softCost != null && (int)softCost.Cost > 0)
+                        if (softCost != null && softCost.Cost > 0)
                         {
                             break;
                         }
-                        else if ((int)_cost.Cost == level)
+                        else if (_cost.Cost == level)
 						{
-							itemsInLastCategory.Add(_item.GetComponentSafe<BB_Item>());
+							unlockedItems.Add(_item.GetComponentSafe<BB_Item>());
 						}
 					}
 
@@ -424,7 +424,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
 			}
 		}
 		
-		foreach (var item in itemsInLastCategory)
+		foreach (var item in unlockedItems)
 		{
 			_messages.Add(new RewardMessage(ScriptLocalization.Get("Unlocked Item"), item.GetDisplayName(), item.GetIcon()));
 		}
@@ -489,8 +489,8 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
         // two seconds regardless of its size.
         _earnedExpiriencesSmoothValue = (int)Mathf.MoveTowards(_earnedExpiriencesSmoothValue, TotalRewardedExpiriences, Time.deltaTime * TotalRewardedExpiriences * 0.5f);
 
-        float _getSliderValueFromExpiriences = GetSliderValueFromExpiriences(TotalRewardedExpiriences, Level);
-        _expirincesEarnedSlider.value = Mathf.MoveTowards(_expirincesEarnedSlider.value, _getSliderValueFromExpiriences, Time.deltaTime * _getSliderValueFromExpiriences * 0.5f);
+        float earnedSliderValue = GetSliderValueFromExpiriences(TotalRewardedExpiriences, Level);
+        _expirincesEarnedSlider.value = Mathf.MoveTowards(_expirincesEarnedSlider.value, earnedSliderValue, Time.deltaTime * earnedSliderValue * 0.5f);
 
         // Levels up once per frame while the bar is full and the total still exceeds this level's
         // cap. Because Level changes, the next frame recomputes the bar fraction for the new
@@ -504,7 +504,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
 
         // After any level-up the old-experience bar stays at zero, since the previous experience
         // belongs to a lower level.
-        _expiriencesSlider.value = (_levelEarned) ? 0f : Mathf.MoveTowards(_expiriencesSlider.value, GetSliderValueFromExpiriences(_lastExpiriences, Level), Time.deltaTime);
+        _expiriencesSlider.value = _levelEarned ? 0f : Mathf.MoveTowards(_expiriencesSlider.value, GetSliderValueFromExpiriences(_lastExpiriences, Level), Time.deltaTime);
 
         if (_earnedExpiriencesText.gameObject.activeInHierarchy)
         {
@@ -563,7 +563,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
         CurrencyCost coinCurrency = RewardTracker.instance.earnedCurrency.Find(x => x.Type == CurrencyType.RC);
         // Premium doubles coin reward (RC type). Nothing tracked gives 0.
         int bonus = premiumSubscription.IsActive ? 2 : 1;
-        return coinCurrency != null ? (int)coinCurrency.Cost * bonus : 0;
+        return coinCurrency != null ? coinCurrency.Cost * bonus : 0;
     }
 
     private void UpdateEventRewardItems(List<CurrencyUiView> items, bool isAnyEventActive)
@@ -584,7 +584,7 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
     private void UpdateRadeRewardWidget()
     {
         // RAD widgets appear only when a positive RAD amount was earned.
-        var rad = RewardTracker.instance?.earnedCurrency?.Find(x => x.Type == CurrencyType.RAD && (int)x.Cost > 0);
+        var rad = RewardTracker.instance?.earnedCurrency?.Find(x => x.Type == CurrencyType.RAD && x.Cost > 0);
         var isActive = rad != null;
 
         var view = _currencyViews.Find(x => x.Type == CurrencyType.RAD);
