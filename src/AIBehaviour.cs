@@ -100,7 +100,7 @@ public abstract class AritifitialInteligence : MonoBehaviour
         {
             if (_navMesh == null)
             {
-                _navMesh = _navMesh = SafeGetComponent.GetComponentSafe<NavMeshAgent>(gameObject); ;
+                _navMesh = SafeGetComponent.GetComponentSafe<NavMeshAgent>(gameObject);
             }
             return _navMesh;
         }

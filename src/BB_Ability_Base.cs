@@ -43,14 +43,14 @@ public abstract class BB_Ability_Base : MonoBehaviour
 			_abSfx.transform.parent = transform;
 		}
 
-		if (_abSound != null && _abVehicle._isGlobalPlayer && _abSound != null)
+		if (_abSound != null && _abVehicle._isGlobalPlayer)
 			BB_AudioSys.instance.Play(_abSound, Camera.main.transform, .3f);
 		
 		if(_abWeapon != null)
 		{
 			// The spawned weapon reloads once per ability duration and reports its shots to the
 			// vehicle's special-ability handler.
-			GameObject _w = (GameObject)Instantiate(_abWeapon, transform.position, transform.rotation);
+			GameObject _w = Instantiate(_abWeapon, transform.position, transform.rotation);
 			
 			_abWpn = _w.GetComponentSafe<VehWeapon>();
 			_abWpn.Vehicle = _abVehicle;

@@ -63,8 +63,8 @@ public class HudSystemController : MonoBehaviour
             return;
         }
 
-        var isDead = (_vehicle).Vehicle_GetDeathStatus();
-        var isLand = (_vehicle).GetLandingProcess();
+        var isDead = _vehicle.Vehicle_GetDeathStatus();
+        var isLand = _vehicle.GetLandingProcess();
 
         bool isShow = !(isDead || isLand);
         // SetActive is called only on a change, not every frame.
@@ -82,7 +82,7 @@ public class HudSystemController : MonoBehaviour
         if (_missileHighlighter != null)
         {
             // Highlights only when a target is locked and slot 1 reads at least 1.0.
-            bool state = ((_vehicle).AnyTargetLocked() && (_vehicle).Vehicle_GetSecondaryReloading(1) >= 1.0f);
+            bool state = (_vehicle.AnyTargetLocked() && _vehicle.Vehicle_GetSecondaryReloading(1) >= 1.0f);
             _missileHighlighter.State = state;
         }
     }

@@ -42,7 +42,7 @@ public class MissionArmyBattle : MissionBase
         _way1.OnAllPathReachedEvent = this.OnWayReachedEvent;
 
         _returnWay.HideAllWaypoints();
-        while (!this.PlayerIsReady()) { yield return null; };
+        while (!this.PlayerIsReady()) { yield return null; }
 
         Debug.Log("Start mission");
 

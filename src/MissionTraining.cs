@@ -83,7 +83,7 @@ public class MissionTraining : MissionBase
         _way1.OnAllPathReachedEvent = this.OnWayReachedEvent;
 
         _returnWay.HideAllWaypoints();
-        while (!this.PlayerIsReady()) { yield return null; };
+        while (!this.PlayerIsReady()) { yield return null; }
 
         GameStatistics.OnTutorialStep(2);
 

@@ -11,7 +11,7 @@ public class StabTurretArtifitialIntelligence : TurretAritifitialInteligence
     /// </summary>
     protected override void SetupWeapon()
     {
-        GameObject weapon = GameObject.Instantiate((_weapon as Component).gameObject, transform.position, transform.rotation) as GameObject;
+        GameObject weapon = GameObject.Instantiate(_weapon.gameObject, transform.position, transform.rotation);
         if (weapon == null) { Debug.LogError("Not instantiated");  return; }
         weapon.transform.parent = _turretGun;
         this.InitializeWeapon(SafeGetComponent.GetComponentSafe<VehWeapon>(weapon));

@@ -49,7 +49,7 @@ public class TurretAritifitialInteligence : MonoBehaviour
     {
         // _weapon is used here as a prefab. InitializeWeapon then points the field at this child
         // copy, so every later call works on the copy.
-        GameObject obj = (GameObject)Instantiate(_weapon.gameObject, transform.position, transform.rotation);
+        GameObject obj = Instantiate(_weapon.gameObject, transform.position, transform.rotation);
         if (obj == null)
         {
             Debug.LogError("Not instantiated");
@@ -183,7 +183,7 @@ public class TurretAritifitialInteligence : MonoBehaviour
 
         if (_deathEffect != null)
         {
-            GameObject obj = (GameObject)Instantiate(_deathEffect.gameObject, transform.position, transform.rotation);
+            Instantiate(_deathEffect.gameObject, transform.position, transform.rotation);
         }
         if (_myTargetable != null)
         {

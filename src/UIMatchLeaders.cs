@@ -36,13 +36,13 @@ public class UIMatchLeaders : MonoBehaviour
 		{
 			case (GameMode.Mode.DEATH_MATCH):
 			{
-				Leader = (GameObject)Instantiate(UILeadersPrefab, Vector3.zero, Quaternion.identity);
+				Leader = Instantiate(UILeadersPrefab, Vector3.zero, Quaternion.identity);
 				Leader.transform.parent = UILeadersGrid.gameObject.transform;
 			}
 			break;
 			case (GameMode.Mode.TEAM_DEATH_MATCH):
 			{
-				Leader = (GameObject)Instantiate(UITDMLeadersPrefab, Vector3.zero, Quaternion.identity); 
+				Leader = Instantiate(UITDMLeadersPrefab, Vector3.zero, Quaternion.identity); 
 				// Team is used as an index into the team grids and must be within their bounds.
 				Leader.transform.parent = UITDMLeadersGrid[team].gameObject.transform; 
 			}	

@@ -640,7 +640,7 @@ public class WeapBullet : MonoBehaviour
         if (this.Vehicle != null && targetable == null)
         {
             var vehicleTarget = this.Vehicle._vehicleTarget;
-            targetable = vehicleTarget != null ? (Targetable) vehicleTarget.GetComponent<Targetable>() : null;
+            targetable = vehicleTarget != null ? vehicleTarget.GetComponent<Targetable>() : null;
         }
         if(targetable != null)
             this.target = targetable.transform;
@@ -751,7 +751,7 @@ public class WeapBullet : MonoBehaviour
         for (int i = 0; i < SpewerCount; i++)
         {
 
-            var productInstance = string.IsNullOrEmpty(productBullet.id) ? null : ModernWarplanes.ObjectPool.ObjectsPoolsManager.instance?.bullets?.Get(productBullet.id) ;
+            var productInstance = string.IsNullOrEmpty(productBullet.id) ? null : ModernWarplanes.ObjectPool.ObjectsPoolsManager.instance?.bullets?.Get(productBullet.id);
             if (productInstance == null)
             {
                 productInstance = Instantiate(productBullet, transform.position, transform.rotation);

@@ -257,7 +257,7 @@ public class bl_HudManager : MonoBehaviour
 		if(_hudsPool.Count == 0)
 		{
 			hud = new HudWidget();
-			hud.hud = (HudMark)Instantiate(_hudMark,  transform);
+			hud.hud = Instantiate(_hudMark, transform);
 			hud.hud.SetFontSize(20);
 		}
 		else
