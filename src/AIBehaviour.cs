@@ -361,9 +361,7 @@ public abstract class AritifitialInteligence : MonoBehaviour
             heightError = _scene.SceneHeightError;
         }
 
-        Vector3 result = new Vector3(x, y + heightError, z);
-
-        return result;
+        return new Vector3(x, y + heightError, z);
     }
 
     #region ObstacleAvoidance

@@ -89,9 +89,7 @@ public class AimingControl : MonoBehaviour
 
         // 1 + (input/base)^2: with base 30, an input of 30 doubles and 15 gives 1.25×. Small
         // inputs stay close to 1×.
-        float result = 1 + Mathf.Pow(normalizedInput, exponent);
-
-        return result;
+        return 1 + Mathf.Pow(normalizedInput, exponent);
     }
 
     private bool NeedToHorizont()
@@ -241,7 +239,7 @@ public class InputHandler : MonoBehaviour
         Movement = _left.ControlValue;
         Aiming = _right.ControlValue;
         // Sensitivity scales the aiming output and has no effect on movement.
-        Aiming *= _aimingSensivity * 1f;
+        Aiming *= _aimingSensivity;
         
         
         if (_vehice != null)

@@ -87,8 +87,7 @@ public class AircraftAritifitialInteligence : AritifitialInteligence
 		if (!_useAbilities || _vehicle._alertDetector == null)
 			return;
 
-		bool _isDetection = _vehicle._alertDetector.HasAlert ();
-		_vehicle._controlAbilityUse = _isDetection;
+		_vehicle._controlAbilityUse = _vehicle._alertDetector.HasAlert ();
 	}
 
 	public override void OnAssigmentCompleted (AritifitialInteligenceAssigment assigment)

@@ -251,7 +251,7 @@ public class GameModeSurvival : GameModeBase
 			// If no boat fits the power cap, an enemy from the other pool is used instead.
 			if (isBoat && _rndShip == null)
 			{
-				_rndShip = GetEnemyNearWavePower(possiblePower, isBoat ? false : true);
+				_rndShip = GetEnemyNearWavePower(possiblePower, !isBoat);
 			}
 			
 			GameObject responsedEnemy = Instantiate(_rndShip.EnemyGameObject.gameObject);
@@ -292,11 +292,6 @@ public class GameModeSurvival : GameModeBase
 					// Throwing ends the coroutine, so the rest of this wave isn't spawned, this
 					// enemy isn't added to _targets and _waveStarted stays set: no later wave starts.
 					throw new System.NullReferenceException($"Spawn point is not founded for! {responsedEnemyAI.name}");
-				}
-
-				if (responsedEnemyAI.GetType() == typeof(BoatAritifitialInteligence))
-				{
-					var _bai = responsedEnemyAI.GetComponentSafe<BoatAritifitialInteligence>();
 				}
             }
 			

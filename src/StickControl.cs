@@ -215,9 +215,7 @@ public class StickControl : MonoBehaviour
 
         controlValue = Vector2.ClampMagnitude(controlValue, _absoluteMaxStickTravel);
 
-        Vector2 coef = controlValue / _absoluteMaxStickTravel;
-        
-        return coef;
+        return controlValue / _absoluteMaxStickTravel;
     }
 
     private void DrawStick()

@@ -84,26 +84,22 @@ public class TurretAritifitialInteligence : MonoBehaviour
 
     protected virtual void UpdateFire()
     {
-        bool la_canFire = false;
-
         VehicelTargetibles vt = GetPrimaryTarget();
-        la_canFire = (vt != null && vt.target != null && _turretOnTarget);
-        if (la_canFire && _owner != null)
+        bool canFire = (vt != null && vt.target != null && _turretOnTarget);
+        if (canFire && _owner != null)
         {
             float dist = (vt.target.transform.position - transform.position).sqrMagnitude;
             // Squared distances avoid a square root. For example, a reach radius of 50 gives a
             // limit of 2500.
             if (dist > (_owner._attackTargetReachRadius * _owner._attackTargetReachRadius))
             {
-                la_canFire = false;
+                canFire = false;
             }
         }
 
-        bool isFire = la_canFire;
-
         // Called every frame, including with false, so the weapon gets told to stop as well as to
         // start.
-        _weapon.Weapon_Fire(isFire, CurrentTargetList, _firePoint);
+        _weapon.Weapon_Fire(canFire, CurrentTargetList, _firePoint);
     }
 
     protected virtual void Update()
@@ -142,7 +138,7 @@ public class TurretAritifitialInteligence : MonoBehaviour
 
             // eulerAngles.y lies in 0..360; the flag is set only when it is within 10 of 0 on
             // either side.
-            _turretOnTarget = (Mathf.Abs(Mathf.DeltaAngle(0f, qStarboardAngle.eulerAngles.y)) <= 10) ? true : false;
+            _turretOnTarget = Mathf.Abs(Mathf.DeltaAngle(0f, qStarboardAngle.eulerAngles.y)) <= 10;
         }
     }
 

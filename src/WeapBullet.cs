@@ -195,8 +195,7 @@ public class WeapBullet : MonoBehaviour
         {
             var distance = Vector3.Distance(transform.position, targetingVehicle.transform.position);
             var time = distance / this._bulletSpeed;
-            var movePosition = targetingVehicle.transform.position + targetingVehicle.GetRealVelocity() * time;
-            targetPosition = movePosition;
+            targetPosition = targetingVehicle.transform.position + targetingVehicle.GetRealVelocity() * time;
         }
 
         transform.LookAt(targetPosition);
