@@ -97,12 +97,12 @@ public class AircraftAritifitialInteligence : AritifitialInteligence
 		   || assigment.GetType().Equals(typeof(AritifitialInteligenceAssigmentAvoid))) 
 		{
 			// A target destroyed since the last search is skipped: attacking it would end at once and recurse.
-			VehicelTargetibles _tt = _targetiblesList.FirstOrDefault (t => t.target != null);
-			if (_tt != null)
+			VehicelTargetibles nextTarget = _targetiblesList.FirstOrDefault (t => t.target != null);
+			if (nextTarget != null)
 			{
 				// After an attack or avoid assignment ends, the first known target is attacked
 				// again; with none the AI flies to a random point.
-				Order_AttackTarget (_tt, true);
+				Order_AttackTarget (nextTarget, true);
 			}
 			else
 			{
@@ -116,15 +116,15 @@ public class AircraftAritifitialInteligence : AritifitialInteligence
 		GameObject[] gos = SafeGetComponent.GetComponentSafe<VehShip> (gameObject).PrimaryWeapons;
 		foreach (GameObject go in gos) 
 		{
-			VehWeapon veh = SafeGetComponent.GetComponentSafe<VehWeapon> (go);
-			float[] bulletDamage = veh._bulletDamage;
+			VehWeapon weapon = SafeGetComponent.GetComponentSafe<VehWeapon> (go);
+			float[] bulletDamage = weapon._bulletDamage;
 			for (int i = 0; i < bulletDamage.Length; i++) 
 			{
 				// Scales the weapon's damage array in place, so repeated calls compound the
 				// multiplier.
 				bulletDamage[i] *= mult;
 			}
-			veh._bulletDamage = bulletDamage;
+			weapon._bulletDamage = bulletDamage;
 		}
 	}
 

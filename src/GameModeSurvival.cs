@@ -71,33 +71,33 @@ public class GameModeSurvival : GameModeBase
 	{
 		base.OnPlayerLaunchMissile();
 		// Integer Random.Range excludes the maximum, so the suffix is always 1.
-		string _dn = "MissileLaunch" + Random.Range(1, 2);
+		string dialogName = "MissileLaunch" + Random.Range(1, 2);
 		
 		float rndCh = Random.Range(0, 1.0f);
 		// The line plays 15% of the time, and not when the same line is already queued.
 		if (rndCh < 0.85f)
 			return;
 		
-		if (UW_Dialogue.HaveInStack(_dn))
+		if (UW_Dialogue.HaveInStack(dialogName))
 			return;
 		
-		UW_Dialogue.Dialogue(_dn, true);
+		UW_Dialogue.Dialogue(dialogName, true);
 	}
 
 	public override void OnPlayerDestroyTarget()
 	{
 		base.OnPlayerLaunchMissile();
-		string _dn = "TargetDestroy" + Random.Range(1, 2);
+		string dialogName = "TargetDestroy" + Random.Range(1, 2);
 		
 		// This line plays 40% of the time.
 		float rndCh = Random.Range(0, 1.0f);
 		if (rndCh < 0.6f)
 			return;
 		
-		if (UW_Dialogue.HaveInStack(_dn))
+		if (UW_Dialogue.HaveInStack(dialogName))
 			return;
 		
-		UW_Dialogue.Dialogue(_dn, true);
+		UW_Dialogue.Dialogue(dialogName, true);
 	}
 
 	protected override void Start()

@@ -241,10 +241,10 @@ public class UiPlayerAcircrafthud : MonoBehaviour
 		{
 			_targetHLightning -= Time.deltaTime * 5f;	
 		}
-		float _ttt = Vehicle.Vehicle_GetPrimaryOverheat (1);
+		float primaryOverheat = Vehicle.Vehicle_GetPrimaryOverheat (1);
 		// The crosshair spread rises with primary overheat and afterburner and falls with forward
 		// speed, smoothed over about _crosshailSmooth frames' worth of time.
-		_crosshairSpeed = Mathf.SmoothDamp (_crosshairSpeed, _ttt - Vehicle._forwardSpeed/2f + Vehicle._forsageSpeed/2f, ref _crosshairRef, _crosshailSmooth * Time.deltaTime);
+		_crosshairSpeed = Mathf.SmoothDamp (_crosshairSpeed, primaryOverheat - Vehicle._forwardSpeed/2f + Vehicle._forsageSpeed/2f, ref _crosshairRef, _crosshailSmooth * Time.deltaTime);
 		_currentCrosshairColor = _defaultCrosshairColor;
 		if (Vehicle.GetProximalToSightTarget() != null) 
 		{
@@ -257,12 +257,12 @@ public class UiPlayerAcircrafthud : MonoBehaviour
 		float _newSize = 1f * (1f - _crosshairSpeed / 2f) + 1f * (_crosshairSpeed);
 		Vector3 _scale = new Vector3 (_newSize, _newSize, 1f);
 		Crosshair.rectTransform.localScale = _scale;
-		Overheat.gameObject.SetActive (_ttt > 0f);	
-		if (_ttt > 0f) 
+		Overheat.gameObject.SetActive (primaryOverheat > 0f);	
+		if (primaryOverheat > 0f) 
 		{
-			Overheat.fillAmount = _ttt;
+			Overheat.fillAmount = primaryOverheat;
 			// At overheat 0 the bar is (0.58, 0.8, 1); at overheat 1 it is pure red.
-			Overheat.color = new Color (0.58f + 0.42f * _ttt, 0.8f * (1f - _ttt), 1f * (1f - _ttt));
+			Overheat.color = new Color (0.58f + 0.42f * primaryOverheat, 0.8f * (1f - primaryOverheat), 1f * (1f - primaryOverheat));
 			if(Vehicle.Vehicle_GetPrimaryOverheatState(1))
 			{
 				OverheatText.gameObject.SetActive(true);

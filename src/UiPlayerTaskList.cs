@@ -30,7 +30,7 @@ public class UiPlayerTaskList : MonoBehaviour
         UpdateTaskList();
     }
 
-    private void RemoveAlLTaskList()
+    private void RemoveAllTaskList()
     {
         foreach (UiTaskItem item in _taskList)
         {
@@ -47,7 +47,7 @@ public class UiPlayerTaskList : MonoBehaviour
     {
         if (_missionBase == null) { return; }
 
-        RemoveAlLTaskList();
+        RemoveAllTaskList();
 
         foreach (MissionTask task in _missionBase._missionTaskList)
         {

@@ -577,17 +577,17 @@ public class WeapBullet : MonoBehaviour
 
             var ray = new Ray(this.transform.position, player.transform.position - this.transform.position);
 
-            RaycastHit hittt;
+            RaycastHit hit;
             // Line of sight check; anything else in between blocks the damage.
-            var hittd = Physics.Raycast(ray, out hittt, int.MaxValue, (int)_allLayersExceptPlayerCollision);
-            if (hittd && hittt.collider.gameObject != player.gameObject)
+            var hasHit = Physics.Raycast(ray, out hit, int.MaxValue, (int)_allLayersExceptPlayerCollision);
+            if (hasHit && hit.collider.gameObject != player.gameObject)
                 continue;
 
             // Linear falloff: full damage at the centre, zero at the radius, e.g. radius 100 at 25
             // m gives 0.75.
             var damageMlt = Mathf.Abs(1f - (1f / RadiusDamageDistance) * distance);
             var damage = damageMlt * UnityEngine.Random.Range(this._bulletDamage[0], this._bulletDamage[1]);
-            this.Vehicle.NetworkDamageHim(player.gameObject, damage, weaponName, hittt.point);
+            this.Vehicle.NetworkDamageHim(player.gameObject, damage, weaponName, hit.point);
             Vehicle.HitHighlight(player.gameObject, damage);
         }
     }
@@ -769,17 +769,17 @@ public class WeapBullet : MonoBehaviour
             }
 
             var weapItem = SafeGetComponent.GetComponentSafe<BB_Item>(Weapon);
-            var dmm10 = AutoCalculateSpewerDamage ? _bulletDamage[0] / SpewerCount : productInstance._bulletDamage[0];
-            var dmm20 = AutoCalculateSpewerDamage ? _bulletDamage[1] / SpewerCount : productInstance._bulletDamage[1];
+            var damageMin = AutoCalculateSpewerDamage ? _bulletDamage[0] / SpewerCount : productInstance._bulletDamage[0];
+            var damageMax = AutoCalculateSpewerDamage ? _bulletDamage[1] / SpewerCount : productInstance._bulletDamage[1];
             
             if (Vehicle != null)
             {
                 // Products get guidanceOnInit false and inherit the parent's target info.
-                productInstance.SetProjectileInfo(Vehicle, Weapon, this.targetible, dmm10, dmm20, weapItem.GetItemName(), false);
+                productInstance.SetProjectileInfo(Vehicle, Weapon, this.targetible, damageMin, damageMax, weapItem.GetItemName(), false);
             }
             else
             {
-                productInstance.SetProjectileInfo(VehicleTransform, Weapon, this.targetible, dmm10, dmm20, weapItem.GetItemName(), false);
+                productInstance.SetProjectileInfo(VehicleTransform, Weapon, this.targetible, damageMin, damageMax, weapItem.GetItemName(), false);
             }
         }
     }
@@ -814,21 +814,21 @@ public class WeapBullet : MonoBehaviour
                 //AI - offline multiplayer
                 if (commanderVehicle == null)
                 {
-                    var componentSafe = SafeGetComponent.GetComponentSafe<VehShip>(hittedGO);
-                    if (componentSafe != null)
+                    var hittedVehicle = SafeGetComponent.GetComponentSafe<VehShip>(hittedGO);
+                    if (hittedVehicle != null)
                     {
-                        if (componentSafe._isGlobalPlayer || (!componentSafe._isGlobalPlayer && !componentSafe._isNetPlayer))
+                        if (hittedVehicle._isGlobalPlayer || (!hittedVehicle._isGlobalPlayer && !hittedVehicle._isNetPlayer))
                         {
-                            componentSafe.NetworkDamageHim(hittedGO, damage, weaponName, hitPosition);
+                            hittedVehicle.NetworkDamageHim(hittedGO, damage, weaponName, hitPosition);
                         }
                     }
                 }
                 else if (commanderVehicle.IsAIPlayer())
                 {
-                    var componentSafe = SafeGetComponent.GetComponentSafe<VehShip>(hittedGO);
-                    if (componentSafe != null)
+                    var hittedVehicle = SafeGetComponent.GetComponentSafe<VehShip>(hittedGO);
+                    if (hittedVehicle != null)
                     {
-                        componentSafe.ApplyDamageOffline(damage, weaponName);
+                        hittedVehicle.ApplyDamageOffline(damage, weaponName);
                     }
                 }
                 else
