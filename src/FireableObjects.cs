@@ -155,8 +155,8 @@ public class FireableObjects : MonoBehaviour
         {
             if (Vehicle._fireable != null)
             {
-                // Despite the getter's name, damage is halved while the flag is set.
-                if (Vehicle._fireable.GetCanHit())
+                // Damage is halved while the vehicle can't be hit.
+                if (Vehicle._fireable.GetCantHit())
                 {
                     dmgResult = dmgResult * 0.5f;
                 }
@@ -219,13 +219,13 @@ public class FireableObjects : MonoBehaviour
         return Health;
     }
 
-    public void SetCanHit(bool state)
+    public void SetCantHit(bool state)
     {
         _cantHit = state;
     }
 
 
-    public bool GetCanHit()
+    public bool GetCantHit()
     {
         return _cantHit;
     }

@@ -86,7 +86,7 @@ public class GameModeSurvival : GameModeBase
 
 	public override void OnPlayerDestroyTarget()
 	{
-		base.OnPlayerLaunchMissile();
+		base.OnPlayerDestroyTarget();
 		string dialogName = "TargetDestroy" + Random.Range(1, 2);
 		
 		// This line plays 40% of the time.

@@ -786,7 +786,7 @@ public class VehShip : Photon.MonoBehaviour
     {
         if (_fireable != null)
         {
-            _fireable.SetCanHit(state);
+            _fireable.SetCantHit(state);
         }
     }
     #endregion

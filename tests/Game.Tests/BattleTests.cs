@@ -240,9 +240,9 @@ namespace Game.Tests
             var ability = Object.Instantiate(Resources.Load<GameObject>("IKLights")).GetComponent<Ability_IKLights>();
             ability._abVehicle = Plane;
             Run("frames 2");
-            Assert.True(health.GetCanHit());
+            Assert.True(health.GetCantHit());
             Run("frames 160");
-            Assert.False(health.GetCanHit());
+            Assert.False(health.GetCantHit());
             Assert.False(ability);
         }
 
