@@ -162,7 +162,7 @@ public class FireableObjects : MonoBehaviour
                 }
             }
 
-            if (Vehicle?.heatTrap != null)
+            if (Vehicle.heatTrap != null)
             {
                 if (Vehicle.heatTrap.isActive)
                 {

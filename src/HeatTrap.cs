@@ -195,7 +195,7 @@ public class HeatTrap : MonoBehaviour
             return;
         }
 
-        maxAmmo = (int)finalTrap.ammo;
+        maxAmmo = finalTrap.ammo;
         maxCharges = (short)finalTrap.charges;
         cooldown = finalTrap.cooldown;
         damageResist = finalTrap.damageResist;

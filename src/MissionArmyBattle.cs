@@ -19,7 +19,7 @@ public class MissionArmyBattle : MissionBase
     protected override void Start()
     {
         // Snapshot taken once at start. Units spawned later are not counted by the all-dead check.
-        _allObjects = (UnityEngine.Object.FindObjectsOfType<AritifitialInteligence>()).ToList();
+        _allObjects = UnityEngine.Object.FindObjectsOfType<AritifitialInteligence>().ToList();
         base.Start();
         StartCoroutine(Mission());
     }

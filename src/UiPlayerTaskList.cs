@@ -56,7 +56,7 @@ public class UiPlayerTaskList : MonoBehaviour
                 continue;
             }
 
-            GameObject clone = GameObject.Instantiate(_taskItam.gameObject, _ItemRectTransform.position, _ItemRectTransform.rotation) as GameObject;
+            GameObject clone = GameObject.Instantiate(_taskItam.gameObject, _ItemRectTransform.position, _ItemRectTransform.rotation);
             UiTaskItem item = SafeGetComponent.GetComponentSafe<UiTaskItem>(clone);
             item.MissionTask = task;
             // worldPositionStays false keeps the template's layout relative to the new parent.

@@ -42,7 +42,6 @@ public class bBPhotonGame : Photon.MonoBehaviour
 		if(SceneManager.GetActiveScene().name == Utilities.TrainingLevelName)
         {
             Debug.Log("OnJoinedLobby");
-            bool allPlayersInSameRoom = true;
             int startDifficulty = -1;
             string[] keys = { "level", "serverIdx", "prop", "diff" };
             string myLevel = Application.loadedLevelName;
@@ -124,7 +123,7 @@ public class bBPhotonGame : Photon.MonoBehaviour
         }
         var planeInfo = new VehShip.ItemInfo(
         objectName: Ship.name,
-        databaseIdentifier: plane != null ? (plane.itemId) : (null),
+        databaseIdentifier: plane != null ? plane.itemId : null,
         level: planeLevel
         );
 
@@ -140,8 +139,8 @@ public class bBPhotonGame : Photon.MonoBehaviour
             primaryLevel = playerItem != null ? playerItem.level : 1;
         }
         var primaryWeaponsInfo = new VehShip.ItemInfo(
-        objectName: Weapons != null ? (Weapons.name) : (null),
-        databaseIdentifier: primaryWeapons != null ? (primaryWeapons.itemId) : (null),
+        objectName: Weapons != null ? Weapons.name : null,
+        databaseIdentifier: primaryWeapons != null ? primaryWeapons.itemId : null,
         level: primaryLevel
         );
 
@@ -157,8 +156,8 @@ public class bBPhotonGame : Photon.MonoBehaviour
             secondaryLevel = playerItem != null ? playerItem.level : 1;
         }
         var secondaryWeaponInfo = new VehShip.ItemInfo(
-        objectName: Missiles != null ? (Missiles.name) : (null),
-        databaseIdentifier: secondaryWeapons != null ? (secondaryWeapons.itemId) : (null),
+        objectName: Missiles != null ? Missiles.name : null,
+        databaseIdentifier: secondaryWeapons != null ? secondaryWeapons.itemId : null,
         level: secondaryLevel
         );
 
@@ -174,8 +173,8 @@ public class bBPhotonGame : Photon.MonoBehaviour
             skinLevel = playerItem != null ? playerItem.level : 1;
         }
         var skinInfo = new VehShip.ItemInfo(
-        objectName: Material != null ? (Material.name) : (null),
-        databaseIdentifier: skin != null ? (skin.itemId) : (null),
+        objectName: Material != null ? Material.name : null,
+        databaseIdentifier: skin != null ? skin.itemId : null,
         level: skinLevel
         );
 
@@ -183,7 +182,7 @@ public class bBPhotonGame : Photon.MonoBehaviour
         int trapLevel = 1;
         // A missing ability item sends an empty id rather than null, unlike the weapon and skin
         // slots.
-        string trapItemId = trap != null ? (trap.itemId) : (string.Empty);
+        string trapItemId = trap != null ? trap.itemId : string.Empty;
         if (trap != null)
         {
             InventoryItem playerItem = BB_LodoutData.instance.inventory.GetPlayerItem(trap.itemId);
@@ -191,7 +190,7 @@ public class bBPhotonGame : Photon.MonoBehaviour
 
         }
         var trapInfo = new VehShip.ItemInfo(
-        objectName: Ability != null ? (Ability.name) : (null),
+        objectName: Ability != null ? Ability.name : null,
         databaseIdentifier: trapItemId,
         level: trapLevel
         );

@@ -70,7 +70,7 @@ public class bl_HudManager : MonoBehaviour
 	/// <summary>
 	/// The empty default handler lets the event be raised without a null check.
 	/// </summary>
-	public event Action<HudWidget> OnWidgetAdd = ahh => { };
+	public event Action<HudWidget> OnWidgetAdd = widget => { };
 
 	[Serializable]
 	public class HudWidget
