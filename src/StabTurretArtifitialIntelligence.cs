@@ -28,10 +28,10 @@ public class StabTurretArtifitialIntelligence : TurretAritifitialInteligence
 
         // Height of the target above the turret along world up; subtracting it below projects the
         // target onto the turret's horizontal plane.
-        float angleTarget = Vector3.Dot(Vector3.up, _target.target.transform.position - transform.position);
-        Vector3 targetElevator = _target.target.transform.position - (Vector3.up * angleTarget);
+        float targetHeight = Vector3.Dot(Vector3.up, _target.target.transform.position - transform.position);
+        Vector3 targetOnPlane = _target.target.transform.position - (Vector3.up * targetHeight);
 
-        qTurret = Quaternion.LookRotation(targetElevator - transform.position, Vector3.up);
+        qTurret = Quaternion.LookRotation(targetOnPlane - transform.position, Vector3.up);
 
         // The -90 on X matches this model's rest orientation. Only the yaw from the flattened look
         // rotation is kept, so the base turns sideways and never tilts.

@@ -296,11 +296,11 @@ public class UiPlayerAcircrafthud : MonoBehaviour
 			if (cameraCache.transform.InverseTransformPoint (_vehicle.SpecFrontal.position).z > 0) 
 			{
 				Vector2 _targetPos;
-				Vector3 _v = cameraCache.WorldToScreenPoint (_vehicle.SpecFrontal.position);
+				Vector3 screenPoint = cameraCache.WorldToScreenPoint (_vehicle.SpecFrontal.position);
                 // Screen coordinates are shifted to be centred, offset by the control input, and
                 // lowered by a tenth of the screen height.
-                _targetPos = new Vector2(_v.x - Screen.width / 2 + _vehicle._controlOrientX / 2f,
-                                            _v.y - Screen.height / 2 + _vehicle._controlOrientY - Screen.height * 0.1f);
+                _targetPos = new Vector2(screenPoint.x - Screen.width / 2 + _vehicle._controlOrientX / 2f,
+                                            screenPoint.y - Screen.height / 2 + _vehicle._controlOrientY - Screen.height * 0.1f);
 				SpecialWeaponCrosshair.transform.localPosition = _targetPos;
 			}
 		}
