@@ -82,8 +82,7 @@ public class HudSystemController : MonoBehaviour
         if (_missileHighlighter != null)
         {
             // Highlights only when a target is locked and slot 1 reads at least 1.0.
-            bool state = (_vehicle.AnyTargetLocked() && _vehicle.Vehicle_GetSecondaryReloading(1) >= 1.0f);
-            _missileHighlighter.State = state;
+            _missileHighlighter.State = _vehicle.AnyTargetLocked() && _vehicle.Vehicle_GetSecondaryReloading(1) >= 1.0f;
         }
     }
 

@@ -29,8 +29,7 @@ public class MissionSurvival : MissionBase
             // SearchPlayer.
             if (_playerVehShip != null)
             {
-                bool state = _playerVehShip.GetLandingComplete();
-                if (state)
+                if (_playerVehShip.GetLandingComplete())
                 {
                     MissionCompleted();
                 }

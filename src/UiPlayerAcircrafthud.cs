@@ -255,8 +255,7 @@ public class UiPlayerAcircrafthud : MonoBehaviour
 		Crosshair.color = _currentCrosshairColor;
 		// This reduces to 1 + _crosshairSpeed / 2; a spread of 0.4 gives a scale of 1.2.
 		float _newSize = 1f * (1f - _crosshairSpeed / 2f) + 1f * (_crosshairSpeed);
-		Vector3 _scale = new Vector3 (_newSize, _newSize, 1f);
-		Crosshair.rectTransform.localScale = _scale;
+		Crosshair.rectTransform.localScale = new Vector3 (_newSize, _newSize, 1f);
 		Overheat.gameObject.SetActive (primaryOverheat > 0f);	
 		if (primaryOverheat > 0f) 
 		{
