@@ -100,7 +100,7 @@ public abstract class AritifitialInteligence : MonoBehaviour
         {
             if (_navMesh == null)
             {
-                _navMesh = _navMesh = SafeGetComponent.GetComponentSafe<NavMeshAgent>(gameObject); ;
+                _navMesh = SafeGetComponent.GetComponentSafe<NavMeshAgent>(gameObject);
             }
             return _navMesh;
         }
@@ -361,9 +361,7 @@ public abstract class AritifitialInteligence : MonoBehaviour
             heightError = _scene.SceneHeightError;
         }
 
-        Vector3 result = new Vector3(x, y + heightError, z);
-
-        return result;
+        return new Vector3(x, y + heightError, z);
     }
 
     #region ObstacleAvoidance

@@ -11,7 +11,7 @@ public class StabTurretArtifitialIntelligence : TurretAritifitialInteligence
     /// </summary>
     protected override void SetupWeapon()
     {
-        GameObject weapon = GameObject.Instantiate((_weapon as Component).gameObject, transform.position, transform.rotation) as GameObject;
+        GameObject weapon = GameObject.Instantiate(_weapon.gameObject, transform.position, transform.rotation);
         if (weapon == null) { Debug.LogError("Not instantiated");  return; }
         weapon.transform.parent = _turretGun;
         this.InitializeWeapon(SafeGetComponent.GetComponentSafe<VehWeapon>(weapon));
@@ -28,10 +28,10 @@ public class StabTurretArtifitialIntelligence : TurretAritifitialInteligence
 
         // Height of the target above the turret along world up; subtracting it below projects the
         // target onto the turret's horizontal plane.
-        float angleTarget = Vector3.Dot(Vector3.up, _target.target.transform.position - transform.position);
-        Vector3 targetElevator = _target.target.transform.position - (Vector3.up * angleTarget);
+        float targetHeight = Vector3.Dot(Vector3.up, _target.target.transform.position - transform.position);
+        Vector3 targetOnPlane = _target.target.transform.position - (Vector3.up * targetHeight);
 
-        qTurret = Quaternion.LookRotation(targetElevator - transform.position, Vector3.up);
+        qTurret = Quaternion.LookRotation(targetOnPlane - transform.position, Vector3.up);
 
         // The -90 on X matches this model's rest orientation. Only the yaw from the flattened look
         // rotation is kept, so the base turns sideways and never tilts.

@@ -241,10 +241,10 @@ public class UiPlayerAcircrafthud : MonoBehaviour
 		{
 			_targetHLightning -= Time.deltaTime * 5f;	
 		}
-		float _ttt = Vehicle.Vehicle_GetPrimaryOverheat (1);
+		float primaryOverheat = Vehicle.Vehicle_GetPrimaryOverheat (1);
 		// The crosshair spread rises with primary overheat and afterburner and falls with forward
 		// speed, smoothed over about _crosshailSmooth frames' worth of time.
-		_crosshairSpeed = Mathf.SmoothDamp (_crosshairSpeed, _ttt - Vehicle._forwardSpeed/2f + Vehicle._forsageSpeed/2f, ref _crosshairRef, _crosshailSmooth * Time.deltaTime);
+		_crosshairSpeed = Mathf.SmoothDamp (_crosshairSpeed, primaryOverheat - Vehicle._forwardSpeed/2f + Vehicle._forsageSpeed/2f, ref _crosshairRef, _crosshailSmooth * Time.deltaTime);
 		_currentCrosshairColor = _defaultCrosshairColor;
 		if (Vehicle.GetProximalToSightTarget() != null) 
 		{
@@ -255,14 +255,13 @@ public class UiPlayerAcircrafthud : MonoBehaviour
 		Crosshair.color = _currentCrosshairColor;
 		// This reduces to 1 + _crosshairSpeed / 2; a spread of 0.4 gives a scale of 1.2.
 		float _newSize = 1f * (1f - _crosshairSpeed / 2f) + 1f * (_crosshairSpeed);
-		Vector3 _scale = new Vector3 (_newSize, _newSize, 1f);
-		Crosshair.rectTransform.localScale = _scale;
-		Overheat.gameObject.SetActive (_ttt > 0f);	
-		if (_ttt > 0f) 
+		Crosshair.rectTransform.localScale = new Vector3 (_newSize, _newSize, 1f);
+		Overheat.gameObject.SetActive (primaryOverheat > 0f);	
+		if (primaryOverheat > 0f) 
 		{
-			Overheat.fillAmount = _ttt;
+			Overheat.fillAmount = primaryOverheat;
 			// At overheat 0 the bar is (0.58, 0.8, 1); at overheat 1 it is pure red.
-			Overheat.color = new Color (0.58f + 0.42f * _ttt, 0.8f * (1f - _ttt), 1f * (1f - _ttt));
+			Overheat.color = new Color (0.58f + 0.42f * primaryOverheat, 0.8f * (1f - primaryOverheat), 1f * (1f - primaryOverheat));
 			if(Vehicle.Vehicle_GetPrimaryOverheatState(1))
 			{
 				OverheatText.gameObject.SetActive(true);
@@ -296,11 +295,11 @@ public class UiPlayerAcircrafthud : MonoBehaviour
 			if (cameraCache.transform.InverseTransformPoint (_vehicle.SpecFrontal.position).z > 0) 
 			{
 				Vector2 _targetPos;
-				Vector3 _v = cameraCache.WorldToScreenPoint (_vehicle.SpecFrontal.position);
+				Vector3 screenPoint = cameraCache.WorldToScreenPoint (_vehicle.SpecFrontal.position);
                 // Screen coordinates are shifted to be centred, offset by the control input, and
                 // lowered by a tenth of the screen height.
-                _targetPos = new Vector2(_v.x - Screen.width / 2 + _vehicle._controlOrientX / 2f,
-                                            _v.y - Screen.height / 2 + _vehicle._controlOrientY - Screen.height * 0.1f);
+                _targetPos = new Vector2(screenPoint.x - Screen.width / 2 + _vehicle._controlOrientX / 2f,
+                                            screenPoint.y - Screen.height / 2 + _vehicle._controlOrientY - Screen.height * 0.1f);
 				SpecialWeaponCrosshair.transform.localPosition = _targetPos;
 			}
 		}

@@ -30,7 +30,7 @@ public class UiPlayerTaskList : MonoBehaviour
         UpdateTaskList();
     }
 
-    private void RemoveAlLTaskList()
+    private void RemoveAllTaskList()
     {
         foreach (UiTaskItem item in _taskList)
         {
@@ -47,7 +47,7 @@ public class UiPlayerTaskList : MonoBehaviour
     {
         if (_missionBase == null) { return; }
 
-        RemoveAlLTaskList();
+        RemoveAllTaskList();
 
         foreach (MissionTask task in _missionBase._missionTaskList)
         {
@@ -56,7 +56,7 @@ public class UiPlayerTaskList : MonoBehaviour
                 continue;
             }
 
-            GameObject clone = GameObject.Instantiate(_taskItam.gameObject, _ItemRectTransform.position, _ItemRectTransform.rotation) as GameObject;
+            GameObject clone = GameObject.Instantiate(_taskItam.gameObject, _ItemRectTransform.position, _ItemRectTransform.rotation);
             UiTaskItem item = SafeGetComponent.GetComponentSafe<UiTaskItem>(clone);
             item.MissionTask = task;
             // worldPositionStays false keeps the template's layout relative to the new parent.

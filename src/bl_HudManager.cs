@@ -70,7 +70,7 @@ public class bl_HudManager : MonoBehaviour
 	/// <summary>
 	/// The empty default handler lets the event be raised without a null check.
 	/// </summary>
-	public event Action<HudWidget> OnWidgetAdd = ahh => { };
+	public event Action<HudWidget> OnWidgetAdd = widget => { };
 
 	[Serializable]
 	public class HudWidget
@@ -257,7 +257,7 @@ public class bl_HudManager : MonoBehaviour
 		if(_hudsPool.Count == 0)
 		{
 			hud = new HudWidget();
-			hud.hud = (HudMark)Instantiate(_hudMark,  transform);
+			hud.hud = Instantiate(_hudMark, transform);
 			hud.hud.SetFontSize(20);
 		}
 		else
