@@ -30,7 +30,7 @@ namespace Game.Tests
             return _logic.Execute(new CommandContainer { CommandId = id, CommandData = Serializer.Serialize(command) });
         }
 
-        private int Balance(CurrencyType currency)
+        private int ProfileBalance(CurrencyType currency)
         {
             int balance;
             _profile.Currencies.TryGetValue(currency, out balance);
@@ -44,13 +44,13 @@ namespace Game.Tests
             _profile.Currencies[CurrencyType.Hard] = trade.PayAmount + 1;
 
             Assert.Equal(true, Execute(new MoneyModule_TradeCurrency { id = trade.Id }));
-            Assert.Equal(1, Balance(CurrencyType.Hard));
-            Assert.Equal(trade.ReceiveAmount, Balance(CurrencyType.Soft));
+            Assert.Equal(1, ProfileBalance(CurrencyType.Hard));
+            Assert.Equal(trade.ReceiveAmount, ProfileBalance(CurrencyType.Soft));
 
             Assert.Equal(false, Execute(new MoneyModule_TradeCurrency { id = trade.Id }));
             Assert.Equal(false, Execute(new MoneyModule_TradeCurrency { id = "no_such_trade" }));
-            Assert.Equal(1, Balance(CurrencyType.Hard));
-            Assert.Equal(trade.ReceiveAmount, Balance(CurrencyType.Soft));
+            Assert.Equal(1, ProfileBalance(CurrencyType.Hard));
+            Assert.Equal(trade.ReceiveAmount, ProfileBalance(CurrencyType.Soft));
         }
 
         [Fact]
@@ -61,15 +61,15 @@ namespace Game.Tests
 
             Execute(new MoneyModule_ResetEventCurrency());
 
-            Assert.Equal(0, Balance(CurrencyType.Event));
-            Assert.Equal(300, Balance(CurrencyType.Soft));
+            Assert.Equal(0, ProfileBalance(CurrencyType.Event));
+            Assert.Equal(300, ProfileBalance(CurrencyType.Soft));
         }
 
         [Fact]
         public void ADailyRewardIsPaidAndThePremiumDailyBonusRunsWhilePremiumDoes()
         {
             Execute(new RewardModule_GiveDailyReward { reward = new CurrencyCostSharedLogic { Type = CurrencyType.Hard, Cost = 5 } });
-            Assert.Equal(5, Balance(CurrencyType.Hard));
+            Assert.Equal(5, ProfileBalance(CurrencyType.Hard));
 
             var premium = _logic.GetModule<SubscribePremiumModule>();
             Assert.False(premium.GetIsPremiumDailyBonusActive(_logic.Now));
@@ -88,7 +88,7 @@ namespace Game.Tests
             Execute(new PropertyModule_BuyProperty { propertyId = "gsh30" });
 
             Assert.Equal(new List<string> { "gsh30" }, _profile.Properties);
-            Assert.Equal(149, Balance(CurrencyType.Event));
+            Assert.Equal(149, ProfileBalance(CurrencyType.Event));
         }
 
         [Fact]
