@@ -6,7 +6,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// A battle level's environment: the sea, its buffer cameras, flares, weather and vegetation follow the graphics level
-    /// of the game settings; the sky turns from day to night.
+    /// of the game settings; the sky turns from day to night; the frame counter counts and the cursor is locked.
     /// </summary>
     public class EnvironmentTests : GameHost
     {
@@ -91,6 +91,15 @@ namespace Game.Tests
             Assert.True(sky.moonDirectLight.GetComponent<Light>().enabled);
             Assert.Equal(new Color(0.05f, 0.05f, 0.15f), RenderSettings.ambientLight);
             Assert.Equal(Camera.main.transform.position, sky.transform.position);
+        }
+
+        [Fact]
+        public void ABattlesEnvironmentCountsFramesAndLocksTheCursor()
+        {
+            EnterBattle();
+            Run("frames 60");
+            Assert.Equal("33.3 MS (30 FPS)", Shown("Stats/FPS"));
+            Assert.True(Screen.lockCursor);
         }
     }
 }

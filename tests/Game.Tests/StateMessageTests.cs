@@ -5,10 +5,9 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The state machine's messages between a battle and the menu, and the battle environment's frame counter and
-    /// cursor lock.
+    /// The state machine's messages between a battle and the menu.
     /// </summary>
-    public class LeftoverTests : GameHost
+    public class StateMessageTests : GameHost
     {
         private const string Kicked = "Вы автоматически завершаете бой из-за отсутствия каких-либо действий с вашей стороны";
         private const string MessageText = "Canvas/MessageBox/Root/Message/Text";
@@ -63,15 +62,5 @@ namespace Game.Tests
             Run("frames 1");
             Assert.NotNull(StateMachine.HasMessageOnCurrentState(LegionStateMessageType.KICKED_BY_ACTION_TIME_OUT));
         }
-
-        [Fact]
-        public void ABattlesEnvironmentCountsFramesAndLocksTheCursor()
-        {
-            EnterBattle();
-            Run("frames 60");
-            Assert.Equal("33.3 MS (30 FPS)", Shown("Stats/FPS"));
-            Assert.True(Screen.lockCursor);
-        }
-
     }
 }
