@@ -369,10 +369,10 @@ public class MainMenuUiRewardCalculatorBehaviour : MonoBehaviour
             firstLevel.SetLevel(Level);
         }
 
-        var caltaTix = _LevelWidgets.Last();
-        if (caltaTix != null)
+        var lastLevel = _LevelWidgets.Last();
+        if (lastLevel != null)
         {
-            caltaTix.SetLevel(BB_PlayerInfo.instance.GetNextLevel(Level));
+            lastLevel.SetLevel(BB_PlayerInfo.instance.GetNextLevel(Level));
         }
 
         // Both bars restart from zero for the new level, and UpdateExpiriences refills them.
